@@ -1,0 +1,236 @@
+using Common;
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace MainFrmt
+{
+    /// <summary>
+    /// Picks a 1-based frame range iStart..iEnd to delete from program ij. A key of -1 means the
+    /// main animation; any other key means DicAniList[key]. ilast is the last 0-based frame index.
+    /// </summary>
+    public class FormDelZhen : Form
+    {
+        private IContainer components = null;
+        private Label lb_StartFps;
+        private Label lb_Endfps;
+        private Button bt_OK;
+        private Button bt_Cancel;
+        private Button bt_Start;
+        private Button bt_End;
+        private NumericUpDown duStart;
+        private NumericUpDown duDown;
+        private Panel panel1;
+        public int iStart = -1;
+        public int iEnd = -1;
+        private int ifirst = -1;
+        private int ilast = -1;
+        private int ijiemu = -1;
+        private int ikey = -2;
+        public FormDelZhen(int ij, int iK)
+        {
+            this.InitializeComponent();
+            this.ijiemu = ij;
+            this.ikey = iK;
+            if (this.ikey == -1)
+            {
+                this.ilast = NowParam.dicAniationList[this.ijiemu].AnimationMain.listPlay.Count - 1;
+            }
+            else
+            {
+                this.ilast = NowParam.dicAniationList[this.ijiemu].DicAniList[this.ikey].listPlay.Count - 1;
+            }
+            if (NowParam.rm != null)
+            {
+                this.EnumControls(this);
+            }
+        }
+        /// <summary>
+        /// panel1 is skipped because it holds the two NumericUpDowns, whose Text is their value and
+        /// would be replaced by resource strings.
+        /// </summary>
+        private void EnumControls(Control ctMain)
+        {
+            this.Text = NowParam.rm.GetString(base.Name);
+            foreach (Control ctmp in ctMain.Controls)
+            {
+                if (!(ctmp.Name == "panel1"))
+                {
+                    ctmp.Text = NowParam.rm.GetString("DZ_" + ctmp.Name);
+                    if (ctmp.Controls.Count > 0)
+                    {
+                        this.EnumControls(ctmp);
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Accepts only 1 &lt;= iStart &lt;= iEnd &lt;= frame count. Example: 50 frames gives ilast
+        /// 49, so the end may be at most 50. Text is read rather than Value so that a number still
+        /// being typed is used. Any rejection resets both boxes to 1.
+        /// </summary>
+        private void button1_Click(object sender, EventArgs e)
+        {
+            if (int.TryParse(this.duStart.Text.Trim(), out this.iStart) && int.TryParse(this.duDown.Text.Trim(), out this.iEnd))
+            {
+                if (this.iStart > 0 && this.iEnd > 0)
+                {
+                    if (this.iEnd >= this.iStart && this.iEnd <= this.ilast + 1)
+                    {
+                        base.DialogResult = DialogResult.OK;
+                        return;
+                    }
+                    if (NowParam.rm != null)
+                    {
+                        MessageBox.Show(this, NowParam.rm.GetString("DZ_Tip1"), NowParam.rm.GetString("Tip"), MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation);
+                    }
+                    else
+                    {
+                        MessageBox.Show(this, "起始帧必须小于结束帧并且结束巾帧不能大于节目的最大帧数！", "提示", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation);
+                    }
+                    this.duStart.Text = "1";
+                    this.duDown.Text = "1";
+                    return;
+                }
+                MessageBox.Show(this, NowParam.rm.GetString("DZ_Tip2"), NowParam.rm.GetString("Tip"), MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation);
+                this.duStart.Text = "1";
+                this.duDown.Text = "1";
+                return;
+            }
+            MessageBox.Show(this, NowParam.rm.GetString("DZ_Tip2"), NowParam.rm.GetString("Tip"), MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation);
+            this.duStart.Text = "1";
+            this.duDown.Text = "1";
+        }
+        private void button3_Click(object sender, EventArgs e)
+        {
+            this.duStart.Value = new decimal(1);
+            this.ifirst = 0;
+        }
+        /// <summary>
+        /// Sets the end to the current frame count and refreshes ilast. A count of 0 would fall
+        /// below the control's Minimum of 1.
+        /// </summary>
+        private void button4_Click(object sender, EventArgs e)
+        {
+            if (this.ikey == -1)
+            {
+                this.duDown.Value = NowParam.dicAniationList[this.ijiemu].AnimationMain.listPlay.Count;
+                this.ilast = NowParam.dicAniationList[this.ijiemu].AnimationMain.listPlay.Count - 1;
+                return;
+            }
+            this.duDown.Value = NowParam.dicAniationList[this.ijiemu].DicAniList[this.ikey].listPlay.Count;
+            this.ilast = NowParam.dicAniationList[this.ijiemu].DicAniList[this.ikey].listPlay.Count - 1;
+        }
+        private void FormDelZhen_Load(object sender, EventArgs e)
+        {
+            this.duStart.Value = new decimal(1);
+            this.duDown.Value = new decimal(1);
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.components != null)
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        private void InitializeComponent()
+        {
+            this.lb_StartFps = new Label();
+            this.lb_Endfps = new Label();
+            this.bt_OK = new Button();
+            this.bt_Cancel = new Button();
+            this.bt_Start = new Button();
+            this.bt_End = new Button();
+            this.duStart = new NumericUpDown();
+            this.duDown = new NumericUpDown();
+            this.panel1 = new Panel();
+            ((ISupportInitialize)this.duStart).BeginInit();
+            ((ISupportInitialize)this.duDown).BeginInit();
+            this.panel1.SuspendLayout();
+            base.SuspendLayout();
+            this.lb_StartFps.Location = new Point(11, 13);
+            this.lb_StartFps.Name = "lb_StartFps";
+            this.lb_StartFps.Size = new Size(53, 12);
+            this.lb_StartFps.TabIndex = 0;
+            this.lb_StartFps.Text = "起始帧：";
+            this.lb_StartFps.TextAlign = ContentAlignment.MiddleRight;
+            this.lb_Endfps.Location = new Point(11, 53);
+            this.lb_Endfps.Name = "lb_Endfps";
+            this.lb_Endfps.Size = new Size(53, 12);
+            this.lb_Endfps.TabIndex = 1;
+            this.lb_Endfps.Text = "结束帧：";
+            this.lb_Endfps.TextAlign = ContentAlignment.MiddleRight;
+            this.bt_OK.Location = new Point(30, 85);
+            this.bt_OK.Name = "bt_OK";
+            this.bt_OK.Size = new Size(75, 23);
+            this.bt_OK.TabIndex = 4;
+            this.bt_OK.Text = "确定";
+            this.bt_OK.UseVisualStyleBackColor = true;
+            this.bt_OK.Click += new EventHandler(this.button1_Click);
+            this.bt_Cancel.DialogResult = DialogResult.Cancel;
+            this.bt_Cancel.Location = new Point(114, 85);
+            this.bt_Cancel.Name = "bt_Cancel";
+            this.bt_Cancel.Size = new Size(75, 23);
+            this.bt_Cancel.TabIndex = 5;
+            this.bt_Cancel.Text = "取消";
+            this.bt_Cancel.UseVisualStyleBackColor = true;
+            this.bt_Start.Location = new Point(158, 9);
+            this.bt_Start.Name = "bt_Start";
+            this.bt_Start.Size = new Size(48, 23);
+            this.bt_Start.TabIndex = 8;
+            this.bt_Start.Text = "首帧";
+            this.bt_Start.UseVisualStyleBackColor = true;
+            this.bt_Start.Click += new EventHandler(this.button3_Click);
+            this.bt_End.Location = new Point(158, 49);
+            this.bt_End.Name = "bt_End";
+            this.bt_End.Size = new Size(48, 23);
+            this.bt_End.TabIndex = 9;
+            this.bt_End.Text = "末帧";
+            this.bt_End.UseVisualStyleBackColor = true;
+            this.bt_End.Click += new EventHandler(this.button4_Click);
+            this.duStart.Location = new Point(3, 4);
+            this.duStart.Maximum = new decimal(new int[] { 999999, 0, 0, 0 });
+            this.duStart.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
+            this.duStart.Name = "duStart";
+            this.duStart.Size = new Size(75, 21);
+            this.duStart.TabIndex = 10;
+            this.duStart.Value = new decimal(new int[] { 1, 0, 0, 0 });
+            this.duDown.Location = new Point(3, 39);
+            this.duDown.Maximum = new decimal(new int[] { 999999, 0, 0, 0 });
+            this.duDown.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
+            this.duDown.Name = "duDown";
+            this.duDown.Size = new Size(75, 21);
+            this.duDown.TabIndex = 11;
+            this.duDown.Value = new decimal(new int[] { 1, 0, 0, 0 });
+            this.panel1.Controls.Add(this.duStart);
+            this.panel1.Controls.Add(this.duDown);
+            this.panel1.Location = new Point(66, 8);
+            this.panel1.Name = "panel1";
+            this.panel1.Size = new Size(80, 61);
+            this.panel1.TabIndex = 12;
+            base.AutoScaleDimensions = new SizeF(6f, 12f);
+            base.AutoScaleMode = AutoScaleMode.Font;
+            base.ClientSize = new Size(226, 122);
+            base.Controls.Add(this.panel1);
+            base.Controls.Add(this.bt_End);
+            base.Controls.Add(this.bt_Start);
+            base.Controls.Add(this.bt_Cancel);
+            base.Controls.Add(this.bt_OK);
+            base.Controls.Add(this.lb_Endfps);
+            base.Controls.Add(this.lb_StartFps);
+            base.FormBorderStyle = FormBorderStyle.FixedToolWindow;
+            base.MaximizeBox = false;
+            base.MinimizeBox = false;
+            base.Name = "FormDelZhen";
+            base.ShowInTaskbar = false;
+            base.StartPosition = FormStartPosition.CenterScreen;
+            base.Load += new EventHandler(this.FormDelZhen_Load);
+            ((ISupportInitialize)this.duStart).EndInit();
+            ((ISupportInitialize)this.duDown).EndInit();
+            this.panel1.ResumeLayout(false);
+            base.ResumeLayout(false);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Common;
+using System.Windows.Forms;
+using System.Drawing;
+using MainFrmt.Mokuai;
+
+
+namespace MainFrmt
+{
+    /// <summary>
+    /// Callback that reports frame progress through two step counters and an index.
+    /// </summary>
+    public delegate void UpdateFrame(int iStep,int iStep2,int iIndex);
+    public delegate void UpdateFrame1(int iStep);
+    public delegate void LuizhiOK(int jm, int ik);
+    public delegate void UpdateBitMap(List<int> Tmp,int iFX,bool bnew, bool bZ);
+    public delegate void UpdateBitMapPen();
+    public delegate void CustomHandler();
+    public delegate void ReturnImgHandler(Image e, string strTip);
+    
+}
