@@ -16,6 +16,5 @@ namespace MainFrmt
     public delegate void UpdateBitMap(List<int> Tmp,int iFX,bool bnew, bool bZ);
     public delegate void UpdateBitMapPen();
     public delegate void CustomHandler();
-    public delegate void ReturnImgHandler(Image e, string strTip);
     
 }
