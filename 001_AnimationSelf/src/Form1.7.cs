@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using AnimationSelf.DeviceObject;
 using Microsoft.Win32;
 using System.Runtime.Serialization;
 using System.Drawing.Imaging;
@@ -579,7 +578,9 @@ namespace AnimationSelf
             // Half offset keeps nearest-neighbour scaling aligned to pixel centres, so cell edges
             // stay sharp.
             bg.Graphics.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.Half;
-
+            // 新缓冲是空的，构造完成后重画当前帧
+            if (RectList != null && IsHandleCreated)
+                DrawAnimation(iCurrentZhen);
 
         }
         private void toolStripButton5_Click(object sender, EventArgs e)

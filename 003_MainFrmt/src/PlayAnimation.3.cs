@@ -8,6 +8,7 @@ using AForge.Video.FFMPEG;
 using AForge.Video;
 using MainFrmt.Animation;
 using MainFrmt;
+using Common;
 
 namespace MainFrmt
 {
@@ -579,10 +580,10 @@ namespace MainFrmt
                         {
                             subMain.iEnd = icount;
                         }
-                        // ae receives the frame count so the caller can size its progress display.
-                        if (ae != null)
+                        // SetProgressMain receives the frame count so the caller can size its progress display.
+                        if (SetProgressMain != null)
                         {
-                            ae(icount);
+                            SetProgressMain(icount);
                         }
 
                     }
@@ -609,17 +610,17 @@ namespace MainFrmt
                 case 10:
                     onTimerAVI.Stop();
 
-                    // ae is invoked without a null check, and before the end test, so it also
+                    // SetProgressMain is invoked without a null check, and before the end test, so it also
                     // receives the index one past the last program.
-                    ae.Invoke(iCurrentKey);
+                    SetProgressMain.Invoke(iCurrentKey);
 
-                    // Once every key in lKeys is done, ad is raised and the timer is left stopped,
+                    // Once every key in lKeys is done, ExportOK is raised and the timer is left stopped,
                     // which ends the export.
                     if (iCurrentKey > lKeys.Count - 1)
                     {
-                        if (ad != null)
+                        if (ExportOK != null)
                         {
-                            ad(this, null);
+                            ExportOK(this, null);
 
                         }
                         return;
@@ -737,11 +738,11 @@ namespace MainFrmt
                                 videoWriter.WriteVideoFrame(bp);
                             }
 
-                            // ac is invoked without a null check. A null ac throws here, after the
+                            // SetProgressSub is invoked without a null check. A null SetProgressSub throws here, after the
                             // frame is written, and the catch shows the message box but icurrent
                             // is not advanced, so the same frame is written again on the next
                             // tick.
-                            ac.Invoke(icurrent, iChaZhi);
+                            SetProgressSub.Invoke(icurrent, iChaZhi);
                             icurrent++;
 
 
@@ -806,7 +807,7 @@ namespace MainFrmt
 
                     string strPlay = "节目-{0}:{1}/{2}   帧频:{3}fps";
                     string strText = string.Format(strPlay,(iJieMu+1),(icurrent+1),subMain.listPlay.Count, ifps);
-                    w(bp, strText);
+                    StepEvent(bp, strText);
                     icurrent++;
                 }
                 catch (Exception x)
@@ -850,7 +851,7 @@ namespace MainFrmt
                     {
                         string strPlay = "节目-{0}:{1}/{2}   帧频:{3}fps";
                         string strText = string.Format(strPlay, (iJieMu + 1), (icurrent - iStart + 1), icount, ifps);
-                        w(bp, strText);
+                        StepEvent(bp, strText);
                         icurrent++;
                     }
                 }
@@ -905,7 +906,7 @@ namespace MainFrmt
 
                     if (bOne)
                     {
-                        if (ab != null) ab();
+                        if (endAVI != null) endAVI();
                         return;
 
                     }
@@ -940,7 +941,7 @@ namespace MainFrmt
                     bp = this.UPdateTxtAnimation(Common.NowParam.dicAniationList[iJieMu].DicAniList[iKey].iMove, icurrent, (Common.NowParam.dicAniationList[iJieMu].DicAniList[iKey].strFileName.Length > 3));
 
                     string strText = string.Format("{0}:{1}/{2}   帧频:{3}fps", "文字", (icurrent - iStart + 1), icount, ifps);
-                    w(bp, strText);
+                    StepEvent(bp, strText);
 
 
                 }
@@ -1013,7 +1014,7 @@ namespace MainFrmt
 
                 
                       
-                        w(bp3, strText);
+                        StepEvent(bp3, strText);
                     }
 
                     else
@@ -1041,7 +1042,7 @@ namespace MainFrmt
                                
                                 string strText = string.Format("{0}:{1}/{2}   帧频:{3}fps", Strname, (icurrent - iStart + 1), icount, ifps);
 
-                                w(BlendImage2(bp2), strText);
+                                StepEvent(BlendImage2(bp2), strText);
                                 bp2 = null;
                             }
                         }

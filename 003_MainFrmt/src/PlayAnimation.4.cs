@@ -421,7 +421,7 @@ namespace MainFrmt
                         onTimerID = 10;
                         lock (listAniLedPlay)
                         {
-                            w(listAniLedPlay[0], (icurrentCount++).ToString());
+                            StepEvent(listAniLedPlay[0], (icurrentCount++).ToString());
                             listAniLedPlay.RemoveAt(0);
                         }
                     }
@@ -433,7 +433,7 @@ namespace MainFrmt
                     {
                         lock (listAniLedPlay)
                         {
-                            w(listAniLedPlay[0], (icurrentCount++).ToString());
+                            StepEvent(listAniLedPlay[0], (icurrentCount++).ToString());
                             listAniLedPlay.RemoveAt(0);
                         }
                     }
@@ -476,7 +476,7 @@ namespace MainFrmt
         }
         /// <summary>
         /// Tears down playback and closes every open stream. The first exception skips the
-        /// remaining closes and the ad callback.
+        /// remaining closes and the ExportOK event.
         /// </summary>
         public void EndPlay()
         {
@@ -520,10 +520,10 @@ namespace MainFrmt
                         sa.CT.CloseStream();
                     }
                 }
-                // The ad handler runs only after all streams above have closed without error.
-                if (ad != null)
+                // The ExportOK handler runs only after all streams above have closed without error.
+                if (ExportOK != null)
                 {
-                    ad(this, new EventArgs());
+                    ExportOK(this, new EventArgs());
                 }
 
             }
@@ -607,9 +607,9 @@ namespace MainFrmt
                     gAll.DrawImage(bpAnimation, 0, 0, bpAnimation.Width, bpAnimation.Height);
 
                 }
-                if (z != null)
+                if (StepEvent1 != null)
                 {
-                    z(bAll, "");
+                    StepEvent1(bAll, "");
                 }
             }
             catch (Exception ex)

@@ -141,7 +141,7 @@ namespace MainFrmt
                      {
                          Bitmap dicBp = null;
                          int ikey = -1;
-                         byte[] arrcb = null;
+                         Color[,] arrcb = null;
                          int iZhen = -1;
                          dicBp = listWorkCont1[0].dicBp;
                          ikey = listWorkCont1[0].ikey;
@@ -290,7 +290,7 @@ namespace MainFrmt
                      {
                          Bitmap dicBp = null;
                          int ikey = -1;
-                         byte[] arrcb = null;
+                         Color[,] arrcb = null;
                          int iZhen = -1;
                          dicBp = listWorkCont2[0].dicBp;
                          ikey = listWorkCont2[0].ikey;
@@ -413,7 +413,7 @@ namespace MainFrmt
                      {
                          Bitmap dicBp = null;
                          int ikey = -1;
-                         byte[] arrcb = null;
+                         Color[,] arrcb = null;
                          int iZhen = -1;
                          dicBp = listWorkCont3[0].dicBp;
                          ikey = listWorkCont3[0].ikey;
@@ -433,7 +433,7 @@ namespace MainFrmt
                          // listled must be non-empty here, because this line reads listled[0]
                          // outside the try block. An empty list would throw and end the worker
                          // thread.
-                         int iNowRadiu = listled[0].Radiu;
+                         int iNowRadiu = (int)listled[0].Radiu;
                          try
                          {
                              System.Drawing.Imaging.BitmapData Iptr = dicBp.LockBits(new Rectangle(0, 0, dicBp.Width, dicBp.Height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
@@ -536,7 +536,7 @@ namespace MainFrmt
                      {
                          Bitmap dicBp = null;
                          int ikey = -1;
-                         byte[] arrcb = null;
+                         Color[,] arrcb = null;
                          int iZhen = -1;
                          dicBp = listWorkCont4[0].dicBp;
                          ikey = listWorkCont4[0].ikey;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using Common;
 using System.Windows.Forms;
-using Animation;
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib;
 using System.Drawing.Drawing2D;
@@ -367,6 +366,7 @@ namespace MainFrmt
             this.fa = _fa;
             this.bpAnimation = bpAni;
             this.ifps = fps;
+            this.iJieMu = jm;
             // This uses the same 80% rate rule as the single-clip constructor, so every region and
             // the background advance on one shared tick length.
             int iFPS = (System.Math.Round(fps * 0.8) >= 1) ? Convert.ToInt32(System.Math.Round(fps * 0.8)) : 1;

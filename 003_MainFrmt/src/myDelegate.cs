@@ -16,5 +16,13 @@ namespace MainFrmt
     public delegate void UpdateBitMap(List<int> Tmp,int iFX,bool bnew, bool bZ);
     public delegate void UpdateBitMapPen();
     public delegate void CustomHandler();
+    /// <summary>
+    /// 导出AVI时当前节目的帧进度：当前帧、总帧数
+    /// </summary>
+    public delegate void AVIStepSubHandler(int current, int total);
+    /// <summary>
+    /// 导出时的节目进度（节目序号或帧数）
+    /// </summary>
+    public delegate void AVIStepMainHandler(int value);
     
 }
