@@ -5,7 +5,6 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Common;
-using AnimationSelf.AnimationStyle;
 
 namespace AnimationSelf
 {
