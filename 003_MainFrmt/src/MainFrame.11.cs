@@ -13,8 +13,6 @@ using AForge.Video.FFMPEG;
 using Common;
 using Decompose;
 using ExportDLL;
-using netDxf;
-using netDxf.Entities;
 using System.Resources;
 using System.Drawing.Text;
 using System.IO.Compression;
@@ -78,7 +76,7 @@ namespace MainFrmt
                 case 1:
                     int n = listBitRect.Count;
                     pt = new PointF(listBitMap[listBitRect[n - 1][0]].CenterX, listBitMap[listBitRect[n - 1][0]].CenterY);
-                    int ir1 = listBitMap[listBitRect[n-1][0]].Radiu * 2;
+                    int ir1 = (int)(listBitMap[listBitRect[n-1][0]].Radiu * 2);
                     iStartIDid = listBitRect[n - 1][0];
                     bUpDown = false;
                     bLeftOrRight = true;
@@ -86,14 +84,14 @@ namespace MainFrmt
                 case 5:
                     int n1 = listBitRect[0].Count;
                     pt = new PointF(listBitMap[listBitRect[0][n1 - 1]].CenterX, listBitMap[listBitRect[0][n1 - 1]].CenterY);
-                    int ir2 = listBitMap[listBitRect[0][n1 - 1]].Radiu * 2;
+                    int ir2 = (int)(listBitMap[listBitRect[0][n1 - 1]].Radiu * 2);
                     iStartIDid = listBitRect[0][n1 - 1];
                     bUpDown = false;
                     bLeftOrRight = true;
                     break;
                 case 9:
                     pt = new PointF(listBitMap[listBitRect[listBitRect.Count - 1][0]].CenterX, listBitMap[listBitRect[listBitRect.Count - 1][0]].CenterY);
-                    int ir3 = listBitMap[listBitRect[listBitRect.Count - 1][0]].Radiu * 2;
+                    int ir3 = (int)(listBitMap[listBitRect[listBitRect.Count - 1][0]].Radiu * 2);
                     iStartIDid = listBitRect[listBitRect.Count - 1][0];
                     bUpDown = false;
                     bLeftOrRight = true;
@@ -101,7 +99,7 @@ namespace MainFrmt
                 case 2:
                     int n2 = listBitRect[0].Count;
                     pt = new PointF(listBitMap[listBitRect[0][n2 - 1]].CenterX, listBitMap[listBitRect[0][n2 - 1]].CenterY);
-                    int ir4 = listBitMap[listBitRect[0][n2 - 1]].Radiu * 2;
+                    int ir4 = (int)(listBitMap[listBitRect[0][n2 - 1]].Radiu * 2);
                     iStartIDid = listBitRect[0][n2 - 1];
                     bUpDown = true;
                     bLeftOrRight = false;
@@ -109,7 +107,7 @@ namespace MainFrmt
                 case 6:
                     int n3 = listBitRect.Count;
                     pt = new PointF(listBitMap[listBitRect[n3-1][0]].CenterX, listBitMap[listBitRect[n3-1][0]].CenterY);
-                    int ir5 = listBitMap[listBitRect[n3-1][0]].Radiu * 2;
+                    int ir5 = (int)(listBitMap[listBitRect[n3-1][0]].Radiu * 2);
                     iStartIDid = listBitRect[n3 - 1][0];
                     bUpDown = true;
                     bLeftOrRight = false;
@@ -117,7 +115,7 @@ namespace MainFrmt
                 case 10:
                     int n5 = listBitRect[0].Count;
                     pt = new PointF(listBitMap[listBitRect[0][n5 - 1]].CenterX, listBitMap[listBitRect[0][n5 - 1]].CenterY);
-                    int ir7 = listBitMap[listBitRect[0][n5 - 1]].Radiu * 2;
+                    int ir7 = (int)(listBitMap[listBitRect[0][n5 - 1]].Radiu * 2);
                     iStartIDid =listBitRect[0][ n5 - 1];
                     bUpDown = true;
                     bLeftOrRight = false;
@@ -127,7 +125,7 @@ namespace MainFrmt
                 case 11:
                     int n4 = listBitRect[listBitRect.Count - 1].Count;
                     pt = new PointF(listBitMap[listBitRect[listBitRect.Count - 1][n4 - 1]].CenterX, listBitMap[listBitRect[listBitRect.Count - 1][n4 - 1]].CenterY);
-                    int ir6 = listBitMap[listBitRect[listBitRect.Count - 1][n4 - 1]].Radiu * 2;
+                    int ir6 = (int)(listBitMap[listBitRect[listBitRect.Count - 1][n4 - 1]].Radiu * 2);
                     iStartIDid = listBitRect[listBitRect.Count - 1][n4 - 1];
                     bUpDown = false;
                     bLeftOrRight = false;

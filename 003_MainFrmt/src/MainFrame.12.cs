@@ -11,12 +11,8 @@ using ExportDLL;
 using System.Drawing.Drawing2D;
 using Connet;
 using System.Net.Sockets;
-using ConnectionCOM;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using netDxf;
-using netDxf.Entities;
-using netDxf.Tables;
 using AnimationSelf;
 
 namespace MainFrmt

@@ -13,8 +13,6 @@ using MainFrmt.Properties;
 using System.Drawing.Drawing2D;
 
 using ICSharpCode.SharpZipLib.Zip;
-using netDxf.Entities;
-using netDxf;
 
 namespace MainFrmt
 {

@@ -8,11 +8,9 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using AForge.Video.FFMPEG;
-using ColorFul;
 using Common;
 using Decompose;
 using ICSharpCode.SharpZipLib;
-using netDxf;
 using System.Collections.Generic;
 
 #endregion

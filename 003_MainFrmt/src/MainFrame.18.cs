@@ -1,8 +1,5 @@
 using System;
 using System.Text;
-using netDxf.Entities;
-using netDxf;
-using netDxf.Tables;
 
 using System.Windows.Forms;
 using System.Drawing;
@@ -11,7 +8,6 @@ using System.Net.Sockets;
 
 using Common;
 using ExportDLL;
-using mySerials;
 using System.ComponentModel;
 using System.Timers;
 
@@ -142,7 +138,7 @@ namespace MainFrmt
         }
         private void toolStripButton1_Click(object sender, EventArgs e)
         {
-            MainFrmt.Mokuai.FormDrawMZCad p = new Mokuai.FormDrawMZCad(listBitMap);
+            MainFrmt.Mokuai.FormDrawMZ p = new Mokuai.FormDrawMZ(listBitMap);
             if (p.ShowDialog() == DialogResult.OK)
             {
                 // A confirmed edit replaces the whole layout. The background, the drawing lists,

@@ -1,13 +1,9 @@
-using Animation;
 using AxShockwaveFlashObjects;
 using Common;
 using Common.Protocol;
-using CutCanMachineCtrl;
 using Decompose;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Win32;
-using netDxf;
-using netDxf.Entities;
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
@@ -28,10 +24,6 @@ namespace MainFrmt
 		}
 
 		private delegate void SetTip(MessageInfo mi);
-
-		private delegate void SetTipText(string str);
-
-		private delegate void ShowErrorText(string str);
 
 		/// <summary>
 		/// Mirrors the Win32 tree-view item layout, so field order and types must stay as declared;
@@ -67,8 +59,6 @@ namespace MainFrmt
 			public IntPtr lParam;
 		}
 
-		private delegate void UpdatC(int jm, int k);
-
 		private delegate void UpdateAnimation(int start, int end);
 
 		private delegate void UpdateCon(int bUp, int bUp2);
@@ -84,8 +74,6 @@ namespace MainFrmt
 		private delegate void UpdateGundong(int iStep, string str);
 
 		private delegate void UpdateGundongStep(int iStep);
-
-		public delegate void UpdateImg(claReturn cdTmp);
 
 		private delegate void UpdateLineSet(List<int> Tmp, int iFX, bool bnew, bool bZ);
 

@@ -765,12 +765,12 @@ namespace MainFrmt
                 if (fsort != null)
                 {
                     fsort = null;
-                    fsort = new FormSort();
+                    fsort = new FormSortSave();
                     fsort.ShowDialog(this);
                 }
                 else
                 {
-                    fsort = new FormSort();
+                    fsort = new FormSortSave();
                     fsort.ShowDialog(this);
                 }
             }

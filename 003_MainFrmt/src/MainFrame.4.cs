@@ -8,9 +8,6 @@ using System.Windows.Forms;
 using AForge.Video;
 using Common;
 using ICSharpCode.SharpZipLib.Zip;
-using netDxf;
-using netDxf.Collections;
-using netDxf.Entities;
 
 namespace MainFrmt
 {

@@ -13,7 +13,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using Common;
 using AForge.Video.FFMPEG;
-using netDxf;
 using Connet;
 namespace MainFrmt
 {

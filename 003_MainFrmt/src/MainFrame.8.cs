@@ -5,13 +5,10 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using Animation;
 using Common;
 using Decompose;
 using ICSharpCode.SharpZipLib.Zip;
-using Animation.Control;
 
-using ImageViewer;
 
 namespace MainFrmt
 {

@@ -6,19 +6,10 @@ using System.Windows.Forms;
 using System.Threading;
 using Common;
 using System.Drawing;
-using Logic;
 using ExportDLL;
 using System.Security.Cryptography;
 using AForge.Video;
 using AForge.Video.FFMPEG;
-using Demuxer;
-using Progress;
-using netDxf;
-using netDxf.Entities;
-using netDxf.Tables;
-using netDxf.Header;
-using Stack;
-using Mp3Player;
 using ICSharpCode.SharpZipLib.Zip;
 
 

@@ -9,7 +9,7 @@ namespace MainFrmt
 
     public partial class MainFrame : Form
     {
-        private unsafe void UpdateDrawBitMap1()
+        private unsafe void UpdateDrawBitMap()
         {
             try
             {

@@ -485,6 +485,7 @@ namespace MainFrmt
             onTimer.Enabled = false;
             onTimerAll.Enabled = false;
             TimerAnimation.Enabled = false;
+            onTimerAVI.Enabled = false;
             try
             {
                 if (videoWriter != null)

@@ -12,7 +12,6 @@ namespace MainFrmt
     /// </summary>
     public delegate void UpdateFrame(int iStep,int iStep2,int iIndex);
     public delegate void UpdateFrame1(int iStep);
-    public delegate void LuizhiOK(int jm, int ik);
     public delegate void UpdateBitMap(List<int> Tmp,int iFX,bool bnew, bool bZ);
     public delegate void UpdateBitMapPen();
     public delegate void CustomHandler();

@@ -157,6 +157,12 @@ namespace MainFrmt.Mokuai
             }
         }
         /// <summary>
+        /// 主界面“自定义布局”调用：确定后主界面的布局被本窗体的结果整体替换
+        /// </summary>
+        public FormDrawMZ(List<ClassLED> listBitMap) : this()
+        {
+        }
+        /// <summary>
         /// 初始化模块列表
         /// </summary>
         private void initCombox()
