@@ -151,7 +151,7 @@ namespace MainFrmt
 
             //上次打开的工程与界面语言
             string strPath = AppDomain.CurrentDomain.BaseDirectory + "Control.data";
-            NowParam.strProjFile = RWXml.GetXmlNodeStringValue("//System/ProPath", "", strPath);
+            NowParam.strProjFile = RWXml.GetXmlNodeStringValue("//System/ProPath", "", strPath).Trim();
             NowParam.iLang = RWXml.GetXmlNodeIntValue("//System/iLang", 0, strPath);
 
             initControl(strPath);
