@@ -55,6 +55,33 @@ namespace Tests
             });
         }
 
+        /// <summary>Answers the next file or folder dialog with this path (OK).</summary>
+        public static void AnswerFile(string path)
+        {
+            answers.Add(f =>
+            {
+                FieldInfo ownerField = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (f.GetType().Name != "DialogForm" || ownerField == null) return false;
+                object dialog = ownerField.GetValue(f);
+                if (dialog is FileDialog)
+                {
+                    // typed into the file name box, then the Open/Save button
+                    FieldInfo box = typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.Instance | BindingFlags.NonPublic);
+                    FieldInfo ok = typeof(FileDialog).GetField("openSaveButton", BindingFlags.Instance | BindingFlags.NonPublic);
+                    ((ComboBox)box.GetValue(dialog)).Text = path;
+                    ((Button)ok.GetValue(dialog)).PerformClick();
+                }
+                else if (dialog is FolderBrowserDialog)
+                {
+                    ((FolderBrowserDialog)dialog).SelectedPath = path;
+                    f.DialogResult = DialogResult.OK;
+                }
+                else
+                    return false;
+                return true;
+            });
+        }
+
         /// <summary>Pumps messages for a while (timers, invokes from worker threads).</summary>
         public static void Wait(int ms, Func<bool> until = null)
         {
