@@ -130,12 +130,13 @@ namespace Tests
                 }
                 for (int i = 0; i < answers.Count; i++)
                 {
-                    if (answers[i](f))
-                    {
-                        handled.Add(f);
-                        answers.RemoveAt(i);
-                        break;
-                    }
+                    // taken off before it runs: an answer may open another dialog, polled meanwhile
+                    Func<Form, bool> answer = answers[i];
+                    answers.RemoveAt(i);
+                    handled.Add(f);
+                    if (answer(f)) break;
+                    answers.Insert(i, answer);
+                    handled.Remove(f);
                 }
             }
         }

@@ -29,12 +29,13 @@ namespace AnimationSelf
             }
             try
             {
-                // An empty animation gets one frame holding listColor, so the drawing below always
-                // has a frame 0 to index.
+                // An empty animation gets one frame holding a copy of the blank listColor, so the
+                // drawing below always has a frame 0 to index and a later "delete all frames"
+                // starts again from a blank frame.
                 if (listZhen.Count < 1)
                 {
                     Zhen zhen = new Zhen();
-                    zhen.ListColor = listColor;
+                    zhen.ListColor = (Color[,])listColor.Clone();
                     listZhen.Add(zhen);
 
                     iCurrentZhen = 0;

@@ -498,8 +498,8 @@ namespace MainFrmt
                     ihei = (int)FromText(typeof(int), eBack.GetAttribute("Height"));
                     padLeft = (float)FromText(typeof(float), eBack.GetAttribute("PadLeft"));
                     padTop = (float)FromText(typeof(float), eBack.GetAttribute("PadTop"));
-                    //原背景图不在时用工程里保存的图片（存到工程文件旁）
-                    if (!File.Exists(strBack) && eBack.InnerText.Trim().Length > 0)
+                    //原背景图不在时用工程里保存的图片（存到工程文件旁）；没有背景图时不恢复
+                    if (strBack.Length > 0 && !File.Exists(strBack) && eBack.InnerText.Trim().Length > 0)
                     {
                         string strSide = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(strPath)), Path.GetFileNameWithoutExtension(strPath) + "_back.png");
                         File.WriteAllBytes(strSide, Convert.FromBase64String(eBack.InnerText.Trim()));

@@ -390,9 +390,7 @@ namespace MainFrmt
                     string controlXmlPath = AppDomain.CurrentDomain.BaseDirectory + "Control.data";
                     RWXml.SetXmlNodeStringValue("System", "ProPath", NowParam.strProjFile, controlXmlPath);
                     this.Text = sp.MainName + " " + sp.MainVer + "  [" + NowParam.strProjFile + "]";
-                    // This folder name is lower-case "tmp", while the Yes branch uses "Tmp".
-                    // Windows paths ignore case, so both refer to the same folder.
-                    DirectoryInfo TheFolder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "tmp");
+                    DirectoryInfo TheFolder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory + "Tmp");
                     foreach (FileInfo NextFile in TheFolder.GetFiles())
                         System.IO.File.Delete(NextFile.FullName);
 
@@ -606,6 +604,7 @@ namespace MainFrmt
                     RWXml.SetXmlNodeStringValue("System", "ProPath", NowParam.strProjFile, controlXmlPath);
                     this.Text = sp.MainName + " " + sp.MainVer + "  [" + NowParam.strProjFile + "]";
                     UpdateControl(0);
+                    inittreeview();
 
                 }
                 else

@@ -210,11 +210,11 @@ namespace MainFrmt
                                     this.txtAniPath.Text = NowParam.dicAniationList[ijm].DicAniList[iKey].strFileName;
                                     if (NowParam.dicAniationList[ijm].DicAniList[iKey].listPlay.Count < 1)
                                     {
-                                        uaa.setMaxValue(ijm, -1, NowParam.dicAniationList[ijm].DicAniList[iKey].iEnd);
+                                        uaa.setMaxValue(ijm, iKey, NowParam.dicAniationList[ijm].DicAniList[iKey].iEnd);
                                     }
                                     else
                                     {
-                                        uaa.setMaxValue(ijm, -1, NowParam.dicAniationList[ijm].DicAniList[iKey].listPlay.Count - 1);
+                                        uaa.setMaxValue(ijm, iKey, NowParam.dicAniationList[ijm].DicAniList[iKey].listPlay.Count - 1);
                                     }
                                     this.rtContentAnimation = NowParam.dicAniationList[ijm].DicAniList[iKey].RectDisplay;
                                     this.nX.Value = Convert.ToDecimal(NowParam.dicAniationList[ijm].DicAniList[iKey].RectDisplay.X);

@@ -63,8 +63,11 @@ namespace MainFrmt
             Bitmap bp = new Bitmap(Convert.ToInt32(NowParam.iWidth*fBLi + 10), Convert.ToInt32(NowParam.iHeight*fBLi + 10));
             Graphics g = Graphics.FromImage(bp);
             // The metafile records into strfile on disk, using the bitmap's HDC as its reference
-            // device.
-            Metafile metaFile = new Metafile(strfile, g.GetHdc());
+            // device. The HDC is only needed while the metafile is created, so it is handed back
+            // at once (an HDC left out makes the Graphics finalizer fail under Mono).
+            IntPtr hdc = g.GetHdc();
+            Metafile metaFile = new Metafile(strfile, hdc);
+            g.ReleaseHdc(hdc);
             using (Graphics g2 = Graphics.FromImage(metaFile))
             {
                 // The pen width is divided by the scale so that lines stay one unit thick after

@@ -591,6 +591,9 @@ namespace MainFrmt
             {
                 this.tree_control.BeginUpdate();
                 this.tree_control.Nodes.Clear();
+                // Mono keeps the removed node as SelectedNode after Clear; with no current port
+                // (e.g. after clearing all wiring) panel1_MouseEnter would then pick no port.
+                this.tree_control.SelectedNode = null;
                 if (Common.NowParam.rm == null)
                 {
                     foreach (int i in Common.NowParam.dicControlPortLine.Keys)

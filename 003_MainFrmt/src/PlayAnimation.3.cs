@@ -134,6 +134,8 @@ namespace MainFrmt
 
                             videoReader = new VideoFileReader();
                             videoReader.Open(Common.NowParam.dicAniationList[jm].AnimationMain.strFileName);
+                            // GetBitmapAll (AVI export) reads the background from subMain.videoReader.
+                            subMain.videoReader = videoReader;
                             bOne = true;
                             // icount is set here but reset to 0 further down once the play list is
                             // built.

@@ -39,7 +39,8 @@ namespace Common
         public int iCount;
         public bool bOne;
         public int iRow, iCol;
-        public bool bBackD;
+        // 背景默认为动画：播放器选定背景文件时以新的 AnimationInfo 替换 AnimationMain，靠此默认值保持动画背景
+        public bool bBackD = true;
         public List<ClassFullColor> listFullColor = new List<ClassFullColor>();
     }
 

@@ -21,6 +21,9 @@ namespace AForge.Video.FFMPEG
         /// </summary>
         internal static string Quote(string s)
         {
+            // The program joins paths with "\" as on Windows; ffmpeg gets no Mono path mapping,
+            // so the separator is changed to this platform's one.
+            s = s.Replace('\\', System.IO.Path.DirectorySeparatorChar);
             return "\"" + s.Replace("\"", "\\\"") + "\"";
         }
     }

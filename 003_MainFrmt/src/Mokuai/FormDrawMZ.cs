@@ -158,6 +158,7 @@ namespace MainFrmt.Mokuai
         }
         /// <summary>
         /// 主界面“自定义布局”调用：确定后主界面的布局被本窗体的结果整体替换
+        /// （主界面的灯是布局坐标，本窗体只按网格行列编辑，故不载入）
         /// </summary>
         public FormDrawMZ(List<ClassLED> listBitMap) : this()
         {
@@ -1335,6 +1336,22 @@ namespace MainFrmt.Mokuai
 
         private void toolStripButton1_Click(object sender, EventArgs e)
         {
+            //编辑时灯为网格的行(CenterX)、列(CenterY)；完成后转为布局坐标（与参照图同尺度：X 为列、Y 为行，每格 iRadio，灯点半径 iRadio2/2）
+            foreach (LedLineInfo li in dicControlPortLine.Values)
+            {
+                foreach (List<ClassLED> list in li.dicPortLine.Values)
+                {
+                    foreach (ClassLED led in list)
+                    {
+                        float x = led.CenterY * iRadio + iRadio / 2f;
+                        led.CenterY = led.CenterX * iRadio + iRadio / 2f;
+                        led.CenterX = x;
+                        led.Radiu = iRadio2 / 2f;
+                        led.LeftX = led.CenterX - led.Radiu;
+                        led.LeftY = led.CenterY - led.Radiu;
+                    }
+                }
+            }
             this.DialogResult = DialogResult.OK;
         }
 
@@ -1343,7 +1360,7 @@ namespace MainFrmt.Mokuai
             FormPro fp = new FormPro(iCol, iRow, iRadio);
             if (fp.ShowDialog() == DialogResult.OK)
             {
-                if (this.iCol > fp.iWid && this.iRow > fp.iHei)
+                if (this.iCol > fp.iWid || this.iRow > fp.iHei)
                 {
                     if (MessageBox.Show(this, "是否布局进行剪切？", "提示", MessageBoxButtons.YesNo) != DialogResult.Yes)
                     {
@@ -1430,6 +1447,8 @@ namespace MainFrmt.Mokuai
                         }
                     }
                 }
+                iCol = fp.iWid;
+                iRow = fp.iHei;
                 iRadio = Convert.ToInt32(fp.iRadio);
                 iRadio2 = fp.iRadio2;
                 rf = new RectangleF[this.iRow, this.iCol];
