@@ -39,6 +39,10 @@ namespace Tests
             NowParam.dicControlPortLine.Clear();
             NowParam.Export1to3 = false;
             NowParam.bStopState = false;
+            NowParam.bAniMaitonOrLine = false;
+            NowParam.bPlayAnimation = false;
+            NowParam.bFullColor = false;
+            NowParam.isDianZhen = false;
             // Keep the pointer off the window: under Mono, a MouseEnter on panel1 while the
             // controller tree is being rebuilt in the constructor finds the tree empty.
             Cursor.Position = new System.Drawing.Point(0, 0);

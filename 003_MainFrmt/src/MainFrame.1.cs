@@ -273,6 +273,11 @@ namespace MainFrmt
             rtContentAnimation = Rectangle.Empty;
             bMoZhu = false;
             bEditDXf = false;
+            //清除的灯不再留在控制器端口上
+            foreach (LedLineInfo li in NowParam.dicControlPortLine.Values)
+            {
+                li.dicPortLine.Clear();
+            }
 
             AnimationScala = 1;
         }
