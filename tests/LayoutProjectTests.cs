@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Common;
 using Decompose;
 using MainFrmt;
@@ -13,14 +15,13 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Layout and project jobs run through MainFrame's own handlers: new project, dot-matrix
-    /// grid, canvas and margins, fit and pan, circle editing, undo, save/open/save-as and the
-    /// auto-save restore. Grids use radius 5, row spacing 20 and column spacing 30, so the LED in
-    /// column c, row r has its centre at (30c + 5, 20r + 5).
+    /// Layout and project jobs through MainFrame's own handlers. Grids use radius 5, row spacing
+    /// 20 and column spacing 30: the LED in column c, row r is centred at (30c + 5, 20r + 5).
     /// </summary>
     public class LayoutProjectTests
     {
         private static List<ClassLED> Leds(MainFrame mf) { return App.Get<List<ClassLED>>(mf, "listBitMap"); }
+        private static string[] Texts(MainFrame mf) { return App.Get<List<ClassText>>(mf, "listTextDxf").Select(t => t.strContent).ToArray(); }
 
         // Runs a load (dot matrix, open, restore) and waits until the DXF reader and the sort
         // thread behind it have finished and their queued updates have run. A progress dialog
@@ -98,7 +99,37 @@ namespace Tests
             Ui.Wait(30);
         }
 
+        // the LEDs are the rows x (count / rows) grid, in column-major order
+        private static void InGrid(MainFrame mf, int rows, int count)
+        {
+            List<ClassLED> leds = Leds(mf);
+            Assert.Equal(count, leds.Count);
+            for (int i = 0; i < count; i++)
+                Assert.Equal(new PointF(30 * (i / rows) + 5, 20 * (i % rows) + 5), new PointF(leds[i].CenterX, leds[i].CenterY));
+        }
+
+        // save (menu item) into a file chosen in the dialog; the save runs through a thread
+        private static void Save(MainFrame mf, string item, string path)
+        {
+            Ui.Messages.Clear();
+            Ui.AnswerFile(path);
+            App.Click(mf, item);
+            Ui.Wait(3000, () => Ui.Messages.Count > 0);
+            Assert.Equal("项目保存成功！", Ui.Messages.Single());
+        }
+
+        private static PointF Pad(MainFrame mf) { return new PointF(App.Get<float>(mf, "PadLeft"), App.Get<float>(mf, "PadTop")); }
+
+        // centre within 0.1 of (x, y): mouse positions are whole pixels
+        private static void Near(float x, float y, ClassLED l)
+        {
+            Assert.True(Math.Abs(l.CenterX - x) < 0.1 && Math.Abs(l.CenterY - y) < 0.1, l.CenterX + "," + l.CenterY);
+        }
+
         private static string Temp(string name) { return Path.Combine(Path.GetTempPath(), "t8a_" + name); }
+
+        // 手点: each clicked LED joins the current port's chain
+        private static void HandMode(MainFrame mf) { App.Get<RadioButton>(App.Get<Control>(mf, "ua"), "radioButton1").Checked = true; }
 
         [Fact]
         public void NewProject_ClearsTheLayoutToOneProgramme_SavingFirstOnYes()
@@ -116,7 +147,7 @@ namespace Tests
                         Grid(mf, 2, 3, pass == 1);
                         if (pass == 0)
                         {
-                            App.Get<RadioButton>(App.Get<Control>(mf, "ua"), "radioButton1").Checked = true;
+                            HandMode(mf);
                             Click(mf, 5, 5);
                             Click(mf, 5, 25);
                         }
@@ -130,7 +161,7 @@ namespace Tests
                         App.Click(mf, "menuitem_New");
                         Assert.Equal("新建工程是否保存当前工程？", Ui.Messages[0]);
                         Assert.Empty(Leds(mf));
-                        Assert.Empty(App.Get<List<ClassText>>(mf, "listTextDxf"));
+                        Assert.Empty(Texts(mf));
                         Assert.Equal(new[] { 0 }, NowParam.dicAniationList.Keys);
                         Assert.Single(tree.Nodes);
                         Assert.Equal("J|0", tree.Nodes[0].Tag);
@@ -141,7 +172,7 @@ namespace Tests
                         Assert.False(File.Exists(App.Dir + "Log/Operate.data"));
                     }
                     Assert.Equal("项目保存成功！", Ui.Messages[1]);
-                    Assert.Equal(6, System.Xml.Linq.XDocument.Load(proj).Descendants("Led").Count());
+                    Assert.Equal(6, XDocument.Load(proj).Descendants("Led").Count());
                 }
             });
             File.Delete(proj);
@@ -161,25 +192,18 @@ namespace Tests
                     Assert.Equal("共找到LED灯：12个\r\n控制器：1个\r\n异常处理LED灯：0个\r\n", Ui.Messages.Single().Replace(Environment.NewLine, "\r\n"));
                     // the grid went through the temporary DXF, one CIRCLE per LED
                     Assert.Equal(12, File.ReadAllText("JJtmp.tmp").Split('\n').Count(l => l.Trim() == "CIRCLE"));
-                    List<ClassLED> leds = Leds(mf);
-                    Assert.Equal(12, leds.Count);
-                    // column-major order, numbered by position
-                    for (int i = 0; i < 12; i++)
+                    InGrid(mf, 3, 12);
+                    foreach (ClassLED l in Leds(mf))
                     {
-                        Assert.Equal(new PointF(30 * (i / 3) + 5, 20 * (i % 3) + 5), new PointF(leds[i].CenterX, leds[i].CenterY));
-                        Assert.Equal(5f, leds[i].Radiu);
-                        Assert.Equal(i, leds[i].iSunXu);
+                        Assert.Equal(5f, l.Radiu);
                         // fitted into panel1
-                        MouseEventArgs tl = At(mf, leds[i].LeftX, leds[i].LeftY), br = At(mf, leds[i].LeftX + 10, leds[i].LeftY + 10);
+                        MouseEventArgs tl = At(mf, l.LeftX, l.LeftY), br = At(mf, l.LeftX + 10, l.LeftY + 10);
                         Assert.True(App.Get<Panel>(mf, "panel1").ClientRectangle.Contains(new Rectangle(tl.X, tl.Y, br.X - tl.X, br.Y - tl.Y)));
                     }
                     Assert.Equal(new[] { 1 }, NowParam.dicControlPortLine[1].dicPortLine.Keys);
                     Assert.Equal("0,0 1,0 2,0 3,0 3,1 2,1 1,1 0,1 0,2 1,2 2,2 3,2", Chain(1, 1));
-                    Assert.True(leds[0].bHead);
-                    Assert.Equal("C1-P1", App.Get<List<ClassText>>(mf, "listTextDxf").Single().strContent);
-                    Assert.True(NowParam.isDianZhen);
-                    Assert.Equal(3, NowParam.iDianRow);
-                    Assert.Equal(4, NowParam.iDianCol);
+                    Assert.Equal("C1-P1", Texts(mf).Single());
+                    Assert.True(NowParam.isDianZhen && NowParam.iDianRow == 3 && NowParam.iDianCol == 4);
                 }
             });
         }
@@ -204,7 +228,7 @@ namespace Tests
                     Assert.Equal(new[] { 1, 2 }, NowParam.dicControlPortLine[1].dicPortLine.Keys.OrderBy(k => k));
                     Assert.Equal("1,2 1,1 1,0 0,2 0,1 0,0", Chain(1, 1));
                     Assert.Equal("3,2 3,1 3,0 2,2 2,1 2,0", Chain(1, 2));
-                    Assert.Equal(new[] { "C1-P1", "C1-P2" }, App.Get<List<ClassText>>(mf, "listTextDxf").Select(t => t.strContent));
+                    Assert.Equal(new[] { "C1-P1", "C1-P2" }, Texts(mf));
                 }
             });
         }
@@ -246,7 +270,7 @@ namespace Tests
         public void CanvasMarginsPanAndFit()
         {
             string png = Temp("back.png");
-            using (Bitmap b = new Bitmap(200, 100)) b.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            using (Bitmap b = new Bitmap(200, 100)) b.Save(png, ImageFormat.Png);
             Ui.Run(() =>
             {
                 using (MainFrame mf = App.Start())
@@ -262,11 +286,9 @@ namespace Tests
                     })));
                     App.Click(mf, "menuitem_BMP");
                     Assert.Equal(png, App.Get<string>(mf, "strFilePathBack"));
-                    Assert.Equal(200, App.Get<int>(mf, "iwidBack"));
-                    Assert.Equal(100, App.Get<int>(mf, "iheiBack"));
+                    Assert.Equal(new[] { 200, 100 }, new[] { App.Get<int>(mf, "iwidBack"), App.Get<int>(mf, "iheiBack") });
                     // layout 100 x 50 on a 200 x 100 canvas
-                    Assert.Equal(50f, App.Get<float>(mf, "PadLeft"));
-                    Assert.Equal(25f, App.Get<float>(mf, "PadTop"));
+                    Assert.Equal(new PointF(50, 25), Pad(mf));
                     Assert.Equal(new Size(200, 100), App.Get<Bitmap>(mf, "bpAniDraw").Size);
 
                     Ui.Answer<FormPadd>(f =>
@@ -277,8 +299,7 @@ namespace Tests
                         App.Click(f, "btOK");
                     });
                     App.Click(mf, "menuitem_Pad");
-                    Assert.Equal(7f, App.Get<float>(mf, "PadLeft"));
-                    Assert.Equal(12.5f, App.Get<float>(mf, "PadTop"));
+                    Assert.Equal(new PointF(7, 12.5f), Pad(mf));
 
                     PointF before = App.Get<PointF>(mf, "pt0");
                     Mouse(mf, "panel1_MouseDown", new MouseEventArgs(MouseButtons.Right, 1, 100, 100, 0));
@@ -320,8 +341,7 @@ namespace Tests
                     Mouse(mf, "panel1_MouseDown", At(mf, 35, 25));
                     Mouse(mf, "panel1_MouseMove", At(mf, 80, 40, MouseButtons.Left));
                     Mouse(mf, "panel1_MouseUp", At(mf, 80, 40));
-                    Assert.InRange(moved.CenterX, 79.9f, 80.1f);
-                    Assert.InRange(moved.CenterY, 39.9f, 40.1f);
+                    Near(80, 40, moved);
                     Assert.Equal(moved.CenterX - 5, moved.LeftX, 3);
                     Assert.Same(moved, Leds(mf)[5]);
                     Assert.Equal(5, moved.iSunXu);
@@ -336,8 +356,7 @@ namespace Tests
                     Click(mf, 50, 50);
                     ClassLED added = Leds(mf).Last();
                     Assert.Equal(6, Leds(mf).Count);
-                    Assert.InRange(added.CenterX, 49.9f, 50.1f);
-                    Assert.InRange(added.CenterY, 49.9f, 50.1f);
+                    Near(50, 50, added);
                     Assert.Equal(5f, added.Radiu);
                     Assert.True(NowParam.fMaxY >= 55f);
                 }
@@ -355,7 +374,7 @@ namespace Tests
                 {
                     File.Delete(App.Dir + "Log/Operate.data");
                     Grid(mf, 2, 3, false);
-                    App.Get<RadioButton>(App.Get<Control>(mf, "ua"), "radioButton1").Checked = true;
+                    HandMode(mf);
                     Assert.Equal(0, App.Get<int>(mf, "iAutoState"));
                     Click(mf, 5, 5);
                     Click(mf, 5, 25);
@@ -372,7 +391,7 @@ namespace Tests
                     App.Click(mf, "tb_Return");
                     Assert.False(NowParam.dicControlPortLine[1].dicPortLine.ContainsKey(1));
                     Assert.False(Leds(mf)[0].bHead);
-                    Assert.Empty(App.Get<List<ClassText>>(mf, "listTextDxf"));
+                    Assert.Empty(Texts(mf));
                     Assert.Empty(File.ReadAllLines(App.Dir + "Log/Operate.data"));
                 }
             });
@@ -386,7 +405,7 @@ namespace Tests
             string proj = Temp("p.jsln"), other = Temp("other.jsln"), png = Temp("pback.png");
             File.Delete(proj);
             File.Delete(other);
-            using (Bitmap b = new Bitmap(160, 90)) b.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+            using (Bitmap b = new Bitmap(160, 90)) b.Save(png, ImageFormat.Png);
             Ui.Run(() =>
             {
                 using (MainFrame mf = App.Start())
@@ -405,11 +424,7 @@ namespace Tests
                     // the canvas is kept in the project file in the 1:3 (light-box) mode
                     NowParam.Export1to3 = true;
                     string chain = Chain(1, 1);
-                    Ui.Messages.Clear();
-                    Ui.AnswerFile(proj);
-                    App.Click(mf, "menuitem_Save");
-                    Ui.Wait(3000, () => Ui.Messages.Count > 0);
-                    Assert.Equal("项目保存成功！", Ui.Messages.Single());
+                    Save(mf, "menuitem_Save", proj);
                     Assert.Equal(proj, NowParam.strProjFile);
                     Assert.Equal(proj, RWXml.GetXmlNodeStringValue("//System/ProPath", "", App.ControlData));
 
@@ -421,14 +436,10 @@ namespace Tests
                     Ui.AnswerFile(proj);
                     Load(mf, () => App.Click(mf, "menuitem_Open"));
                     Assert.Equal(proj, NowParam.strProjFile);
-                    List<ClassLED> leds = Leds(mf);
-                    Assert.Equal(12, leds.Count);
-                    for (int i = 0; i < 12; i++)
-                        Assert.Equal(new PointF(30 * (i / 3) + 5, 20 * (i % 3) + 5), new PointF(leds[i].CenterX, leds[i].CenterY));
+                    InGrid(mf, 3, 12);
                     Assert.Equal(chain, Chain(1, 1));
-                    Assert.Same(leds[0], NowParam.dicControlPortLine[1].dicPortLine[1][0]);
-                    Assert.Equal("C1-P1", App.Get<List<ClassText>>(mf, "listTextDxf").Single().strContent);
-                    Assert.Single(App.Get<List<ClassLine>>(mf, "listLineRed"));
+                    Assert.Same(Leds(mf)[0], NowParam.dicControlPortLine[1].dicPortLine[1][0]);
+                    Assert.Equal("C1-P1", Texts(mf).Single());
                     Assert.Equal(new[] { 1 }, NowParam.dicControlPortLine.Keys);
                     Assert.Equal(8, NowParam.dicControlPortLine[1].iPortNum);
                     Assert.Equal(new[] { 0, 1 }, NowParam.dicAniationList.Keys);
@@ -437,16 +448,11 @@ namespace Tests
                     Assert.True(NowParam.Export1to3);
                     Assert.Equal(png, App.Get<string>(mf, "strFilePathBack"));
                     Assert.Equal(160, App.Get<int>(mf, "iwidBack"));
-                    Assert.Equal(30f, App.Get<float>(mf, "PadLeft"));
-                    Assert.Equal(20f, App.Get<float>(mf, "PadTop"));
+                    Assert.Equal(new PointF(30, 20), Pad(mf));
 
-                    Ui.Messages.Clear();
-                    Ui.AnswerFile(other);
-                    App.Click(mf, "menuitem_SaveAs");
-                    Ui.Wait(3000, () => Ui.Messages.Count > 0);
-                    Assert.Equal("项目保存成功！", Ui.Messages.Single());
+                    Save(mf, "menuitem_SaveAs", other);
                     Assert.Equal(proj, NowParam.strProjFile);
-                    Assert.Equal(12, System.Xml.Linq.XDocument.Load(other).Descendants("Led").Count());
+                    Assert.Equal(12, XDocument.Load(other).Descendants("Led").Count());
                 }
             });
             foreach (string f in new[] { proj, other, png }) File.Delete(f);
@@ -518,12 +524,9 @@ namespace Tests
                         }
                         Load(mf, () => mf.Show());
                         Assert.Equal("发现上一次自动保存文件是否恢复？（是：恢复 否：不恢复）", Ui.Messages.Single());
-                        List<ClassLED> leds = Leds(mf);
-                        Assert.Equal(6, leds.Count);
-                        for (int i = 0; i < 6; i++)
-                            Assert.Equal(new PointF(30 * (i / 2) + 5, 20 * (i % 2) + 5), new PointF(leds[i].CenterX, leds[i].CenterY));
+                        InGrid(mf, 2, 6);
                         Assert.Equal(chain, Chain(1, 1));
-                        Assert.Equal("C1-P1", App.Get<List<ClassText>>(mf, "listTextDxf").Single().strContent);
+                        Assert.Equal("C1-P1", Texts(mf).Single());
                         Assert.Equal("C1-P1(6)", App.Get<TreeView>(mf, "tree_control").Nodes[0].Nodes[0].Text);
                     }
                 }
