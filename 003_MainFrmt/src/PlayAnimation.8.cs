@@ -14,25 +14,7 @@ namespace MainFrmt
         /// </summary>
         Bitmap KiResizeImage(Image bmp, int newW, int newH)
         {
-            try
-            {
-                Bitmap b = new Bitmap(newW, newH);
-                using (Graphics g = Graphics.FromImage(b))
-                {
-                    g.SmoothingMode = SmoothingMode.HighSpeed;
-                    g.InterpolationMode = InterpolationMode.NearestNeighbor;
-                    g.CompositingQuality = CompositingQuality.HighSpeed;
-                    g.PixelOffsetMode = PixelOffsetMode.Half;
-                    ImageAttributes imageAttributes = new ImageAttributes();
-                    imageAttributes.SetWrapMode(WrapMode.TileFlipXY);
-                    g.DrawImage(bmp, new Rectangle(0, 0, newW, newH), 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, imageAttributes);
-                }
-                return b;
-            }
-            catch
-            {
-                return null;
-            }
+            return NowParam.KiResizeImage(bmp, newW, newH);
         }
 
         /// <summary>

@@ -95,7 +95,7 @@ namespace Common
             }
         }
 
-        public static Bitmap KiResizeImage(Bitmap bmp, int newW, int newH)
+        public static Bitmap KiResizeImage(Image bmp, int newW, int newH)
         {
             try
             {
