@@ -488,7 +488,8 @@ namespace Tests
         }
 
         // The timer's auto-save writes an unsaved layout to Log\Tmp.dxf; the next start offers
-        // it, and Yes brings back the LEDs and their wiring; No drops the file.
+        // it, and Yes brings back the LEDs and their wiring; No drops the file. A saved project
+        // t8a_two.jsln auto-saves to Log\t8a_two.dxf.
         [Fact]
         public void AutoSave_OfferedAtNextStart_RestoresTheLayout()
         {
@@ -530,6 +531,18 @@ namespace Tests
                         Assert.Equal("C1-P1(6)", App.Get<TreeView>(mf, "tree_control").Nodes[0].Nodes[0].Text);
                     }
                 }
+                string proj = Temp("two.jsln"), auto = App.Dir + "Log/t8a_two.dxf";
+                File.Delete(proj);
+                using (MainFrame mf = App.Start())
+                {
+                    Grid(mf, 2, 3, true);
+                    Save(mf, "menuitem_Save", proj);
+                    for (int i = 0; i < 7; i++) App.Call(mf, "timer1_Tick");
+                    Ui.Wait(3000, () => File.Exists(auto) && !App.Get<bool>(mf, "bAutoSave"));
+                }
+                Assert.True(File.Exists(auto));
+                File.Delete(auto);
+                File.Delete(proj);
             });
         }
 

@@ -287,6 +287,9 @@ namespace MainFrmt
         /// </summary>
         private void inittreeview()
         {
+            // 重建后仍选中当前节目（启动后为第一个）
+            TreeNode tnSel = this.treeview_jiemu.SelectedNode;
+            int iSel = tnSel == null ? 0 : (tnSel.Parent ?? tnSel).Index;
             this.treeview_jiemu.BeginUpdate();
             this.treeview_jiemu.Nodes.Clear();
             List<int> listJM = new List<int>(NowParam.dicAniationList.Keys);
@@ -334,6 +337,10 @@ namespace MainFrmt
             }
             this.treeview_jiemu.ExpandAll();
             this.treeview_jiemu.EndUpdate();
+            if (this.treeview_jiemu.Nodes.Count > 0)
+            {
+                this.treeview_jiemu.SelectedNode = this.treeview_jiemu.Nodes[Math.Min(iSel, this.treeview_jiemu.Nodes.Count - 1)];
+            }
         }
 
         /// <summary>

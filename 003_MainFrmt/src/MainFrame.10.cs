@@ -883,10 +883,7 @@ namespace MainFrmt
                 }
                 else
                 {
-                    // This takes the text between the last backslash and the last dot. If the path
-                    // has no dot after the last backslash, the length is negative, Substring
-                    // throws, and the catch below clears bAutoSave.
-                    strPath = NowParam.strProjFile.Substring(NowParam.strProjFile.LastIndexOf(@"\") + 1, NowParam.strProjFile.LastIndexOf(".") - NowParam.strProjFile.LastIndexOf(@"\") - 1);
+                    strPath = System.IO.Path.GetFileNameWithoutExtension(NowParam.strProjFile);
                     strPath = AppDomain.CurrentDomain.BaseDirectory + @"Log\" + strPath + ".dxf";
                 }
 

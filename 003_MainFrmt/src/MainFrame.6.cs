@@ -811,8 +811,8 @@ namespace MainFrmt
                     return;
                 }
                 this.panel1.Cursor = Cursors.Default;
-                tabpage_control.Parent = tabControl_mainlist;
                 tabPage_jiemu.Parent = null;
+                tabpage_control.Parent = tabControl_mainlist;
                 NowParam.bAniMaitonOrLine = false;
                 panel1.AutoScrollMinSize = new Size(0, 0);
                 ScalaDefault();
