@@ -380,6 +380,13 @@ namespace Tests
             Assert.Equal("2323123", Tags(f));
             Assert.Equal(4, Current(f));
             Assert.NotSame(Frames(f)[0], Frames(f)[5]);
+            // pasted at the end: the last frame becomes the current one, and 清除 clears it
+            Ui.Answer<FormPaste>(d => { Nud(d, "nud_start", 8); Nud(d, "nud_repeat", 1); Ok(d); });
+            App.Click(f, "tl_pase");
+            Assert.Equal("232312323", Tags(f));
+            Assert.Equal(8, Current(f));
+            App.Click(f, "tl_clear");
+            Assert.Equal(255, At(f, 8, 0, 0).R);
         });
 
         [Fact]

@@ -350,8 +350,8 @@ namespace Tests
         }
 
         // Programme 1: Rainbow (16 frames); programme 2: a background video (10 blue frames, 9 of
-        // them in its range). One MPEG4 .avi per programme at 12 fps, the canvas made even; the
-        // video shows through the lamp holes. Stop ends the first file early and writes no second.
+        // them in its range); programme 3: a still colour (1 frame). One MPEG4 .avi per programme
+        // at 12 fps, the canvas made even; the video shows through the lamp holes. Stop ends the first file early and writes no second.
         [Fact]
         public void AviExport_WritesOneMpeg4PerProgrammeAndStops()
         {
@@ -376,12 +376,15 @@ namespace Tests
                     App.Get<Button>(mf, "tb_tol").PerformClick();
                     Size src = App.Get<Bitmap>(mf, "bpAnimationSource").Size;
                     Assert.Equal(9, NowParam.dicAniationList[1].AnimationMain.listPlay.Count);
+                    App.Click(mf, "tb_AddJimu");
+                    tree.SelectedNode = tree.Nodes[2].Nodes[0];
+                    Colour(mf, Color.Red);
                     Ui.Messages.Clear();
                     ExportAvi(mf, dir, f => Ui.Messages.Count > 0);
                     Assert.Equal(new[] { "导出完成！" }, Ui.Messages);
 
-                    int[] frames = { NowParam.dicAniationList[0].AnimationMain.listPlay.Count, 9 };
-                    for (int p = 0; p < 2; p++)
+                    int[] frames = { NowParam.dicAniationList[0].AnimationMain.listPlay.Count, 9, 1 };
+                    for (int p = 0; p < 3; p++)
                     {
                         string file = Path.Combine(dir, "节目－" + (p + 1) + ".avi");
                         Assert.Equal("mpeg4,12/1", Probe(file));
@@ -398,6 +401,7 @@ namespace Tests
                                     Assert.True(c.B > 200 && c.R < 30 && c.G < 30, c.ToString());
                                     Assert.True(b.GetPixel(24, 24).GetBrightness() < 0.1, "mask between the lamps");
                                 }
+                                if (p == 2) Assert.True(b.GetPixel(43, 43).R > 200, "still red");
                             }
                         }
                     }

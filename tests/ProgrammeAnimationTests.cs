@@ -330,7 +330,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Text_StaticColouredScrollingAndFilled_DrawnOnLeds()
+        public void Text_StaticColouredVerticalScrollingAndFilled_DrawnOnLeds()
         {
             string tol = WriteTol(Tmp("red.tol"), 1, (f, r, c) => Color.Red);
             WithGrid(mf =>
@@ -354,6 +354,10 @@ namespace Tests
                 WaitTip(mf, "文字:1/1");
                 AssertLed(Color.Lime, mf, 1, 1); AssertLed(Color.Lime, mf, 2, 2);
                 AssertLed(Color.White, mf, 6, 6);
+                typeof(CheckBox).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(App.Get<CheckBox>(mf, "chk_fangxiang"), new object[] { EventArgs.Empty });   // 竖排显示
+                App.Click(mf, "txtPlay");
+                AssertLed(Color.Lime, mf, 1, 3);   // one character under the other: lit down the zone,
+                AssertLed(Color.White, mf, 3, 1);  // one character wide
 
                 Ui.AnswerFile(tol);
                 App.Click(mf, "bt_Browse");   // the text filled with an animation
@@ -433,7 +437,8 @@ namespace Tests
         }
 
         // A screen region recorded to video (ffmpeg through the AForge stand-ins) becomes the
-        // zone's file Proj\j0k0.swf, played through the Flash stand-in.
+        // zone's file Proj\j0k0.swf, played through the Flash stand-in. Recording starts at once,
+        // whatever size Mono gives the region after Load.
         [Fact]
         public void Record_ScreenRegionBecomesTheZonesSwf()
         {
@@ -447,7 +452,6 @@ namespace Tests
                 foreach (Form f in Application.OpenForms) if (f is FormLuzhi) rec = (FormLuzhi)f;
                 Assert.NotNull(rec);
                 Panel p2 = App.Get<SplitContainer>(rec, "splitContainer1").Panel2;
-                App.Call(rec, "FormLuzhi_ResizeEnd");   // a resize evens the region (Mono scales the form after Load)
                 App.Get<Button>(rec, "button1").PerformClick();
                 Ui.Wait(5000, () => rec.Text == "进度：4");
                 Assert.Equal("进度：4", rec.Text);
@@ -456,7 +460,7 @@ namespace Tests
                 Assert.True(rec.IsDisposed);
                 Assert.EndsWith("j0k0.swf", z.strFileName.Replace('\\', '/'));
                 SWFHeaderInfo h = new SWFHeaderInfo(file);
-                Assert.Equal(new SizeF(p2.Width, p2.Height), new SizeF(h.xMax, h.yMax));
+                Assert.Equal(new SizeF(p2.Width & ~1, p2.Height & ~1), new SizeF(h.xMax, h.yMax));   // even, as the video needs
                 Assert.True(h.FrameCount >= 4, "frames " + h.FrameCount);
                 Ui.Wait(3000, () => z.iEnd >= 0 && Tip(mf).Contains(":2/"));
                 Assert.Equal(h.FrameCount - 1, z.iEnd);

@@ -479,9 +479,9 @@ namespace AnimationSelf
                         listZhen.Insert(fPaste.istart - 1 + k * listCopy.Count + i, Clone<Zhen>(listCopy[i]));
                     }
                 }
-                // The current frame becomes the index just after the last pasted frame. In the
-                // example above that is index 10.
-                iCurrentZhen = fPaste.istart - 1 + fPaste.iRepeat * listCopy.Count;
+                // The current frame becomes the index just after the last pasted frame (index 10
+                // in the example above), or the last frame when the paste ends the animation.
+                iCurrentZhen = Math.Min(fPaste.istart - 1 + fPaste.iRepeat * listCopy.Count, listZhen.Count - 1);
                 DrawAnimation(iCurrentZhen);
             }
 

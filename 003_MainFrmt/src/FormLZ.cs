@@ -151,8 +151,8 @@ namespace MainFrmt {
             {
                 return;
             }
-            int iw = this.splitContainer1.Panel2.Width;//宽
-            int ih = this.splitContainer1.Panel2.Height;//高
+            int iw = this.splitContainer1.Panel2.Width / 2 * 2;//宽（取偶数）
+            int ih = this.splitContainer1.Panel2.Height / 2 * 2;//高（取偶数）
             if (videoWriter != null)
             {
                 videoWriter.Close();

@@ -639,9 +639,8 @@ namespace MainFrmt
                     else
                     {
 
-                        // Without a background, the frame count is iEnd minus iStart. That is one
-                        // fewer than the inclusive range, so frame iEnd is never written.
-                        iChaZhi = subMain.iEnd - subMain.iStart;
+                        // Without a background, the frames are the inclusive range iStart to iEnd.
+                        iChaZhi = subMain.iEnd - subMain.iStart + 1;
                         icurrent = 0;
                     }
                     videoWriter = new VideoFileWriter();
