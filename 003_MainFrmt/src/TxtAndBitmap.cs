@@ -23,12 +23,11 @@ namespace MainFrmt
         {
             Bitmap bp = CreateBitmap(strText, font, location, bShu);
             using (Graphics g = Graphics.FromImage(bp))
-            using (StringFormat sf = new StringFormat())
             using (SolidBrush brush = new SolidBrush(color))
             {
                 g.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
                 g.Clear(Color.Transparent);
-                g.DrawString(GetText(strText, bShu), font, brush, location.X, location.Y, sf);
+                g.DrawString(GetText(strText, bShu), font, brush, location.X, location.Y);
             }
             return bp;
         }
@@ -45,11 +44,10 @@ namespace MainFrmt
         {
             Bitmap bp = CreateBitmap(strText, font, location, bShu);
             using (Graphics g = Graphics.FromImage(bp))
-            using (StringFormat sf = new StringFormat())
             {
                 g.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
                 g.Clear(Color.White);
-                g.DrawString(GetText(strText, bShu), font, Brushes.Black, location.X, location.Y, sf);
+                g.DrawString(GetText(strText, bShu), font, Brushes.Black, location.X, location.Y);
             }
             // 白底黑字变为白色，黑色笔画处透明（字边缘的灰色按深浅半透明）
             Rectangle rt = new Rectangle(0, 0, bp.Width, bp.Height);
@@ -89,10 +87,9 @@ namespace MainFrmt
             SizeF sz;
             using (Bitmap b = new Bitmap(1, 1))
             using (Graphics g = Graphics.FromImage(b))
-            using (StringFormat sf = new StringFormat())
             {
                 g.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
-                sz = g.MeasureString(GetText(strText, bShu), font, new PointF(0, 0), sf);
+                sz = g.MeasureString(GetText(strText, bShu), font);
             }
             int w = (int)Math.Ceiling(sz.Width) + Math.Max(location.X, 0);
             int h = (int)Math.Ceiling(sz.Height) + Math.Max(location.Y, 0);
