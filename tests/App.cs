@@ -75,6 +75,25 @@ namespace Tests
             return m.Invoke(owner, args);
         }
 
+        // Chooses port `port` of controller `control` in the 控制器 tree.
+        public static void Select(MainFrame mf, int control, int port)
+        {
+            TreeView tree = Get<TreeView>(mf, "tree_control");
+            tree.SelectedNode = tree.Nodes[control - 1].Nodes[port - 1];
+        }
+
+        // Picks a controller model in FormControlSelect (light-box list when lightBox) and confirms.
+        public static void Model(string type, bool lightBox = false)
+        {
+            Ui.Answer<FormControlSelect>(f =>
+            {
+                Get<CheckBox>(f, "checkBox1").Checked = lightBox;
+                ListBox lb = Get<ListBox>(f, "listBox1");
+                lb.SelectedIndex = lb.Items.IndexOf(type);
+                Get<Button>(f, "btok").PerformClick();
+            });
+        }
+
         public static void Click(object owner, string itemName)
         {
             object item = Get<object>(owner, itemName);

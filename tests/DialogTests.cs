@@ -36,24 +36,6 @@ namespace Tests
             return App.Get<List<ClassLED>>(mf, "listBitMap");
         }
 
-        private static void Select(MainFrame mf, int control, int port)
-        {
-            TreeView tree = App.Get<TreeView>(mf, "tree_control");
-            tree.SelectedNode = tree.Nodes[control - 1].Nodes[port - 1];
-        }
-
-        // Picks a controller model in FormControlSelect (light-box list when lightBox) and confirms.
-        private static void Model(string type, bool lightBox = false)
-        {
-            Ui.Answer<FormControlSelect>(f =>
-            {
-                App.Get<CheckBox>(f, "checkBox1").Checked = lightBox;
-                ListBox lb = App.Get<ListBox>(f, "listBox1");
-                lb.SelectedIndex = lb.Items.IndexOf(type);
-                App.Get<Button>(f, "btok").PerformClick();
-            });
-        }
-
         // Runs body once the program's modal dialog T is up (so dialogs it opens get answered too),
         // then closes it if the body did not; an exception in the body is thrown here.
         private static void Inside<T>(Action<T> body, Action open) where T : Form
@@ -91,8 +73,8 @@ namespace Tests
                 {
                     List<ClassLED> leds = Grid(mf, 6, 2, 1);
                     Assert.Equal(6, NowParam.dicControlPortLine[1].dicPortLine.Count);
-                    Select(mf, 1, 1);
-                    Model("D4", true);
+                    App.Select(mf, 1, 1);
+                    App.Model("D4", true);
                     Ui.MessageResult = DialogResult.OK;
                     App.Click(mf, "modyecontrol");
                     LedLineInfo li = NowParam.dicControlPortLine[1];
@@ -106,7 +88,7 @@ namespace Tests
                     Assert.True(App.Get<ToolStripMenuItem>(mf, "menuitem_Set").Available);
 
                     Ui.Messages.Clear();
-                    Model("D4", true);
+                    App.Model("D4", true);
                     App.Click(mf, "addcontrol");
                     Assert.Equal(new[] { "D系列控制器为单机控制器，无法级联！" }, Ui.Messages);
                     Assert.Single(NowParam.dicControlPortLine);
@@ -126,10 +108,10 @@ namespace Tests
                 {
                     List<ClassLED> leds = Grid(mf, 2, 3, 1);
                     List<ClassLED> port2 = NowParam.dicControlPortLine[1].dicPortLine[2];
-                    Model("T16K");
+                    App.Model("T16K");
                     App.Click(mf, "addcontrol");
 
-                    Select(mf, 1, 2);
+                    App.Select(mf, 1, 2);
                     string current = null;
                     Ui.Answer<FormReName>(f =>
                     {
@@ -150,7 +132,7 @@ namespace Tests
                     Assert.Equal("C1-P2(0)", tree.Nodes[0].Nodes[1].Text);
 
                     // target already wired: refused inside the dialog, nothing moves
-                    Select(mf, 1, 1);
+                    App.Select(mf, 1, 1);
                     Inside<FormReName>(f =>
                     {
                         App.Get<ComboBox>(f, "comboBox1").SelectedIndex = 1;
@@ -158,7 +140,7 @@ namespace Tests
                         App.Get<Button>(f, "button1").PerformClick();
                     }, () => App.Click(mf, "tb_Rename"));
                     // empty channel: the dialog does not open
-                    Select(mf, 1, 2);
+                    App.Select(mf, 1, 2);
                     App.Click(mf, "tb_Rename");
                     Assert.Equal(new[] { "目标通道已连线，请先清空该通道！", "该通道未使用，不能做修改操作！" }, Ui.Messages);
                     Assert.Equal(3, NowParam.dicControlPortLine[1].dicPortLine[1].Count);
