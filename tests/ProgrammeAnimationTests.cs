@@ -135,6 +135,9 @@ namespace Tests
         {
             Ui.Answer<FormJingtai>(f => { f.statecolor = c; App.Get<Button>(f, "button1").PerformClick(); });
             App.Click(mf, "bt_Jintai");
+            TextBox box = App.Get<TextBox>(mf, "txtAniPath");
+            Assert.Equal(string.Format("RGB({0},{1},{2})", c.R, c.G, c.B), box.Text);
+            Assert.Equal(Color.FromArgb(255 - c.R, 255 - c.G, 255 - c.B).ToArgb(), box.ForeColor.ToArgb());
         }
 
         // Programme 0 with a blue still background, then a new zone of the given kind selected.

@@ -335,9 +335,8 @@ namespace MainFrmt
                         {
                             this.txtAniPath.Clear();
                             this.txtAniPath.BackColor = NowParam.dicAniationList[key].AnimationMain.BackColor;
-                            // The text shows each colour channel inverted (255 minus the value),
-                            // while the box background shows the colour itself.
-                            this.txtAniPath.Text = string.Format("RGB({0},{1},{2})", (255 - NowParam.dicAniationList[key].AnimationMain.BackColor.R), (255 - NowParam.dicAniationList[key].AnimationMain.BackColor.G), (255 - NowParam.dicAniationList[key].AnimationMain.BackColor.B));
+                            this.txtAniPath.ForeColor = Color.FromArgb(255 - NowParam.dicAniationList[key].AnimationMain.BackColor.R, 255 - NowParam.dicAniationList[key].AnimationMain.BackColor.G, 255 - NowParam.dicAniationList[key].AnimationMain.BackColor.B);
+                            this.txtAniPath.Text = string.Format("RGB({0},{1},{2})", NowParam.dicAniationList[key].AnimationMain.BackColor.R, NowParam.dicAniationList[key].AnimationMain.BackColor.G, NowParam.dicAniationList[key].AnimationMain.BackColor.B);
                         }
                         else
                         {
