@@ -290,6 +290,9 @@ namespace AnimationSelf.AnimationStyle
 
         private void button1_Click(object sender, EventArgs e)
         {
+            int iTmp;
+            if (int.TryParse(txt_chi.Text.Trim(), out iTmp))
+                iChi = iTmp;
             // Closes the modal dialog with Yes rather than OK, so callers must test for Yes.
             DialogResult = System.Windows.Forms.DialogResult.Yes;
         }
