@@ -201,7 +201,7 @@ namespace Tests
         // row) or * for the new colour, for patterns 0-4.
         [Theory]
         [InlineData("bt_Left", "bcde* ghij* lmno* qrst*|*ade* *fij* *kno* *pst*|bcde* *fghi lmno* *pqrs|bcdej ghino f*lmt kpqrs|fgher klijs pmnot qrst*")]
-        [InlineData("bt_Right", "*abcd *fghi *klmn *pqrs|b**cd g**hi l**mn q**rs|*abcd ghij* *klmn qrst*|fabcd k*ghi plmnj qrsto|rahij qfgno pklmt *pqrs")]
+        [InlineData("bt_Right", "*abcd *fghi *klmn *pqrs|b**cd g**hi l**mn q**rs|*abcd ghij* *klmn qrst*|fabcd klghi pmn*j qrsto|rahij qfgno pklmt *pqrs")]
         [InlineData("bt_Up", "fghij klmno pqrst *****|***** abcde pqrst *****|f*h*j kbmdo pgrit *l*n*|fgbcd kl*he pmnij qrsto|boje* ghcde lmnij qrsto")]
         [InlineData("bt_Down", "***** abcde fghij klmno|fghij ***** ***** klmno|*g*i* alcne fqhsj k*m*o|fabcd klghe pm*ij qrsno|*afkd abchi fglmn kpqrs")]
         public void Motion_EachPatternBuildsTheNextFrame(string button, string expected) => WithEditor(4, 5, f =>

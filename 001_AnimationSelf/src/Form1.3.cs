@@ -205,7 +205,20 @@ namespace AnimationSelf
                                 if (clrcArr[j, i].bSelect) c[clrcArr[j, i].x, clrcArr[j, i].y] = clrcArr[j, i - 1].cr;
                             }
                         }
-                        if (!ck_Err.Checked)
+                        if (iMid < 1)
+                        {
+                            // A single column has no side columns, so it takes the centre colour
+                            // directly, or keeps its colour when copying from neighbours.
+                            if (!ck_Err.Checked)
+                            {
+                                for (int i = 0; i < row; i++)
+                                {
+                                    clrcArr[i, 0].cr = CurrentColor;
+                                    if (clrcArr[i, 0].bSelect) c[clrcArr[i, 0].x, clrcArr[i, 0].y] = CurrentColor;
+                                }
+                            }
+                        }
+                        else if (!ck_Err.Checked)
                         {
                             for (int i = 0; i < row; i++)
                             {
@@ -335,7 +348,7 @@ namespace AnimationSelf
 
                             // This check stops the walk when the rings have closed in. Each break
                             // records the last cell reached on the path.
-                            if (top + 1 <= bottom - 1)
+                            if (top + 1 <= bottom)
                                 c[top, left] = f[top + 1, left];
                             else
                             {
@@ -412,7 +425,7 @@ namespace AnimationSelf
                                 clrcArr[top, i + 1].cr = clrcArr[top, i].cr;
                                 if (clrcArr[top, i + 1].bSelect) c[clrcArr[top, i + 1].x, clrcArr[top, i + 1].y] = clrcArr[top, i].cr;
                             }
-                            if (top + 1 <= bottom - 1)
+                            if (top + 1 <= bottom)
                             {
                                 clrcArr[top, left].cr = clrcArr[top + 1, left].cr;
                                 if (clrcArr[top, left].bSelect) c[clrcArr[top, left].x, clrcArr[top, left].y] = clrcArr[top + 1, left].cr;
