@@ -233,6 +233,20 @@ namespace Tests
             Assert.Equal(new[] { 2, 1 }, new[] { Frames(f).Count, Current(f) });
             Assert.Equal(before, At(f, 1, 0, 0));
             Assert.Equal(button == "bt_Left" || button == "bt_Right" ? 1 : 3, Enumerable.Range(1, 3).Count(c => At(f, 1, 1, c) == Red));
+            // the marked row in pattern 2 with 重复 checked, and a marked column one cell wide in
+            // pattern 1, move inside their block too
+            App.Get<CheckBox>(f, "ck_Err").Checked = true;
+            App.Set(f, "iCurrentZhen", 0);
+            App.Get<ComboBox>(f, "cmb_Action").SelectedIndex = 2;
+            App.Click(f, button);
+            Assert.Equal(before, At(f, 1, 0, 0));
+            App.Get<CheckBox>(f, "ck_Err").Checked = false;
+            App.Click(f, "tl_cancel");
+            Select(f, 1, 1, 2, 1);
+            App.Set(f, "iCurrentZhen", 0);
+            App.Get<ComboBox>(f, "cmb_Action").SelectedIndex = 1;
+            App.Click(f, button);
+            Assert.Equal(before, At(f, 1, 0, 0));
         });
 
         [Fact]

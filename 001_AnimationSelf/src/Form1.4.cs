@@ -351,7 +351,7 @@ namespace AnimationSelf
                                             c[clrcArr[iRow - 1, i].x, clrcArr[iRow - 1, i].y] = CurrentColor;
                                         }
                                     }
-                                    else
+                                    else if (iRow > 1)
                                     {
                                         clrcArr[iRow - 1, i].cr = clrcArr[iRow - 2, i].cr;
                                         if (clrcArr[iRow - 1, i].bSelect == true)
@@ -381,7 +381,7 @@ namespace AnimationSelf
                                             c[clrcArr[0, i].x, clrcArr[0, i].y] = CurrentColor;
                                         }
                                     }
-                                    else
+                                    else if (iRow > 1)
                                     {
                                         clrcArr[0, i].cr = clrcArr[1, i].cr;
                                         if (clrcArr[0, i].bSelect == true)
@@ -712,10 +712,10 @@ namespace AnimationSelf
                                 listCur.Add(point);
                             }
 
-                            // Here clrcArr is changed in place while the diagonals are walked in
-                            // order. Diagonal i - 1 has already been given its new colours when
+                            // Here clrcArr is changed in place while the diagonals are walked from
+                            // the last one back. Diagonal i - 1 still holds its old colours when
                             // diagonal i reads from it.
-                            for (int i = 1; i < listCur.Count; i++)
+                            for (int i = listCur.Count - 1; i >= 1; i--)
                             {
                                 for (int k = 0; k < listCur[i].Count; k++)
                                 {
