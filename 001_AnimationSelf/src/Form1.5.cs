@@ -325,7 +325,7 @@ namespace AnimationSelf
                                     if (clrcArr[row - 1, i].bSelect)
                                         c[clrcArr[row - 1, i].x, clrcArr[row - 1, i].y] = CurrentColor;
                                 }
-                                else
+                                else if (row > 1)
                                 {
                                     clrcArr[row - 1, i].cr = clrcArr[row - 2, i].cr;
                                     if (clrcArr[row - 1, i].bSelect)
@@ -346,7 +346,7 @@ namespace AnimationSelf
                                     if (clrcArr[0, i].bSelect)
                                         c[clrcArr[0, i].x, clrcArr[0, i].y] = CurrentColor;
                                 }
-                                else
+                                else if (row > 1)
                                 {
                                     clrcArr[0, i].cr = clrcArr[1, i].cr;
                                     if (clrcArr[0, i].bSelect)
@@ -632,10 +632,10 @@ namespace AnimationSelf
                             }
                             listList.Add(tempList);
                         }
-                        // Here the update is in place on clrcArr and N counts upward. Each
-                        // diagonal therefore reads N-1 after it has already been updated this
-                        // step, so a value may travel further than one diagonal per click.
-                        for (Int32 N = 1; N < listList.Count; ++N)
+                        // Here the update is in place on clrcArr and N counts downward. Each
+                        // diagonal therefore reads N-1 before it is updated this step, so a
+                        // value moves exactly one diagonal per click.
+                        for (Int32 N = listList.Count - 1; N >= 1; --N)
                         {
                             for (Int32 Col = 0; Col < listList[N].Count; ++Col)
                             {
@@ -793,7 +793,7 @@ namespace AnimationSelf
                 {
                     MessageBox.Show("保存失败！");
                     // The file handle is closed on both the failure and success paths. An
-                    // exception skips the close, since the catch block is empty.
+                    // exception skips the close.
                     saveJsdFile.udiskFile.Close();
                     return;
                 }
@@ -802,7 +802,7 @@ namespace AnimationSelf
                 // Setting DialogResult closes a modal form, and the caller can then read iSpeed.
                 DialogResult = DialogResult.OK;
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { MessageBox.Show("保存失败！" + ex.Message); }
         }
 
 
