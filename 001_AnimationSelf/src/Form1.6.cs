@@ -591,6 +591,11 @@ namespace AnimationSelf
             {
                 return;
             }
+            int iInput;
+            if (!int.TryParse(txt_Current.Text, out iInput))
+            {
+                return;
+            }
             // Numbers above the frame count are clamped to the last frame. Setting Text raises
             // this event again with the clamped value.
             if (int.Parse(txt_Current.Text) > listZhen.Count)
