@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Drawing;
+using System.Globalization;
 namespace AnimationSelf
 {
     /// <summary>
@@ -106,7 +107,7 @@ namespace AnimationSelf
             {
                 // Field order here must match the indexes Open reads: row, col, width, height,
                 // count, speed.
-                strData = string.Format("{0},{1},{2},{3},{4},{5}", row, col, fwidth, fheight, iCount, iSpeed);
+                strData = string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5}", row, col, fwidth, fheight, iCount, iSpeed);
                 bData = Encoding.ASCII.GetBytes(strData);
                 udiskFile.Seek(0, SeekOrigin.Begin);
                 iDataLeng = bData.Length;
@@ -183,8 +184,8 @@ namespace AnimationSelf
                 iCount = Convert.ToInt32(split[4]);
                 col = Convert.ToInt32(split[1]);
                 row = Convert.ToInt32(split[0]);
-                fwidth = Convert.ToSingle(split[2]);
-                fheight = Convert.ToSingle(split[3]);
+                fwidth = Convert.ToSingle(split[2], CultureInfo.InvariantCulture);
+                fheight = Convert.ToSingle(split[3], CultureInfo.InvariantCulture);
                 iSpeed = Convert.ToInt32(split[5]);
                 if (row < 0 || col < 0 || iCount < 0)
                     throw new InvalidDataException();
