@@ -12,11 +12,10 @@ namespace Tests
     {
         // A UDP peer on this machine stands for the controller: it answers each frame with a reply
         // whose status byte (index 15) is the given mark.
-        private static MessageInfo SendAndReceive(byte replyMark, out byte[] received)
+        private static MessageInfo SendAndReceive(byte replyMark, out byte[] received, Connet_net net)
         {
             using (UdpClient controller = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
             {
-                Connet_net net = new Connet_net();
                 Assert.True(net.Init(null));
                 MessageInfo reply = null;
                 ManualResetEvent got = new ManualResetEvent(false);
@@ -52,7 +51,7 @@ namespace Tests
         public void SendMessage_FramesTheMessageAndRaisesTheControllersReply()
         {
             byte[] sent;
-            MessageInfo reply = SendAndReceive(0x94, out sent);
+            MessageInfo reply = SendAndReceive(0x94, out sent, new Connet_net());
             // 7C 3C FF, checksum, header, command, type, mark, address, length, data
             Assert.Equal(new byte[] { 0x7C, 0x3C, 0xFF }, new[] { sent[0], sent[1], sent[2] });
             Assert.Equal(22 + 3, sent.Length);
@@ -72,7 +71,11 @@ namespace Tests
         public void ErrorReply_IsReportedWithItsStatus()
         {
             byte[] sent;
-            MessageInfo reply = SendAndReceive(0xD4, out sent);
+            // on a connection that was closed and opened again
+            Connet_net net = new Connet_net();
+            Assert.True(net.Init(null));
+            net.CloseEquipmentConnect();
+            MessageInfo reply = SendAndReceive(0xD4, out sent, net);
             Assert.Equal(0xD4, reply.Mark);
             Assert.Equal("错误应答", reply.Error);
         }

@@ -103,6 +103,7 @@ namespace Connet
                 UDP = new SocketPortParameterTCP();
                 // The socket is not bound here, so ReceiveFrom only sees replies once a SendTo has
                 // bound it to a local port.
+                bThreadRev = true;
                 UDP.TCPSeverReceiveThread = new Thread(DataReceived);
                 UDP.TCPSeverReceiveThread.Start();
             }
