@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -123,8 +124,8 @@ namespace MainFrmt.Animation
         public Color[] GetBitMap(int iIndex,int wid)
         {
             byte[] bpTmp = new byte[iBitmapLenght];
-            // Frames are read here from byte 14, not 512 as in the other frame readers.
-            int iOffset = 14 + iIndex * iBitmapLenght;
+            // Frames are read starting at byte 512, as in the other frame readers.
+            int iOffset = 512 + iIndex * iBitmapLenght;
 
             fs.Seek(iOffset, SeekOrigin.Begin);
             fs.Read(bpTmp, 0, iBitmapLenght);
@@ -192,8 +193,8 @@ namespace MainFrmt.Animation
                     iFrameCount = Convert.ToInt32(strHeadInfos[4]);
                     iWidCount = Convert.ToInt32(strHeadInfos[1]);
                     iHeiCount = Convert.ToInt32(strHeadInfos[0]);
-                    fWidXS = Convert.ToSingle(strHeadInfos[2]);
-                    fHeiXS = Convert.ToSingle(strHeadInfos[3]);
+                    fWidXS = Convert.ToSingle(strHeadInfos[2], CultureInfo.InvariantCulture);
+                    fHeiXS = Convert.ToSingle(strHeadInfos[3], CultureInfo.InvariantCulture);
                     iSpeed = Convert.ToInt32(strHeadInfos[5]);
                     // The product is taken as long so a large width times height cannot overflow
                     // before being compared with the file length.
@@ -240,7 +241,9 @@ namespace MainFrmt.Animation
             fs.Seek(iOffset, SeekOrigin.Begin);
             fs.Read(bpTmp, 0, iBitmapLenght);
             Bitmap baseBitmap = GetBitMapPtr(bpTmp);
-            return  KiResizeImage(baseBitmap,newW,newH);
+            Bitmap resized = KiResizeImage(baseBitmap,newW,newH);
+            baseBitmap.Dispose();
+            return  resized;
         }
 
         public void CloseStream()
