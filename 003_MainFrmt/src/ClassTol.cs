@@ -299,19 +299,26 @@ namespace MainFrmt
             fs.Seek(iInt, SeekOrigin.Begin);
             fs.Read(bpTmp, 0, iBitmapLenght);
             Bitmap bmpTmp = GetBitMapPtr(bpTmp);
+            Bitmap bmpSrc = bmpTmp;
             // One axis is stretched by the spacing ratio so cells keep their aspect, and the
             // result is then scaled to the requested size.
             if (this.iWidXS > this.iHeiXS)
             {
                 fScala = this.iWidXS / this.iHeiXS;
-                bmpTmp = KiResizeImage(bmpTmp, Convert.ToInt32(bmpTmp.Width * fScala), bmpTmp.Height);
+                bmpTmp = KiResizeImage(bmpSrc, Convert.ToInt32(bmpSrc.Width * fScala), bmpSrc.Height);
             }
             else
             {
                 fScala = this.iHeiXS / this.iWidXS;
-                bmpTmp = KiResizeImage(bmpTmp, bmpTmp.Width, Convert.ToInt32(bmpTmp.Height * fScala));
+                bmpTmp = KiResizeImage(bmpSrc, bmpSrc.Width, Convert.ToInt32(bmpSrc.Height * fScala));
             }
-            return KiResizeImage(bmpTmp, newW, newH);
+            bmpSrc.Dispose();
+            Bitmap bmpOut = KiResizeImage(bmpTmp, newW, newH);
+            if (bmpTmp != null)
+            {
+                bmpTmp.Dispose();
+            }
+            return bmpOut;
         }
         /// <summary>
         /// 关闭流
