@@ -255,7 +255,22 @@ namespace Tests
                     Grid(mf, 0, 4, false, null, true);
                     Assert.Equal("请选择正确的参数！", Ui.Messages.Last());
                     Assert.Empty(Leds(mf));
-                    Grid(mf, 2, 2, false);
+                    // one row that fits a channel is taken with automatic wiring
+                    DialogResult taken = DialogResult.None;
+                    Ui.Answer<FormDianZhen>(f => f.BeginInvoke((MethodInvoker)(() =>
+                    {
+                        App.Get<ComboBox>(f, "cbHang").Text = "1";
+                        App.Get<ComboBox>(f, "cbLie").Text = "4";
+                        App.Get<TextBox>(f, "txtHJJ").Text = "20";
+                        App.Get<TextBox>(f, "txLJJ").Text = "30";
+                        App.Get<CheckBox>(f, "ckAuto").Checked = true;
+                        App.Click(f, "btOK");
+                        taken = f.DialogResult;
+                        if (taken == DialogResult.None) f.DialogResult = DialogResult.Cancel;
+                    })));
+                    Load(mf, () => App.Click(mf, "tb_DZ"));
+                    Assert.Equal(DialogResult.OK, taken);
+                    Assert.Equal("0,0 1,0 2,0 3,0", Chain(1, 1));
                     Ui.Messages.Clear();
                     Grid(mf, 3, 3, false, null, true);
                     Assert.Equal("当前项目已载入DXF文件，请重新“新建项目”再进行操作", Ui.Messages.Single());

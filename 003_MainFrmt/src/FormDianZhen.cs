@@ -172,6 +172,15 @@ namespace MainFrmt
 
         private void btOK_Click(object sender, EventArgs e)
         {
+            if (ckAuto.Checked)
+            {
+                int sel = listBox1.SelectedIndex;
+                UpdateList();
+                if (sel >= 0 && sel < listBox1.Items.Count)
+                {
+                    listBox1.SelectedIndex = sel;
+                }
+            }
             if (ckAuto.Checked && listBox1.Items.Count == 0)
             {
                 MessageBox.Show(this, "行数或列数超过通道能带的最大容量，请输入正确的参数！");
@@ -251,7 +260,7 @@ namespace MainFrmt
             }
 
             // The list only has items after UpdateList has run, which is tied to automatic wiring.
-            if (listBox1.Items.Count > 0)
+            if (ckAuto.Checked && listBox1.Items.Count > 0)
             {
                 // 排布方向,默认是横向优先的 如果开启了自动布线 就应该会出现每个控制器负载的列表信息
                 if (iFX)
@@ -358,9 +367,12 @@ namespace MainFrmt
             // 每次点击重新更新
             listBox1.Items.Clear();
 
-            // Both must be whole numbers, because int.Parse throws on anything else.
-            row = int.Parse(this.cbHang.Text);
-            col = int.Parse(this.cbLie.Text);
+            // Both must be whole numbers of at least 1, otherwise the list stays empty.
+            if (!int.TryParse(this.cbHang.Text, out row) || !int.TryParse(this.cbLie.Text, out col) || row < 1 || col < 1)
+            {
+                listBox1.EndUpdate();
+                return;
+            }
             int portcount = _litmp.iPortLedNum;
 
             // In 1-to-3 export mode each channel holds three times the port's LED count, e.g. 170
@@ -371,17 +383,17 @@ namespace MainFrmt
             }
 
             int max = 0;
-            // For a single row or column, max is set only when the line is longer than one channel
+            // For a single row or column, max is the line length capped at what one channel
             // holds.
             if (row == 1 || col == 1)
             {
-                if (row == 1 && portcount < col)
+                if (row == 1)
                 {
-                    max = portcount;
+                    max = Math.Min(portcount, col);
                 }
-                if (col == 1 && portcount < row)
+                if (col == 1)
                 {
-                    max = portcount;
+                    max = Math.Min(portcount, row);
                 }
             }
             else
