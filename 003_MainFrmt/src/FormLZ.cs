@@ -159,8 +159,8 @@ namespace MainFrmt {
                 videoWriter.Dispose();
             }
             
-            // The same number is used as the writer's frame rate and as the capture interval in
-            // ms. Non-numeric input falls back to 40.
+            // The number is the capture interval in ms; the writer's frame rate is derived from it.
+            // Non-numeric input falls back to 40.
             if (!int.TryParse(this.textBox1.Text.Trim(), out iInter))
             {
                 iInter = 40;
@@ -170,7 +170,7 @@ namespace MainFrmt {
             {
             
                  videoWriter = new VideoFileWriter();
-                 videoWriter.Open(videoFileName, iw, ih, iInter, AForge.Video.FFMPEG.VideoCodec.FLV1);
+                 videoWriter.Open(videoFileName, iw, ih, Math.Max(1, 1000 / Math.Max(1, iInter)), AForge.Video.FFMPEG.VideoCodec.FLV1);
                  // Cleared only after Open succeeds, so a failed Open leaves the form idle.
                  stopREC = false;
             }
