@@ -527,6 +527,7 @@ namespace MainFrmt
         private void button2_Click(object sender, EventArgs e)
         {
             listled.Clear();
+            currentled = null;
             // With the frame cleared, the next click rebuilds it from the ratio boxes.
             rtCurrent = Rectangle.Empty;
             this.drawList();
