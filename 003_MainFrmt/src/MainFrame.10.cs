@@ -202,6 +202,7 @@ namespace MainFrmt
                     {
                         SingleCheck(null);
                         iAutoState = 1;
+                        iAutoStateCurrent = iAutoState;
                         ua.setValueRadio(1);
                     }
                 }
