@@ -408,6 +408,16 @@ namespace Tests
                     Assert.False(Leds(mf)[0].bHead);
                     Assert.Empty(Texts(mf));
                     Assert.Empty(File.ReadAllLines(App.Dir + "Log/Operate.data"));
+
+                    // deleting a wired LED takes it out of its port and joins its neighbours
+                    Click(mf, 5, 5);
+                    Click(mf, 5, 25);
+                    Click(mf, 35, 25);
+                    App.Click(mf, "tool_select");
+                    Click(mf, 5, 25);
+                    Key(mf, Keys.Delete);
+                    Assert.Equal("0,0 1,1", Chain(1, 1));
+                    Assert.Empty(File.ReadAllLines(App.Dir + "Log/Operate.data"));
                 }
             });
         }

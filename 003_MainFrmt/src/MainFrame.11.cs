@@ -544,12 +544,36 @@ namespace MainFrmt
         {
             if (listSelectBitMap.Count > 0)
             {
-                // Deleting removes the selected LEDs from the layout list only. Their chain links
-                // and port lists are not touched here.
+                // Deleting removes the selected LEDs from the layout list, their port lists and
+                // their chain links, renumbers iSunXu to the list index, and clears the undo log
+                // because its indexes no longer match.
                 foreach (ClassLED c in listSelectBitMap)
                 {
+                    if (NowParam.dicControlPortLine.ContainsKey(c.iControlID) && NowParam.dicControlPortLine[c.iControlID].dicPortLine.ContainsKey(c.iPortNo))
+                    {
+                        NowParam.dicControlPortLine[c.iControlID].dicPortLine[c.iPortNo].Remove(c);
+                    }
+                    if (c.previous != null)
+                    {
+                        c.previous.next = c.next;
+                    }
+                    if (c.next != null)
+                    {
+                        c.next.previous = c.previous;
+                        if (c.bHead)
+                        {
+                            c.next.bHead = true;
+                        }
+                    }
+                    c.previous = null;
+                    c.next = null;
                     listBitMap.Remove(c);
                 }
+                for (int i = 0; i < listBitMap.Count; i++)
+                {
+                    listBitMap[i].iSunXu = i;
+                }
+                FO.CtreateFile(AppDomain.CurrentDomain.BaseDirectory + "\\Log\\Operate.data");
                 listSelectBitMap.Clear();
                 UpdateDrawBitMap();
             }
