@@ -166,12 +166,8 @@ namespace MainFrmt
                                     }
                                     else
                                     {
-                                        // The image is decoded from a stream that is closed right
-                                        // after. The bitmap keeps using the closed stream, so
-                                        // drawing from it later can fail.
-                                        FileStream strm = new FileStream(NowParam.dicAniationList[ijm].AnimationMain.strBackFileName, FileMode.Open, FileAccess.Read);
-                                        Image btp = Bitmap.FromStream(strm);
-                                        strm.Close();
+                                        // The image is copied out of its file, so it needs no open stream.
+                                        Image btp = NowParam.getBitmpa(NowParam.dicAniationList[ijm].AnimationMain.strBackFileName);
                                         setView(new RectangleF(0, 0, this.bpAnimation.Width, this.bpAnimation.Height), (Bitmap)btp, new Point(0, 0), false);
                                     }
                                     if (NowParam.dicAniationList[ijm].AnimationMain.strBackFileName.Length < 1)
@@ -437,9 +433,7 @@ namespace MainFrmt
                     }
                     else
                     {
-                        FileStream strm = new FileStream(NowParam.dicAniationList[ijm].AnimationMain.strBackFileName, FileMode.Open, FileAccess.Read);
-                        Image btp = Bitmap.FromStream(strm);
-                        strm.Close();
+                        Image btp = NowParam.getBitmpa(NowParam.dicAniationList[ijm].AnimationMain.strBackFileName);
                         setView(new RectangleF(0, 0, this.bpAnimation.Width, this.bpAnimation.Height), (Bitmap)btp, new Point(0, 0), false);
                     }
 
