@@ -323,9 +323,7 @@ namespace MainFrmt
                         }
                         else
                         {
-                            FileStream fileStream = new FileStream(jingtai.strfilepath, FileMode.Open, FileAccess.Read);
-                            Image image = Image.FromStream(fileStream);
-                            fileStream.Close();
+                            Image image = NowParam.getBitmpa(jingtai.strfilepath);
                             NowParam.dicAniationList[key].AnimationMain.strBackFileName = jingtai.strfilepath;
                             NowParam.dicAniationList[key].AnimationMain.BackColor = Color.Black;
                             this.setView(new Rectangle(0, 0, this.bpAnimation.Width, this.bpAnimation.Height),
@@ -376,7 +374,7 @@ namespace MainFrmt
                         int count = Common.NowParam.dicAniationList[key].DicAniList.Count;
                         // The check is made before the limit is passed, so a programme can hold up
                         // to 7 sub-areas.
-                        if (count > 6)
+                        if (count > 6 && !Common.NowParam.dicAniationList[key].DicAniList.ContainsKey(num2))
                         {
                             if (Common.NowParam.rm != null)
                             {
@@ -435,9 +433,7 @@ namespace MainFrmt
                         }
                         else
                         {
-                            FileStream fileStream = new FileStream(jingtai.strfilepath, FileMode.Open, FileAccess.Read);
-                            Image image = Image.FromStream(fileStream);
-                            fileStream.Close();
+                            Image image = NowParam.getBitmpa(jingtai.strfilepath);
                             Common.NowParam.dicAniationList[key].DicAniList[num2].strFileName = jingtai.strfilepath;
                             Common.NowParam.dicAniationList[key].DicAniList[num2].BackColor = Color.Empty;
                             setView(rtContentAnimation, (Bitmap)image, Common.NowParam.dicAniationList[key].DicAniList[num2].ptLocation, false);
