@@ -23,6 +23,10 @@ namespace MainFrmt
             string jiemuno = treeview_jiemu.SelectedNode.Tag.ToString();
             string[] jiemunos = jiemuno.Split('|');
             int jiemu = 0;
+            if (jiemunos[0] == "Z")
+            {
+                return;
+            }
             if (jiemunos[0] == "J")
             {
                 jiemu = int.Parse(jiemunos[1].Trim());
@@ -131,6 +135,7 @@ namespace MainFrmt
                 {
                     jiemu = int.Parse(jiemunos[1].Trim());
                     aniindex = -1;
+                    return;
                 }
                 else
                 {
@@ -189,6 +194,7 @@ namespace MainFrmt
             {
                 jiemu = int.Parse(jiemunos[1].Trim());
                 aniindex = -1;
+                return;
             }
             else
             {
@@ -260,6 +266,7 @@ namespace MainFrmt
             {
                 jiemu = int.Parse(jiemunos[1].Trim());
                 aniindex = -1;
+                return;
             }
             else
             {
@@ -333,6 +340,7 @@ namespace MainFrmt
             {
                 jiemu = int.Parse(jiemunos[1].Trim());
                 aniindex = -1;
+                return;
             }
             else
             {
@@ -390,6 +398,10 @@ namespace MainFrmt
             string jiemuno = treeview_jiemu.SelectedNode.Tag.ToString();
             string[] jiemunos = jiemuno.Split('|');
             int jiemu = 0, aniindex = 0;
+            if (jiemunos[0] == "Z" || jiemunos[0] == "J")
+            {
+                return;
+            }
             jiemu = int.Parse(jiemunos[0].Trim());
             aniindex = int.Parse(jiemunos[1].Trim());
             // An empty zone rectangle is refused with a message before any preview is drawn.
