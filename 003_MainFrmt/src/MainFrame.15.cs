@@ -285,14 +285,14 @@ namespace MainFrmt
                 }
 
                 // Tree node tags are split on '|'. A "J" tag holds the program index in its second
-                // field, and any other tag holds it in its first. A "Z" tag ends the whole export
-                // at that node, leaving later programs' bExport flags as they were.
+                // field, and any other tag holds it in its first. A "Z" tag is skipped and holds
+                // no program index.
                 for (int i = 0; i < this.treeview_jiemu.Nodes.Count; i++)
                 {
                     string[] strNameP = this.treeview_jiemu.Nodes[i].Tag.ToString().Split(new char[] { '|' });
                     if (strNameP[0] == "Z")
                     {
-                        return;
+                        continue;
                     }
                     int idd = 0;
                     if (strNameP[0] == "J")
@@ -609,9 +609,10 @@ namespace MainFrmt
             {
                 MessageBox.Show(this, "Ｕ盘文件导出失败！");
             }
-            // bStopState set to true keeps a late completion event from also showing the success
-            // message.
+            // bEndExport set to true keeps a late completion event from also showing the success
+            // message; closing fe sets bStopState back to false.
             Common.NowParam.bStopState = true;
+            Common.NowParam.bEndExport = true;
             this.EndExportEndEvent();
 
             // Every exporter is ended after one failure, not only the one that reported it.
