@@ -483,6 +483,27 @@ namespace Tests
             foreach (string f in new[] { proj, other, png }) File.Delete(f);
         }
 
+        // Closing asks whether to save; Yes on a project never saved asks for a file, and
+        // cancelling that keeps the window open.
+        [Fact]
+        public void Closing_SaveWithTheFileDialogCancelled_KeepsTheWindowOpen()
+        {
+            Ui.Run(() =>
+            {
+                using (MainFrame mf = App.Start())
+                {
+                    Grid(mf, 2, 3, false);
+                    NowParam.strProjFile = "";
+                    Ui.Messages.Clear();
+                    Ui.Answer<Form>(f => f.DialogResult = DialogResult.Cancel);
+                    FormClosingEventArgs e = new FormClosingEventArgs(CloseReason.UserClosing, false);
+                    App.Call(mf, "MainFrame_FormClosing", mf, e);
+                    Assert.True(e.Cancel);
+                    Assert.StartsWith("软件关闭前是否对当前工程进行保存操作", Ui.Messages.Single());
+                }
+            });
+        }
+
         [Fact]
         public void Project_UnreadableFile_IsRefused()
         {

@@ -46,8 +46,7 @@ namespace MainFrmt
                 if (dr == DialogResult.Yes)
                 {
                     // A project that has never been saved has an empty path, so a file is asked
-                    // for first; cancelling that dialog returns without setting e.Cancel, so the
-                    // form still closes and nothing is saved.
+                    // for first; cancelling that dialog sets e.Cancel, so the form stays open.
                     if (NowParam.strProjFile.Length < 1)
                     {
                         SaveFileDialog dlg = new SaveFileDialog();
@@ -64,6 +63,7 @@ namespace MainFrmt
                         }
                         if (DialogResult.OK != dlg.ShowDialog())
                         {
+                            e.Cancel = true;//阻止窗体关闭程序 
                             return;
                         }
                         NowParam.strProjFile = dlg.FileName;
@@ -439,6 +439,9 @@ namespace MainFrmt
                     }
                     // On failure the main project path is cleared, not the Save As path.
                     NowParam.strProjFile = "";
+                    bThread = false;
+                    MethodInvoker formsortCloseErr = new MethodInvoker(formsortSaveClose);
+                    this.BeginInvoke(formsortCloseErr);
                 }
                 else
                 {
