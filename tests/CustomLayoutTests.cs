@@ -157,7 +157,8 @@ namespace Tests
 
         // The only controller is not deleted; a cell is taken once; a double-click removes an LED
         // and joins its neighbours; a port takes no more than its LedSum (D4: 512) and a module on
-        // a full port is refused. Cancel keeps the layout; OK with nothing drawn clears it.
+        // a full port is refused. Cancel keeps the layout; LEDs on a second controller alone are
+        // laid out; OK with nothing drawn clears it.
         [Fact]
         public void CustomLayout_EditorRules_CancelKeeps_EmptyOkClears()
         {
@@ -199,6 +200,13 @@ namespace Tests
                         Check();
                         Assert.Same(layout, NowParam.dicControlPortLine);
                         Assert.Equal(514, leds.Count);
+
+                        // LEDs on the second controller alone are taken
+                        Then<FormDrawMZ>(f => { AddD4AndSelectItsPort1(f); Cell(f, "panel1_MouseDown", 0, 0); App.Click(f, "tl_OK"); });
+                        App.Click(mf, "tb_myDing");
+                        Check();
+                        Assert.Equal("5,5", Pos(NowParam.dicControlPortLine[2].dicPortLine[1]));
+                        Assert.Single(leds);
 
                         Then<FormDrawMZ>(f => App.Click(f, "tl_OK"));
                         App.Click(mf, "tb_myDing");

@@ -203,12 +203,11 @@ namespace MainFrmt
                             listBitMap.Add(led);
                         }
                     }
-                    // This check runs inside the controller loop, after the first controller's
-                    // LEDs are added. If that controller has none, the handler returns with all
-                    // lists and parameters already cleared.
+                    // This check runs inside the controller loop, after each controller's LEDs
+                    // are added. Until some controller has LEDs, the bounds are not computed.
                     if (listBitMap.Count < 1)
                     {
-                        return;
+                        continue;
                     }
                     // The bounds are recomputed after every controller. Because the min/max values
                     // carry over, the last pass holds the bounds of all LEDs. The min/max values
@@ -224,6 +223,10 @@ namespace MainFrmt
                     Common.NowParam.fMinAnimationY = Common.NowParam.fMinY;
                     Common.NowParam.iWidth = (float)Math.Ceiling(fmaxX - fminX);
                     Common.NowParam.iHeight = (float)Math.Ceiling(fmaxY - fminY);
+                }
+                if (listBitMap.Count < 1)
+                {
+                    return;
                 }
 
                 foreach (int contoID in Common.NowParam.dicControlPortLine.Keys)
@@ -319,6 +322,8 @@ namespace MainFrmt
                 {
                     double dWidth = p.bpDraw.Width;
                     double dHeight = p.bpDraw.Height;
+                    iwidBack = p.bpDraw.Width;
+                    iheiBack = p.bpDraw.Height;
                     // If both sides exceed 400, the image is fitted inside 400x400: both inner
                     // branches take the smaller ratio. For example, 1200x900 gives min(0.333,
                     // 0.444) = 0.333, so the image becomes 400x300.
@@ -637,9 +642,9 @@ namespace MainFrmt
                         }
                     }
                     // Above 1500 on either axis, the factor is replaced so that the first LED's
-                    // current radius scales to 0.5. For example, Ani_Radiu 4 gives a factor of
+                    // radius scales to 0.5. For example, Radiu 4 gives a factor of
                     // 0.125. This needs listBitMap to hold at least one LED.
-                    if (x > 1500 || y > 1500) { Common.NowParam.fAnimatiRadiu = 0.5f / listBitMap[0].Ani_Radiu; }
+                    if (x > 1500 || y > 1500) { Common.NowParam.fAnimatiRadiu = 0.5f / listBitMap[0].Radiu; }
                 }
                 else if (x > 800 || y > 800)
                 {
@@ -681,14 +686,13 @@ namespace MainFrmt
                 float fmaxAniY = float.MinValue;
                 float fminAniY = float.MaxValue;
 
-                // This scales AniPoint and Ani_Radiu in place. The stored values become the
-                // product of every factor applied since they were set from the LED centres,
-                // including the one from the click handler.
+                // This sets AniPoint and Ani_Radiu from the LED centres and radii, scaled by the
+                // factor chosen above.
                 for (int i = 0; i < listBitMap.Count; i++)
                 {
-                    listBitMap[i].AniPointX = Convert.ToSingle(listBitMap[i].AniPointX * Common.NowParam.fAnimatiRadiu);
-                    listBitMap[i].AniPointY = Convert.ToSingle(listBitMap[i].AniPointY * Common.NowParam.fAnimatiRadiu);
-                    listBitMap[i].Ani_Radiu = Convert.ToSingle(listBitMap[i].Ani_Radiu * Common.NowParam.fAnimatiRadiu);
+                    listBitMap[i].AniPointX = Convert.ToSingle((listBitMap[i].CenterX - Common.NowParam.fMinX) * Common.NowParam.fAnimatiRadiu);
+                    listBitMap[i].AniPointY = Convert.ToSingle((listBitMap[i].CenterY - Common.NowParam.fMinY) * Common.NowParam.fAnimatiRadiu);
+                    listBitMap[i].Ani_Radiu = Convert.ToSingle(listBitMap[i].Radiu * Common.NowParam.fAnimatiRadiu);
                     if (fmaxAniX < listBitMap[i].AniPointX + listBitMap[i].Ani_Radiu)
                     {
                         fmaxAniX = listBitMap[i].AniPointX + listBitMap[i].Ani_Radiu;
@@ -708,8 +712,9 @@ namespace MainFrmt
                 }
                 bpAnimation = new Bitmap(Convert.ToInt32(Math.Ceiling(fmaxAniX - fminAniX)) + 1, Convert.ToInt32(Math.Ceiling(fmaxAniY - fminAniY)) + 1);
                 // A stored background under 10 on either side gives a bitmap the size of the LED
-                // extent. The click handler always sets these sizes to 0. Otherwise the background
-                // size is scaled by the preview factor.
+                // extent. The click handler sets these sizes from the dialog's image, or to 0
+                // without one. Otherwise the background size is scaled by the preview factor.
+                Bitmap bpBack = bpAniDraw;
                 if (iwidBack < 10 || iheiBack < 10)
                 {
                     bpAniDraw = new Bitmap(Convert.ToInt32(Math.Ceiling(fmaxAniX - fminAniX)) + 1, Convert.ToInt32(Math.Ceiling(fmaxAniY - fminAniY)) + 1);
@@ -723,7 +728,8 @@ namespace MainFrmt
                     gAni.Clear(Color.Black);
                     try
                     {
-                        // Paths of three characters or fewer are not loaded. The file bitmap is
+                        // Paths of three characters or fewer are not loaded; the previous
+                        // background bitmap is redrawn instead. The file bitmap is
                         // disposed once it has been drawn.
                         if (strFilePathBack.Length > 3)
                         {
@@ -731,6 +737,10 @@ namespace MainFrmt
                             {
                                 gAni.DrawImage(bp, new Rectangle(0, 0, bpAniDraw.Width, bpAniDraw.Height), new Rectangle(0, 0, bp.Width, bp.Height), GraphicsUnit.Pixel);
                             }
+                        }
+                        else if (bpBack != null)
+                        {
+                            gAni.DrawImage(bpBack, new Rectangle(0, 0, bpAniDraw.Width, bpAniDraw.Height), new Rectangle(0, 0, bpBack.Width, bpBack.Height), GraphicsUnit.Pixel);
                         }
                     }
                     catch (System.Exception ex)
