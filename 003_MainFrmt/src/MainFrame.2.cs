@@ -32,6 +32,7 @@ namespace MainFrmt
                 {
                     bg.Graphics.Clear(System.Drawing.Color.Black);
                     bpAnimationPlay = bpAnimation;
+                    bThreadStart = false;
                 }
                 else if (NowParam.bAniMaitonOrLine)
                 {
@@ -361,6 +362,7 @@ namespace MainFrmt
                             // continuing.
                             if (MessageBox.Show("红色的进线个数为" + bpTmp.listLineRed.Count + "进线标识个数为" + bpTmp.listText.Count + "，继续可能会现异常是否继续？", "警告", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != System.Windows.Forms.DialogResult.Yes)
                             {
+                                formsortClose();
                                 return;
                             }
                         }
@@ -650,12 +652,12 @@ namespace MainFrmt
                     {
                         int iportct = 0;
                         int icolurm = 0;
-                        if (int.TryParse(strArr[0].Substring(1), out iportct))
+                        if (strArr[0].Length > 0 && int.TryParse(strArr[0].Substring(1), out iportct))
                         {
                             if (iportct > iportCount)
                                 iportCount = iportct;
                         }
-                        if (int.TryParse(strArr[1].Substring(1), out icolurm))
+                        if (strArr[1].Length > 0 && int.TryParse(strArr[1].Substring(1), out icolurm))
                         {
                             if (icolurm > iColumCount)
                                 iColumCount = icolurm;
