@@ -74,6 +74,12 @@ namespace MainFrmt
                                             // but it is not added to listHeadLed.
                                             this.listBitMap[j].bHead = true;
                                             tdid = this.queryTongDaoID(this.listLineRed[i].endX, this.listLineRed[i].endY, this.listLineRed[i]);
+                                            if (this.listLineRed.Count < count)
+                                            {
+                                                count = this.listLineRed.Count;
+                                                i--;
+                                                break;
+                                            }
                                             if (tdid.Length >= 1)
                                             {
                                                 if (!this.listBitMap[j].bLine)
@@ -112,6 +118,12 @@ namespace MainFrmt
                                             {
                                                 this.listBitMap[j].bHead = true;
                                                 tdid = this.queryTongDaoID(this.listLineRed[i].startX, this.listLineRed[i].startY, this.listLineRed[i]);
+                                                if (this.listLineRed.Count < count)
+                                                {
+                                                    count = this.listLineRed.Count;
+                                                    i--;
+                                                    break;
+                                                }
                                                 if (tdid.Length >= 1)
                                                 {
                                                     if (!this.listBitMap[j].bLine)
@@ -267,9 +279,9 @@ namespace MainFrmt
                 }
                 return "";
             }
-            // Both parts must parse after their first character is dropped. A part with only one
-            // character gives an empty string, which fails TryParse and takes the else branch.
-            if (int.TryParse(divIDs[1].Substring(1), out port) && int.TryParse(divIDs[0].Substring(1), out controlid))
+            // Both parts must parse after their first character is dropped. An empty part, or one
+            // with only one character, fails and takes the else branch.
+            if (divIDs[0].Length > 0 && divIDs[1].Length > 0 && int.TryParse(divIDs[1].Substring(1), out port) && int.TryParse(divIDs[0].Substring(1), out controlid))
             {
                 // Zero and negative numbers are rejected, but the label is kept in the list.
                 if (port <= 0 || controlid <= 0)
@@ -295,7 +307,7 @@ namespace MainFrmt
                     this.listTextDxf[index].iPort = port;
                     this.listTextDxf[index].iControlID = controlid;
                     cl.bLine = true;
-                    return this.listTextDxf[index].strContent;
+                    return this.listTextDxf[index].strContent.Trim();
                 }
                 // A duplicate controller and port removes both the nearest label and this red
                 // line, so neither is drawn or matched again.
@@ -334,6 +346,7 @@ namespace MainFrmt
             float radius = cl.Radiu;
             while (true)
             {
+                pcanuse = PointF.Empty;
                 // Takes the first unused line that has an endpoint inside the current LED's box,
                 // marks it used, and keeps the far end as the next point. Only one line is taken
                 // per pass.
