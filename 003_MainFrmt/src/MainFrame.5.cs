@@ -26,10 +26,10 @@ namespace MainFrmt
                 }
                 int port = Common.NowParam.iNowPortNo;
                 int i = Common.NowParam.iControlID;
-                if (Common.NowParam.dicControlPortLine.ContainsKey(i) && Common.NowParam.dicControlPortLine[i].dicPortLine.ContainsKey(port))
+                if (Common.NowParam.dicControlPortLine.ContainsKey(i) && Common.NowParam.dicControlPortLine[i].dicPortLine.ContainsKey(port) && Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count > 0)
                 {
-                    // clPre becomes the last LED in the active port's list. This assumes the list
-                    // is non-empty; an empty list for an existing port throws here.
+                    // clPre becomes the last LED in the active port's list, which is non-empty
+                    // here; an empty list is taken like a missing one below.
                     clPre = Common.NowParam.dicControlPortLine[i].dicPortLine[port][Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count - 1];
                     // A tail with no controller or port number is left over from an unfinished
                     // link. It is removed rather than linked to, and the method returns after
@@ -37,10 +37,10 @@ namespace MainFrmt
                     if (clPre.iControlID < 1 || clPre.iPortNo < 1)
                     {
                         Common.NowParam.dicControlPortLine[i].dicPortLine[port].Remove(clPre);
-                        // This reads the new last element after the removal. If the removed entry
-                        // was the only one, the list is now empty and this indexer throws.
-                        clPre = Common.NowParam.dicControlPortLine[i].dicPortLine[port][Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count - 1];
-                        if (clPre.iControlID < 1 || clPre.iPortNo < 1)
+                        // This reads the new last element after the removal, when one is left.
+                        if (Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count > 0)
+                            clPre = Common.NowParam.dicControlPortLine[i].dicPortLine[port][Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count - 1];
+                        if (Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count > 0 && (clPre.iControlID < 1 || clPre.iPortNo < 1))
                         {
                             Common.NowParam.dicControlPortLine[i].dicPortLine[port].Remove(clPre);
                         }
@@ -101,9 +101,10 @@ namespace MainFrmt
                                 if (Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count >= max)
                                 {
                                     // The chain is split after clNext, so the remaining LEDs stay
-                                    // unassigned. If clNext is the last LED in the chain,
-                                    // clNext.next is null and this line throws.
-                                    clNext.next.previous = null;
+                                    // unassigned. If clNext is the last LED in the chain, there is
+                                    // nothing to split off.
+                                    if (clNext.next != null)
+                                        clNext.next.previous = null;
                                     clNext.next = null;//本通道LED点数已到最大值，请更换控制器或通道！
                                     MessageBox.Show(this, "本通道LED点数已到最大值，请更换控制器或通道！", "提示");
                                     return;
@@ -139,7 +140,8 @@ namespace MainFrmt
                                 {
                                     // This branch truncates the chain the same way as the forward
                                     // case but shows no message.
-                                    clNext1.next.previous = null;
+                                    if (clNext1.next != null)
+                                        clNext1.next.next = null;
                                     clNext1.next = null;//本通道LED点数已到最大值，请更换控制器或通道！
                                     return;
                                 }
@@ -148,7 +150,7 @@ namespace MainFrmt
                         }
                         #endregion
                     }
-                    setPortValue(Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count);
+                    setPortValue(Common.NowParam.dicControlPortLine.ContainsKey(i) && Common.NowParam.dicControlPortLine[i].dicPortLine.ContainsKey(port) ? Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count : 0);
                     MethodInvoker mi1 = new MethodInvoker(UpdateDrawBitMap);
                     this.BeginInvoke(mi1);
                     return;
@@ -255,8 +257,8 @@ namespace MainFrmt
                             {
                                 if (Common.NowParam.dicControlPortLine[clPre.iControlID].dicPortLine[clPre.iPortNo].Count >= (max1))
                                 {
-                                    clNext.previous.next = null;
-                                    clNext.previous = null;
+                                    clNext.next.next = null;
+                                    clNext.next = null;
                                     if (Common.NowParam.rm != null)
                                     {
                                         MessageBox.Show(this, Common.NowParam.rm.GetString("Tip_LedMax"), Common.NowParam.rm.GetString("Tip"));
@@ -313,7 +315,7 @@ namespace MainFrmt
             }
             int port = Common.NowParam.iNowPortNo;
             int i = Common.NowParam.iControlID;
-            if (Common.NowParam.dicControlPortLine.ContainsKey(i) && Common.NowParam.dicControlPortLine[i].dicPortLine.ContainsKey(port))
+            if (Common.NowParam.dicControlPortLine.ContainsKey(i) && Common.NowParam.dicControlPortLine[i].dicPortLine.ContainsKey(port) && Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count > 0)
             {
                 clPre = Common.NowParam.dicControlPortLine[i].dicPortLine[port][Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count - 1];
 
@@ -378,8 +380,8 @@ namespace MainFrmt
                         {
                             if (Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count >= Common.NowParam.dicControlPortLine[i].iPortLedNum * 3)
                             {
-                                clNext.previous.next = null;
-                                clNext.previous = null;
+                                clNext.next.next = null;
+                                clNext.next = null;
                                 if (Common.NowParam.rm != null)
                                 {
                                     MessageBox.Show(this, Common.NowParam.rm.GetString("Tip_LedMax"), Common.NowParam.rm.GetString("Tip"));//"本通道LED点数已到最大值！"
@@ -494,8 +496,8 @@ namespace MainFrmt
                         {
                             if (Common.NowParam.dicControlPortLine[clPre.iControlID].dicPortLine[clPre.iPortNo].Count >= Common.NowParam.dicControlPortLine[clPre.iControlID].iPortLedNum * 3)
                             {
-                                clNext.previous.next = null;
-                                clNext.previous = null;
+                                clNext.next.next = null;
+                                clNext.next = null;
                                 if (Common.NowParam.rm != null)
                                 {
                                     MessageBox.Show(this, Common.NowParam.rm.GetString("Tip_LedMax"), Common.NowParam.rm.GetString("Tip"));//"本通道LED点数已到最大值！"
@@ -536,7 +538,7 @@ namespace MainFrmt
         {
             int i = Common.NowParam.iControlID;
             int port = Common.NowParam.iNowPortNo;
-            if (Common.NowParam.dicControlPortLine.ContainsKey(i) && Common.NowParam.dicControlPortLine[i].dicPortLine.ContainsKey(port))
+            if (Common.NowParam.dicControlPortLine.ContainsKey(i) && Common.NowParam.dicControlPortLine[i].dicPortLine.ContainsKey(port) && Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count > 0)
             {
                 // The fixed triple limit applies even when Export1to3 is off.
                 if (Common.NowParam.dicControlPortLine[i].dicPortLine[port].Count >= Common.NowParam.dicControlPortLine[i].iPortLedNum * 3)
