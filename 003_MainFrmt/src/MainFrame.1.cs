@@ -56,6 +56,7 @@ namespace MainFrmt
         //绘图
         private BufferedGraphicsContext bgc = BufferedGraphicsManager.Current;
         private BufferedGraphics bg;
+        private Graphics gBuffer;
         private Graphics gp;
         private Graphics gpBitMap;
         private Pen gpPen = new Pen(Color.White);

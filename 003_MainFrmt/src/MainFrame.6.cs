@@ -28,7 +28,16 @@ namespace MainFrmt
                 {
                     // A new buffer is allocated on every paint so it always matches the panel's
                     // current size.
-                    bg = bgc.Allocate(this.panel1.CreateGraphics(), new Rectangle(0, 0, this.panel1.Width, this.panel1.Height));
+                    if (bg != null)
+                    {
+                        bg.Dispose();
+                    }
+                    if (gBuffer != null)
+                    {
+                        gBuffer.Dispose();
+                    }
+                    gBuffer = this.panel1.CreateGraphics();
+                    bg = bgc.Allocate(gBuffer, new Rectangle(0, 0, this.panel1.Width, this.panel1.Height));
                     Graphics graph = bg.Graphics;
 
                     //並不設定到 pictureBox1 上，而是通過 BufferedGraphics 來轉 
