@@ -71,6 +71,7 @@ namespace MainFrmt
                     // With a source LED set, a guide line is drawn from that LED's centre, mapped
                     // back to screen coordinates, to the cursor. Refresh runs first so that the
                     // previous line is erased.
+                    if (gp != null) gp.Dispose();
                     gp = panel1.CreateGraphics();
                     panel1.Refresh();
                     Point start = new Point(
@@ -471,7 +472,8 @@ namespace MainFrmt
                     return;
                 }
 
-                // A new Graphics is created for each move and not disposed here.
+                // A new Graphics is created for each move; the previous one is disposed here.
+                if (gp != null) gp.Dispose();
                 gp = panel1.CreateGraphics();
 
                 if (iAutoState == -99)
