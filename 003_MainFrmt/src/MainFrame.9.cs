@@ -67,6 +67,10 @@ namespace MainFrmt
                 // The selected node tag has the form "keyId|animationNo". Tags starting with Z or
                 // J are not animation entries and are skipped before int.Parse, which would throw
                 // on them.
+                if (treeview_jiemu.SelectedNode == null)
+                {
+                    return;
+                }
                 String strTag = treeview_jiemu.SelectedNode.Tag.ToString();
 
                 String[] tagParts = strTag.Split('|');
