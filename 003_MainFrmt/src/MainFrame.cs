@@ -5,10 +5,16 @@ namespace MainFrmt
     using System.Drawing;
     using System.Drawing.Drawing2D;
     using System.Drawing.Imaging;
+    using System.Runtime.InteropServices;
     using System.Windows.Forms;
 
     public partial class MainFrame : Form
     {
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
+        private IntPtr hIconCursorCiDraw = IntPtr.Zero;
+
         private unsafe void UpdateDrawBitMap()
         {
             try
@@ -37,6 +43,7 @@ namespace MainFrmt
                 {
                     this.bg.Graphics.Clear(Color.Black);
                     this.bpAnimationPlay = this.bpAnimation;
+                    bThreadStart = false;
                 }
                 else if (!NowParam.bAniMaitonOrLine)
                 {
@@ -231,8 +238,15 @@ namespace MainFrmt
                         {
                             g.DrawEllipse(new Pen(Color.White), 0, 0, (height * 2), (height * 2));
                         }
-                        this.cursorCi = new Cursor(bp.GetHicon());
+                        IntPtr hIconOld = this.hIconCursorCiDraw;
+                        this.hIconCursorCiDraw = bp.GetHicon();
+                        bp.Dispose();
+                        this.cursorCi = new Cursor(this.hIconCursorCiDraw);
                         this.panel1.Cursor = this.cursorCi;
+                        if (hIconOld != IntPtr.Zero && Environment.OSVersion.Platform == PlatformID.Win32NT)
+                        {
+                            DestroyIcon(hIconOld);
+                        }
                     }
                     // The panel is refreshed through Invoke so the repaint runs on the UI thread
                     // that owns the control.
