@@ -71,6 +71,10 @@ namespace MainFrmt.Mokuai
         public List<ClassLED> ReadBin(string strname)
         {
             List<ClassLED> list = new List<ClassLED>();
+            if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "MZ"))
+            {
+                return list;
+            }
             FileStream fileStream = new FileStream(AppDomain.CurrentDomain.BaseDirectory + "MZ\\" + strname + ".mz", FileMode.OpenOrCreate);
             StreamReader streamReader = new StreamReader(fileStream);
             try
@@ -112,6 +116,10 @@ namespace MainFrmt.Mokuai
         public List<ClassLED> ReadBinZero(string strname)
         {
             List<ClassLED> list = new List<ClassLED>();
+            if (!Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "MZ"))
+            {
+                return list;
+            }
             FileStream fileStream = new FileStream(AppDomain.CurrentDomain.BaseDirectory + "MZ\\" + strname + ".mz", FileMode.OpenOrCreate);
             StreamReader streamReader = new StreamReader(fileStream);
             try
