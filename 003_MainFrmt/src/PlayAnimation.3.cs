@@ -557,12 +557,10 @@ namespace MainFrmt
                             else
                             {
 
-                                // The comparison uses listPlay.Count, but the value stored is
-                                // AniCount, so iMax can go down or be set from a different
-                                // measure.
+                                // iMax takes the longest play list.
                                 if (s.listPlay.Count > iMax)
                                 {
-                                    iMax = s.AniCount;
+                                    iMax = s.listPlay.Count;
                                 }
                                 if (s.textCount > iMax)
                                 {
@@ -891,7 +889,7 @@ namespace MainFrmt
             try
             {
                 onTimer.Stop();
-                if (icurrent > listPlay.Count - 1)
+                if (icurrent - iStart > listPlay.Count - 1)
                 {
 
                     // A video reader can only read forward, so it is reopened at the end of the
