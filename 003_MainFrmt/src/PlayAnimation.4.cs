@@ -251,11 +251,14 @@ namespace MainFrmt
                         }
 
                         _sp.SetValueEvent(iCurrentKey + 3, 0);
-                        // For a non-full-colour export the next state is 26; otherwise onTimerID
-                        // keeps its value.
+                        // For a non-full-colour export the next state is 26; otherwise it is 29.
                         if (!NowParam.bFullColor)
                         {
                             onTimerID = 26;
+                        }
+                        else
+                        {
+                            onTimerID = 29;
                         }
                         TimerAnimation.Start();
                     }
@@ -285,8 +288,8 @@ namespace MainFrmt
                             wc = new WorkBitmap();
                             wc.iZhen = iLuzhiCount;
                             wc.ikey = iCurrentKey;
-                            wc.ijm = NowParam.dicAniationList[iCurrentKey].AnimationMain.listFullColor[iLuzhiCount].JG;
-                            wc.cbarr = NowParam.dicAniationList[iCurrentKey].AnimationMain.listFullColor[iLuzhiCount].dircr;
+                            wc.ijm = NowParam.dicAniationList[lKeys[iCurrentKey]].AnimationMain.listFullColor[iLuzhiCount].JG;
+                            wc.cbarr = NowParam.dicAniationList[lKeys[iCurrentKey]].AnimationMain.listFullColor[iLuzhiCount].dircr;
                             ThreadPool.QueueUserWorkItem(getBitmapDataColorFull, wc);
 
                             icurrent++;
@@ -303,12 +306,13 @@ namespace MainFrmt
                         }
                         catch (Exception)
                         {
-
+                            icurrent++;
+                            iLuzhiCount++;
                         }
                     }
 
                     // The timer is started here whatever the branch above did, including after a
-                    // swallowed exception.
+                    // skipped frame.
                     TimerAnimation.Start();
 
                     break;
@@ -331,7 +335,7 @@ namespace MainFrmt
                             // Fast path. With no sub-animations, a background and bDianZhen set,
                             // pixel arrays are read straight from the background stream instead of
                             // composing a Bitmap.
-                            if (NowParam.dicAniationList[iCurrentKey].DicAniList.Count < 1 && subMain.bBackD && bDianZhen)
+                            if (NowParam.dicAniationList[lKeys[iCurrentKey]].DicAniList.Count < 1 && subMain.bBackD && bDianZhen)
                             {
                                 int index = icurrent;
                                 // listPlay, when it is not empty, maps the output frame to a
@@ -384,7 +388,9 @@ namespace MainFrmt
                         }
                         catch (Exception)
                         {
-
+                            icurrent++;
+                            iLuzhiCount++;
+                            TimerAnimation.Start();
                         }
                     }
                     break;
