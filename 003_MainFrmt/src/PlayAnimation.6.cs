@@ -42,13 +42,14 @@ namespace MainFrmt
                         }
                         int BWidth = workingBitmap.Width;
                         int BHeight = workingBitmap.Height;
+                        BitmapData bm = null;
                         Color color = Color.Empty;
                         try
                         {
                             // Format24bppRgb stores each pixel in memory as blue, green, red, so
                             // the variables named R and B below actually hold the blue and red
                             // bytes.
-                            var bm = workingBitmap.LockBits(new Rectangle(0, 0, BWidth, BHeight), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+                            bm = workingBitmap.LockBits(new Rectangle(0, 0, BWidth, BHeight), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
                             var p0 = (byte*)(void*)bm.Scan0;
                             int largeur = bm.Stride;
                             int wi = bm.Width;
@@ -118,11 +119,17 @@ namespace MainFrmt
                             // The frame is removed only after every port has been packed. This
                             // keeps the item at the head of the queue until this point.
                             workingBitmap.UnlockBits(bm);
+                            bm = null;
                             if (listWorkCont5[0] != null)
                                 listWorkCont5.RemoveAt(0);
                         }
                         catch (Exception)
-                        { }
+                        {
+                            if (bm != null)
+                                workingBitmap.UnlockBits(bm);
+                            if (listWorkCont5.Count > 0)
+                                listWorkCont5.RemoveAt(0);
+                        }
                     }
                 }
             }
@@ -154,12 +161,13 @@ namespace MainFrmt
                         }
                         int BWidth = bp.Width;
                         int BHeight = bp.Height;
+                        BitmapData bm = null;
                         Color color = Color.Empty;
                         try
                         {
                             // The bitmap is locked as 24bpp so the three-byte pixel stride used
                             // below holds even if the source bitmap has another format.
-                            var bm = bp.LockBits(new Rectangle(0, 0, BWidth, BHeight), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+                            bm = bp.LockBits(new Rectangle(0, 0, BWidth, BHeight), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
                             var p0 = (byte*)(void*)bm.Scan0;
                             int largeur = bm.Stride;
                             int wi = bm.Width;
@@ -216,11 +224,17 @@ namespace MainFrmt
                             // The head item is removed only after all ports have been appended for
                             // this frame.
                             bp.UnlockBits(bm);
+                            bm = null;
                             if (listWorkCont6[0] != null)
                                 listWorkCont6.RemoveAt(0);
                         }
                         catch (Exception)
-                        { }
+                        {
+                            if (bm != null)
+                                bp.UnlockBits(bm);
+                            if (listWorkCont6.Count > 0)
+                                listWorkCont6.RemoveAt(0);
+                        }
                     }
                 }
             }
