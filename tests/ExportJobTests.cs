@@ -283,9 +283,9 @@ namespace Tests
             Func<Color, byte> white1 = c => (byte)Convert.ToInt16(0.30 * c.R + 0.59 * c.G + 0.11 * c.B);
             var cases = new List<Tuple<Action, byte[]>>
             {
-                // chip 0: order BGR, gamma table, chip rule (gamaR serves all three)
+                // chip 0: order BGR, each byte through its own gamma table (only the first is halved)
                 Tuple.Create<Action, byte[]>(() => { NowParam.RGB = "BGR"; NowParam.gamaR = half; },
-                    px.SelectMany(c => new[] { c.B, c.G, c.R }.Select(v => Shift(v / 2))).ToArray()),
+                    px.SelectMany(c => new[] { (byte)(c.B / 2), c.G, c.R }.Select(v => Shift(v))).ToArray()),
                 // chip 11: white first, all to white
                 Tuple.Create<Action, byte[]>(() => { NowParam.iChipID = 11; NowParam.RGBW = "WXXX"; NowParam.WMode = 1; },
                     px.SelectMany(c => new[] { Shift(white1(c)), Shift(0), Shift(0), Shift(0) }).ToArray()),

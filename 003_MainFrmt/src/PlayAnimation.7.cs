@@ -38,6 +38,8 @@ namespace MainFrmt
                 // The bitmap is locked as 24bpp, so each pixel is three bytes in B, G, R order.
                 // The red byte is therefore at offset +2 from the pixel start.
                 BitmapData bitmapdata = dicBp.LockBits(new Rectangle(0, 0, dicBp.Width, dicBp.Height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+                try
+                {
                 byte* scan0 = (byte*)(void*)bitmapdata.Scan0;
                 int stride = bitmapdata.Stride;
                 int width1 = bitmapdata.Width;
@@ -486,7 +488,7 @@ namespace MainFrmt
                                                 // and no division happens.
                                                 if (max > 0)
                                                 {
-                                                    float num6 = min / max;
+                                                    float num6 = (float)min / max;
                                                     // The minimum channel becomes white and is
                                                     // subtracted from each colour channel. Results are
                                                     // cast to byte after Convert.ToInt32.
@@ -540,9 +542,9 @@ namespace MainFrmt
                                                     }
                                                     else
                                                     {
-                                                        float num7 = (mins - maxs) / mins;
+                                                        float num7 = (float)(mins - maxs) / mins;
                                                         iW = (byte)Convert.ToInt32((float)maxs * (1.0f - num7));
-                                                        float num8 = (mins + iW) / mins;
+                                                        float num8 = (float)(mins + iW) / mins;
                                                         iR = (byte)Convert.ToInt32((float)((double)num8 * iR) - (float)iW);
                                                         iG = (byte)Convert.ToInt32((float)((double)num8 * iG) - (float)iW);
                                                         iB = (byte)Convert.ToInt32((float)((double)num8 * iB) - (float)iW);
@@ -659,7 +661,7 @@ namespace MainFrmt
                                             }
                                             if (max > 0)
                                             {
-                                                float num6 = min / max;
+                                                float num6 = (float)min / max;
                                                 iW = (byte)min;
                                                 iR = (byte)Convert.ToInt32((float)((1.0 + (double)num6) * iR - (float)iW));
                                                 iG = (byte)Convert.ToInt32((float)((1.0 + (double)num6) * iG - (float)iW));
@@ -704,9 +706,9 @@ namespace MainFrmt
                                                 }
                                                 else
                                                 {
-                                                    float num7 = (mins - maxs) / mins;
+                                                    float num7 = (float)(mins - maxs) / mins;
                                                     iW = (byte)Convert.ToInt32((float)maxs * (1.0f - num7));
-                                                    float num8 = (mins + iW) / mins;
+                                                    float num8 = (float)(mins + iW) / mins;
                                                     iR = (byte)Convert.ToInt32((float)((double)num8 * iR) - (float)iW);
                                                     iG = (byte)Convert.ToInt32((float)((double)num8 * iG) - (float)iW);
                                                     iB = (byte)Convert.ToInt32((float)((double)num8 * iB) - (float)iW);
@@ -754,10 +756,10 @@ namespace MainFrmt
                                 }
                                 else
                                 {
-                                    // This path looks up all three channels in gamaR.
+                                    // This path looks up each channel in its own gamma table.
                                     sendbuffer[k++] = shift_fun2((byte)NowParam.gamaR[color1.R]);
-                                    sendbuffer[k++] = shift_fun2((byte)NowParam.gamaR[color1.G]);
-                                    sendbuffer[k++] = shift_fun2((byte)NowParam.gamaR[color1.B]);
+                                    sendbuffer[k++] = shift_fun2((byte)NowParam.gamaG[color1.G]);
+                                    sendbuffer[k++] = shift_fun2((byte)NowParam.gamaB[color1.B]);
                                 }
 
                             }
@@ -774,9 +776,13 @@ namespace MainFrmt
                     // controllers.
                     dicEp[outdipid].Append(cas);
                 }
-                // Unlocking happens only after every controller has been written, because scan0 is
+                }
+                finally
+                {
+                // Unlocking happens once the loops have finished or failed, because scan0 is
                 // read throughout the loops.
                 dicBp.UnlockBits(bitmapdata);
+                }
             }
             catch (Exception)
             {
