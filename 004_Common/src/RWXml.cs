@@ -277,9 +277,9 @@ namespace Common
                 doc.XmlResolver = null;
                 doc.LoadXml(xmlDoc);
 
-                // GetElementsByTagName matches a single element name at any depth, not an XPath. A
-                // key with '/' in it, like "configlist/process", matches no element.
-                XmlNodeList xmlnode = doc.GetElementsByTagName(xmlKey);
+                // A bare element name matches at any depth. A key with '/' in it, like
+                // "configlist/process", is read as an XPath from the document node.
+                XmlNodeList xmlnode = xmlKey.Contains("/") ? doc.SelectNodes(xmlKey) : doc.GetElementsByTagName(xmlKey);
                 if (xmlnode == null)
                 {
                     return false;
@@ -310,7 +310,7 @@ namespace Common
                 doc.XmlResolver = null;
                 doc.LoadXml(xmlDoc);
 
-                XmlNodeList xmlnode = doc.GetElementsByTagName(xmlKey);
+                XmlNodeList xmlnode = xmlKey.Contains("/") ? doc.SelectNodes(xmlKey) : doc.GetElementsByTagName(xmlKey);
                 if (xmlnode == null)
                 {
                     return false;
@@ -364,7 +364,7 @@ namespace Common
                 doc.XmlResolver = null;
                 doc.LoadXml(xmlDoc);
 
-                XmlNodeList xmlnode = doc.GetElementsByTagName(xmlKey);
+                XmlNodeList xmlnode = xmlKey.Contains("/") ? doc.SelectNodes(xmlKey) : doc.GetElementsByTagName(xmlKey);
                 if (xmlnode == null)
                 {
                     return false;
@@ -394,7 +394,7 @@ namespace Common
                 doc.XmlResolver = null;
                 doc.LoadXml(xmlDoc);
 
-                XmlNodeList xmlnode = doc.GetElementsByTagName(xmlKey);
+                XmlNodeList xmlnode = xmlKey.Contains("/") ? doc.SelectNodes(xmlKey) : doc.GetElementsByTagName(xmlKey);
                 if (xmlnode == null)
                 {
                     return false;
@@ -423,7 +423,7 @@ namespace Common
                 doc.XmlResolver = null;
                 doc.LoadXml(xmlDoc);
 
-                XmlNodeList xmlnode = doc.GetElementsByTagName(xmlKey);
+                XmlNodeList xmlnode = xmlKey.Contains("/") ? doc.SelectNodes(xmlKey) : doc.GetElementsByTagName(xmlKey);
                 if (xmlnode == null)
                 {
                     return null;
@@ -457,7 +457,7 @@ namespace Common
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(xmlDoc);
-                XmlNodeList xmlnode = doc.GetElementsByTagName(xmlKey);
+                XmlNodeList xmlnode = xmlKey.Contains("/") ? doc.SelectNodes(xmlKey) : doc.GetElementsByTagName(xmlKey);
                 if (xmlnode == null)
                 {
                     return null;
@@ -493,7 +493,7 @@ namespace Common
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(xmlDoc);
-                XmlNodeList xmlnode = doc.GetElementsByTagName(xmlKey);
+                XmlNodeList xmlnode = xmlKey.Contains("/") ? doc.SelectNodes(xmlKey) : doc.GetElementsByTagName(xmlKey);
                 if (xmlnode == null)
                 {
                     return null;
@@ -528,7 +528,7 @@ namespace Common
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(xmlDoc);
-                XmlNodeList xmlnode = doc.GetElementsByTagName(xmlKey);
+                XmlNodeList xmlnode = xmlKey.Contains("/") ? doc.SelectNodes(xmlKey) : doc.GetElementsByTagName(xmlKey);
                 if (xmlnode == null)
                 {
                     return null;
@@ -557,7 +557,7 @@ namespace Common
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(xmlDoc);
-                XmlNodeList xmlnode = doc.GetElementsByTagName(xmlKey);
+                XmlNodeList xmlnode = xmlKey.Contains("/") ? doc.SelectNodes(xmlKey) : doc.GetElementsByTagName(xmlKey);
                 if (xmlnode == null)
                 {
                     return null;
@@ -670,7 +670,7 @@ namespace Common
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(xmlDoc);
-                XmlNodeList xmlnode = doc.GetElementsByTagName(xmlKey);
+                XmlNodeList xmlnode = xmlKey.Contains("/") ? doc.SelectNodes(xmlKey) : doc.GetElementsByTagName(xmlKey);
                 if (xmlnode == null)
                 {
                     return null;
@@ -707,7 +707,7 @@ namespace Common
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 doc.XmlResolver = null;
                 doc.LoadXml(xmlDoc);
-                XmlNodeList xmlnode = doc.GetElementsByTagName(xmlKey);
+                XmlNodeList xmlnode = xmlKey.Contains("/") ? doc.SelectNodes(xmlKey) : doc.GetElementsByTagName(xmlKey);
                 if (xmlnode == null)
                 {
                     return null;
@@ -883,9 +883,9 @@ namespace Common
                 {
                     doc.Load(filePath);
 
-                    // Element names cannot contain '/'. For a multi-level parent path this list is
-                    // empty, so the append branch at 821 runs and no old children are removed.
-                    XmlNodeList xn11 = doc.GetElementsByTagName(xmlParentNode);
+                    // The parent path is selected as an XPath from the document node, so a
+                    // multi-level path finds its element and old children are removed first.
+                    XmlNodeList xn11 = doc.SelectNodes(xmlParentNode);
                     XmlNode xn1 = doc.SelectSingleNode(xmlParentNode + "//" + xmlNodeName);
 
                     if (xn11 == null || xn11.Count < 1)
