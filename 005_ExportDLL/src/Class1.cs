@@ -279,6 +279,7 @@ namespace ExportDLL
                                         {
 
                                             bEnd = true;
+                                            throw;
                                         }
                                         #endregion
                                         break;
@@ -299,6 +300,7 @@ namespace ExportDLL
                                         {
 
                                             bEnd = true;
+                                            throw;
                                         }
                                         break;
                                     case TAG_LEDPARAM:
@@ -380,6 +382,11 @@ namespace ExportDLL
                     {
                         udiskFile.Close();
                         bEnd = true;
+                        bError = true;
+                        if (this.ErrorEndEvent != null)
+                        {
+                            this.ErrorEndEvent.Invoke(null, null);
+                        }
                     }
                 }
             }
