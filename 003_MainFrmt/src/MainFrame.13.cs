@@ -30,9 +30,9 @@ namespace MainFrmt
             string[] strArray = str.Split(new char[] { '|' });
             if (strArray[0] == 'J'.ToString())
             {
-                int num = int.Parse(strArray[1].Trim());
-                Common.NowParam.dicAniationList[num].iZhenPin = Convert.ToInt32(this.nZhen.Value);
-                Common.NowParam.iZhenPin = Common.NowParam.dicAniationList[num].iZhenPin;
+                int jiemu = int.Parse(strArray[1].Trim());
+                Common.NowParam.dicAniationList[jiemu].iZhenPin = Convert.ToInt32(this.nZhen.Value);
+                Common.NowParam.iZhenPin = Common.NowParam.dicAniationList[jiemu].iZhenPin;
                 state_mode.Text = "帧频：" + NowParam.iZhenPin.ToString();
             }
         }
@@ -47,22 +47,22 @@ namespace MainFrmt
             string[] strArray = str.Split(new char[] { '|' });
             if (strArray[0] == 'J'.ToString())
             {
-                int num = int.Parse(strArray[1].Trim());
+                int jiemu = int.Parse(strArray[1].Trim());
                 if (radioButton3.Checked)
                 {
-                    Common.NowParam.dicAniationList[num].iPlayODD = -1;
+                    Common.NowParam.dicAniationList[jiemu].iPlayODD = -1;
                 }
                 if (radioButton4.Checked)
                 {
-                    Common.NowParam.dicAniationList[num].iPlayODD = 0;
+                    Common.NowParam.dicAniationList[jiemu].iPlayODD = 0;
                 }
                 if (radioButton5.Checked)
                 {
-                    Common.NowParam.dicAniationList[num].iPlayODD = 1;
+                    Common.NowParam.dicAniationList[jiemu].iPlayODD = 1;
                 }
                 if (radioButton6.Checked)
                 {
-                    Common.NowParam.dicAniationList[num].iPlayODD = 2;
+                    Common.NowParam.dicAniationList[jiemu].iPlayODD = 2;
                 }
             }
         }
@@ -73,20 +73,20 @@ namespace MainFrmt
             string str = treeview_jiemu.SelectedNode.Tag.ToString();
             string[] strArray = str.Split(new char[] { '|' });
             int key = 0;
-            int num2 = -1;
+            int aniindex = -1;
             if (strArray[0] == 'J'.ToString())
             {
                 key = int.Parse(strArray[1].Trim());
-                num2 = -1;
+                aniindex = -1;
             }
             else
             {
                 key = int.Parse(strArray[0].Trim());
-                num2 = int.Parse(strArray[1].Trim());
+                aniindex = int.Parse(strArray[1].Trim());
             }
             // Choosing an animation for a programme marks its background as animated (bBackD). The
             // still-picture path sets it to false instead.
-            if (num2 == -1)
+            if (aniindex == -1)
             {
                 Common.NowParam.dicAniationList[key].AnimationMain.bBackD = true;
             }
@@ -159,20 +159,20 @@ namespace MainFrmt
             string[] strArray = str.Split(new char[] { '|' });
             if (strArray[0] == 'J'.ToString())
             {
-                int num = int.Parse(strArray[1].Trim());
+                int jiemu = int.Parse(strArray[1].Trim());
                 // The programme may have been removed since the menu was opened. In that case
                 // nothing is applied.
-                if (!Common.NowParam.dicAniationList.ContainsKey(num))
+                if (!Common.NowParam.dicAniationList.ContainsKey(jiemu))
                 {
                     return;
                 }
-                SetPlayAnimation(num, -1, item.Tag.ToString(), item.Text,-1,-1);
+                SetPlayAnimation(jiemu, -1, item.Tag.ToString(), item.Text,-1,-1);
             }
             else
             {
-                int num2 = int.Parse(strArray[0].Trim());
-                int num3 = int.Parse(strArray[1].Trim());
-                SetPlayAnimation(num2, num3, item.Tag.ToString(), item.Text, -1, -1);
+                int jiemu = int.Parse(strArray[0].Trim());
+                int aniindex = int.Parse(strArray[1].Trim());
+                SetPlayAnimation(jiemu, aniindex, item.Tag.ToString(), item.Text, -1, -1);
             }
         }
 
@@ -182,19 +182,19 @@ namespace MainFrmt
             string[] strArray = str.Split(new char[] { '|' });
             txtAniPath.ForeColor = SystemColors.WindowText;
             txtAniPath.BackColor = SystemColors.Control;
-            int num = 0;
-            int num2 = -1;
+            int jiemu = 0;
+            int aniindex = -1;
             // Opening a file from a programme node returns before any dialog is shown, so this
             // handler acts only on sub-areas.
             if (strArray[0] == 'J'.ToString())
             {
-                num = int.Parse(strArray[1].Trim());
+                jiemu = int.Parse(strArray[1].Trim());
                 return;
             }
             else
             {
-                num = int.Parse(strArray[0].Trim());
-                num2 = int.Parse(strArray[1].Trim());
+                jiemu = int.Parse(strArray[0].Trim());
+                aniindex = int.Parse(strArray[1].Trim());
             }
             // The short sleep gives the player time to stop before its file or preview is
             // replaced.
@@ -204,9 +204,9 @@ namespace MainFrmt
                 System.Threading.Thread.Sleep(20);
             }
             btAni_stop_Click(null, null);
-            if (num2 == -1)
+            if (aniindex == -1)
             {
-                NowParam.dicAniationList[num].AnimationMain.bBackD = true;
+                NowParam.dicAniationList[jiemu].AnimationMain.bBackD = true;
             }
             
 
@@ -229,7 +229,7 @@ namespace MainFrmt
                     if (dialog.ShowDialog() == DialogResult.OK)
                     {
                         FileName = System.IO.Path.GetFileNameWithoutExtension(dialog.FileName);
-                        SetPlayAnimation(num, num2, dialog.FileName, FileName, -1, -1);
+                        SetPlayAnimation(jiemu, aniindex, dialog.FileName, FileName, -1, -1);
                     }
                     break;
                 case "swf":
@@ -246,15 +246,15 @@ namespace MainFrmt
                     if (dialog.ShowDialog() == DialogResult.OK)
                     {
                         FileName = System.IO.Path.GetFileNameWithoutExtension(dialog.FileName);
-                        SetPlayAnimation(num, num2, dialog.FileName, FileName, -1, -1);
+                        SetPlayAnimation(jiemu, aniindex, dialog.FileName, FileName, -1, -1);
                     }
                     break;
                 case "record":
                     // A recording is saved as Proj\j{n}k{k}.swf, so each area has one fixed file
                     // that a new recording overwrites. The completion event rebuilds the same
                     // path.
-                    string savefilepath = AppDomain.CurrentDomain.BaseDirectory + string.Format("Proj\\j{0}k{1}.swf", num, num2);
-                    FormLuzhi flz = new FormLuzhi(savefilepath,num, num2);
+                    string savefilepath = AppDomain.CurrentDomain.BaseDirectory + string.Format("Proj\\j{0}k{1}.swf", jiemu, aniindex);
+                    FormLuzhi flz = new FormLuzhi(savefilepath,jiemu, aniindex);
                     flz.LuizhiOKEvent += flz_LuizhiOKEvent;
                     flz.Show();
                     break;
@@ -283,16 +283,16 @@ namespace MainFrmt
             string str = treeview_jiemu.SelectedNode.Tag.ToString();
             string[] strArray = str.Split(new char[] { '|' });
             int key = 0;
-            int num2 = -1;
+            int aniindex = -1;
             if (strArray[0] == 'J'.ToString())
             {
                 key = int.Parse(strArray[1].Trim());
-                num2 = -1;
+                aniindex = -1;
             }
             else
             {
                 key = int.Parse(strArray[0].Trim());
-                num2 = int.Parse(strArray[1].Trim());
+                aniindex = int.Parse(strArray[1].Trim());
             }
             if (playani != null)
             {
@@ -305,7 +305,7 @@ namespace MainFrmt
             {
                 try
                 {
-                    if (num2 == -1)
+                    if (aniindex == -1)
                     {
 
                         // A still colour or picture replaces the programme's animated background.
@@ -345,12 +345,12 @@ namespace MainFrmt
                     }
                     else
                     {
-                        string str2 = "发现节目{0}背景动画未完成，请先完成背景动画编辑！";
-                        string str3 = "警告";
+                        string strTip = "发现节目{0}背景动画未完成，请先完成背景动画编辑！";
+                        string strWarn = "警告";
                         if (Common.NowParam.rm != null)
                         {
-                            str2 = Common.NowParam.rm.GetString("Tip_JimNo");
-                            str3 = Common.NowParam.rm.GetString("Warn");
+                            strTip = Common.NowParam.rm.GetString("Tip_JimNo");
+                            strWarn = Common.NowParam.rm.GetString("Warn");
                         }
                         // An animated background with no file means the programme is unfinished,
                         // so sub-areas cannot be edited yet.
@@ -358,7 +358,7 @@ namespace MainFrmt
                         {
                             if(Common.NowParam.dicAniationList[key].AnimationMain.strFileName.Length<1)
                             {
-                                System.Windows.Forms.MessageBox.Show(this, string.Format(str2, key + 1), str3, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                                System.Windows.Forms.MessageBox.Show(this, string.Format(strTip, key + 1), strWarn, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                                 return;
                             }
                         }
@@ -374,7 +374,7 @@ namespace MainFrmt
                         int count = Common.NowParam.dicAniationList[key].DicAniList.Count;
                         // The check is made before the limit is passed, so a programme can hold up
                         // to 7 sub-areas.
-                        if (count > 6 && !Common.NowParam.dicAniationList[key].DicAniList.ContainsKey(num2))
+                        if (count > 6 && !Common.NowParam.dicAniationList[key].DicAniList.ContainsKey(aniindex))
                         {
                             if (Common.NowParam.rm != null)
                             {
@@ -409,12 +409,12 @@ namespace MainFrmt
                         }
                         // A still content is marked with iRet = 1. New animated sub-areas start
                         // with 0.
-                        Common.NowParam.dicAniationList[key].DicAniList[num2].iRet = 1;
+                        Common.NowParam.dicAniationList[key].DicAniList[aniindex].iRet = 1;
 
                         if (jingtai.bcolor)
                         {
-                            Common.NowParam.dicAniationList[key].DicAniList[num2].strFileName = string.Empty;
-                            Common.NowParam.dicAniationList[key].DicAniList[num2].BackColor = jingtai.statecolor;
+                            Common.NowParam.dicAniationList[key].DicAniList[aniindex].strFileName = string.Empty;
+                            Common.NowParam.dicAniationList[key].DicAniList[aniindex].BackColor = jingtai.statecolor;
                             Bitmap bmp = new Bitmap((int)rtContentAnimation.Width, (int)rtContentAnimation.Height);
                             Graphics graphics = Graphics.FromImage(bmp);
                             try
@@ -429,14 +429,14 @@ namespace MainFrmt
                                 }
                             }
                             this.txtAniPath.BackColor = jingtai.statecolor;
-                            setView(rtContentAnimation, bmp, Common.NowParam.dicAniationList[key].DicAniList[num2].ptLocation, false);
+                            setView(rtContentAnimation, bmp, Common.NowParam.dicAniationList[key].DicAniList[aniindex].ptLocation, false);
                         }
                         else
                         {
                             Image image = NowParam.getBitmpa(jingtai.strfilepath);
-                            Common.NowParam.dicAniationList[key].DicAniList[num2].strFileName = jingtai.strfilepath;
-                            Common.NowParam.dicAniationList[key].DicAniList[num2].BackColor = Color.Empty;
-                            setView(rtContentAnimation, (Bitmap)image, Common.NowParam.dicAniationList[key].DicAniList[num2].ptLocation, false);
+                            Common.NowParam.dicAniationList[key].DicAniList[aniindex].strFileName = jingtai.strfilepath;
+                            Common.NowParam.dicAniationList[key].DicAniList[aniindex].BackColor = Color.Empty;
+                            setView(rtContentAnimation, (Bitmap)image, Common.NowParam.dicAniationList[key].DicAniList[aniindex].ptLocation, false);
                         }
                             var ptStart = this.panel1.AutoScrollPosition.X;
                             var ptEnd = this.panel1.AutoScrollPosition.Y;
@@ -503,9 +503,9 @@ namespace MainFrmt
                 int index = int.Parse(strArray[1].Trim());
                 if (Common.NowParam.rm != null)
                 {
-                    string str3 = string.Format(Common.NowParam.rm.GetString("Tip_DelJimu"), this.treeview_jiemu.SelectedNode.Text);
-                    string str4 = Common.NowParam.rm.GetString("Tip");
-                    if (System.Windows.Forms.MessageBox.Show(this, str3, str4, System.Windows.Forms.MessageBoxButtons.YesNo) != System.Windows.Forms.DialogResult.Yes)
+                    string strTip = string.Format(Common.NowParam.rm.GetString("Tip_DelJimu"), this.treeview_jiemu.SelectedNode.Text);
+                    string strTitle = Common.NowParam.rm.GetString("Tip");
+                    if (System.Windows.Forms.MessageBox.Show(this, strTip, strTitle, System.Windows.Forms.MessageBoxButtons.YesNo) != System.Windows.Forms.DialogResult.Yes)
                     {
                         return;
                     }
@@ -540,18 +540,18 @@ namespace MainFrmt
             {
                 index = int.Parse(strArray[0].Trim());
             }
-            string str2 = "发现节目{0}背景动画未完成，请先完成背景动画编辑！";
-            string str3 = "警告";
+            string strTip = "发现节目{0}背景动画未完成，请先完成背景动画编辑！";
+            string strWarn = "警告";
             if (Common.NowParam.rm != null)
             {
-                str2 = Common.NowParam.rm.GetString("Tip_JimNo");
-                str3 = Common.NowParam.rm.GetString("Warn");
+                strTip = Common.NowParam.rm.GetString("Tip_JimNo");
+                strWarn = Common.NowParam.rm.GetString("Warn");
             }
             if (Common.NowParam.dicAniationList[index].AnimationMain.bBackD)
             {
                 if (Common.NowParam.dicAniationList[index].AnimationMain.strFileName.Length < 1)
                 {
-                    System.Windows.Forms.MessageBox.Show(this, string.Format(str2, index + 1), str3, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                    System.Windows.Forms.MessageBox.Show(this, string.Format(strTip, index + 1), strWarn, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                     return;
                 }
             }
@@ -613,38 +613,38 @@ namespace MainFrmt
             string str = this.treeview_jiemu.SelectedNode.Tag.ToString();
             string[] strArray = str.Split(new char[] { '|' });
             int key = 0;
-            int num2 = -1;
+            int aniindex = -1;
             if (strArray[0] == 'J'.ToString())
             {
                 key = int.Parse(strArray[1].Trim());
-                num2 = -1;
+                aniindex = -1;
                 return;
             }
             else
             {
                 key = int.Parse(strArray[0].Trim());
-                num2 = int.Parse(strArray[1].Trim());
+                aniindex = int.Parse(strArray[1].Trim());
             }
             // Only sub-areas have editable rectangles. The programme path returns earlier.
-            if (num2 != -1)
+            if (aniindex != -1)
             {
                 NumericUpDown box = sender as NumericUpDown;
                 switch (box.Name)
                 {
                     case "nX":
-                        Common.NowParam.dicAniationList[key].DicAniList[num2].RectDisplay.X = Convert.ToSingle(nX.Value);
+                        Common.NowParam.dicAniationList[key].DicAniList[aniindex].RectDisplay.X = Convert.ToSingle(nX.Value);
                         break;
 
                     case "nY":
-                        Common.NowParam.dicAniationList[key].DicAniList[num2].RectDisplay.Y = Convert.ToSingle(nY.Value);
+                        Common.NowParam.dicAniationList[key].DicAniList[aniindex].RectDisplay.Y = Convert.ToSingle(nY.Value);
                         break;
 
                     case "nW":
-                        Common.NowParam.dicAniationList[key].DicAniList[num2].RectDisplay.Width = Convert.ToSingle(nW.Value);
+                        Common.NowParam.dicAniationList[key].DicAniList[aniindex].RectDisplay.Width = Convert.ToSingle(nW.Value);
                         break;
 
                     case "nH":
-                        Common.NowParam.dicAniationList[key].DicAniList[num2].RectDisplay.Height = Convert.ToSingle(nH.Value);
+                        Common.NowParam.dicAniationList[key].DicAniList[aniindex].RectDisplay.Height = Convert.ToSingle(nH.Value);
                         break;
                 }
             }
@@ -653,7 +653,7 @@ namespace MainFrmt
                 return;
             }
             // Keeps the preview rectangle in step with the edited area before the redraw.
-            rtContentAnimation = Common.NowParam.dicAniationList[key].DicAniList[num2].RectDisplay;
+            rtContentAnimation = Common.NowParam.dicAniationList[key].DicAniList[aniindex].RectDisplay;
             panel1.Refresh();
         }
         private void tabControl_menu_Selecting(object sender, TabControlCancelEventArgs e)
@@ -684,7 +684,7 @@ namespace MainFrmt
                         // column when their CenterX values differ by less than the first hole's
                         // radius, and holes in a column are ordered by ascending CenterY.
                         // Otherwise the column with the smaller CenterX comes first.
-                        if ((Math.Abs((float)(this.listBitMap[i].CenterX - this.listBitMap[i - 1].CenterX)) >= radiu1 && this.listBitMap[i].CenterX < this.listBitMap[i - 1].CenterX) || ((Math.Abs((float)(this.listBitMap[i].CenterX - this.listBitMap[i - 1].CenterX)) < radiu1) && (this.listBitMap[i].CenterY < this.listBitMap[i - 1].CenterY)))
+                        if ((Math.Abs(this.listBitMap[i].CenterX - this.listBitMap[i - 1].CenterX) >= radiu1 && this.listBitMap[i].CenterX < this.listBitMap[i - 1].CenterX) || ((Math.Abs(this.listBitMap[i].CenterX - this.listBitMap[i - 1].CenterX) < radiu1) && (this.listBitMap[i].CenterY < this.listBitMap[i - 1].CenterY)))
                         {
                             ClassLED classled;
                             classled = this.listBitMap[i];
@@ -692,7 +692,7 @@ namespace MainFrmt
                             // Shifts earlier holes right until one is found that does not belong
                             // after the current hole. The comparison matches the outer test, so
                             // the result is stable.
-                            for (k = i - 1; (k >= 0) && ((Math.Abs((float)(classled.CenterX - this.listBitMap[k].CenterX)) >= radiu1 && classled.CenterX < this.listBitMap[k].CenterX) || ((Math.Abs((float)(classled.CenterX - this.listBitMap[k].CenterX)) < radiu1) && (classled.CenterY < this.listBitMap[k].CenterY))) ;--k)
+                            for (k = i - 1; (k >= 0) && ((Math.Abs(classled.CenterX - this.listBitMap[k].CenterX) >= radiu1 && classled.CenterX < this.listBitMap[k].CenterX) || ((Math.Abs(classled.CenterX - this.listBitMap[k].CenterX) < radiu1) && (classled.CenterY < this.listBitMap[k].CenterY))) ;--k)
                             {
                                 this.listBitMap[k + 1] = this.listBitMap[k];
                             }
@@ -777,10 +777,10 @@ namespace MainFrmt
                     AnimationScala = 1f;
                     // Running extremes of the scaled hole edges (centre plus or minus radius).
                     // They start at the opposite float limits so that the first hole sets them.
-                    float num3 = float.MinValue;
-                    float num4 = float.MaxValue;
-                    float num5 = float.MinValue;
-                    float num6 = float.MaxValue;
+                    float maxX = float.MinValue;
+                    float minX = float.MaxValue;
+                    float maxY = float.MinValue;
+                    float minY = float.MaxValue;
 
                     for (int i = 0; i < this.listBitMap.Count; i++)
                     {
@@ -789,26 +789,26 @@ namespace MainFrmt
                         this.listBitMap[i].AniPointX =  Convert.ToSingle((this.listBitMap[i].CenterX - Common.NowParam.fMinAnimationX) * Common.NowParam.fAnimatiRadiu);
                         this.listBitMap[i].AniPointY =Convert.ToSingle((this.listBitMap[i].CenterY - Common.NowParam.fMinAnimationY) * Common.NowParam.fAnimatiRadiu);
                         this.listBitMap[i].Ani_Radiu = Convert.ToSingle(this.listBitMap[i].Radiu * Common.NowParam.fAnimatiRadiu);
-                        if (num3 < this.listBitMap[i].AniPointX + this.listBitMap[i].Ani_Radiu)
+                        if (maxX < this.listBitMap[i].AniPointX + this.listBitMap[i].Ani_Radiu)
                         {
-                            num3 = this.listBitMap[i].AniPointX + this.listBitMap[i].Ani_Radiu;
+                            maxX = this.listBitMap[i].AniPointX + this.listBitMap[i].Ani_Radiu;
                         }
-                        if (num5 < this.listBitMap[i].AniPointY + this.listBitMap[i].Ani_Radiu)
+                        if (maxY < this.listBitMap[i].AniPointY + this.listBitMap[i].Ani_Radiu)
                         {
-                            num5 = this.listBitMap[i].AniPointY + this.listBitMap[i].Ani_Radiu;
+                            maxY = this.listBitMap[i].AniPointY + this.listBitMap[i].Ani_Radiu;
                         }
-                        if (num4 > this.listBitMap[i].AniPointX - this.listBitMap[i].Ani_Radiu)
+                        if (minX > this.listBitMap[i].AniPointX - this.listBitMap[i].Ani_Radiu)
                         {
-                            num4 = this.listBitMap[i].AniPointX - this.listBitMap[i].Ani_Radiu;
+                            minX = this.listBitMap[i].AniPointX - this.listBitMap[i].Ani_Radiu;
                         }
-                        if (num6 > this.listBitMap[i].AniPointY - this.listBitMap[i].Ani_Radiu)
+                        if (minY > this.listBitMap[i].AniPointY - this.listBitMap[i].Ani_Radiu)
                         {
-                            num6 = this.listBitMap[i].AniPointY - this.listBitMap[i].Ani_Radiu;
+                            minY = this.listBitMap[i].AniPointY - this.listBitMap[i].Ani_Radiu;
                         }
                     }
                     // The bitmap covers the scaled edge extent, rounded up, plus 1 pixel. For
                     // example, edges from -2.5 to 397.5 give ceil(400) + 1 = 401.
-                    bpAnimation = new Bitmap(Convert.ToInt32(Math.Ceiling((double)(num3 - num4))) + 1, Convert.ToInt32(Math.Ceiling((double)(num5 - num6))) + 1);
+                    bpAnimation = new Bitmap(Convert.ToInt32(Math.Ceiling(maxX - minX)) + 1, Convert.ToInt32(Math.Ceiling(maxY - minY)) + 1);
                     getDefaultBitMap();
                     MethodInvoker method = new MethodInvoker(setScroll);
                     // Scrolling is queued with BeginInvoke, so it runs after this handler returns
@@ -829,19 +829,19 @@ namespace MainFrmt
                 }
                 string str = this.treeview_jiemu.SelectedNode.Tag.ToString();
                 string[] strArray = str.Split(new char[] { '|' });
-                int num = 0;
+                int jiemu = 0;
                 if (strArray[0] == 'J'.ToString())
                 {
-                    num = int.Parse(strArray[1].Trim());
+                    jiemu = int.Parse(strArray[1].Trim());
                 }
                 else
                 {
-                    num = int.Parse(strArray[0].Trim());
-                    int num2 = int.Parse(strArray[1].Trim());
+                    jiemu = int.Parse(strArray[0].Trim());
+                    int aniindex = int.Parse(strArray[1].Trim());
                     // When leaving the animation tab with a sub-area selected, the selection moves
                     // to its programme and that programme's preview is rebuilt.
                     this.treeview_jiemu.SelectedNode = this.treeview_jiemu.SelectedNode.Parent;
-                    UpdateAnimationJM(num);
+                    UpdateAnimationJM(jiemu);
                 }
                 // Playback is stopped a second time because the selection change and
                 // UpdateAnimationJM above may have restarted it.

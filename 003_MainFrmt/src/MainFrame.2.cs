@@ -228,33 +228,33 @@ namespace MainFrmt
         /// </summary>
         private bool PointInFences(PointF pnt1, PointF[] fencePnts)
         {
-            int num = 0;
-            int num2 = 0;
+            int iWinding = 0;
+            int iNext = 0;
             for (int i = 0; i < fencePnts.Length; i++)
             {
-                // num2 always indexes the vertex after i and wraps to 0 at the last vertex,
+                // iNext always indexes the vertex after i and wraps to 0 at the last vertex,
                 // closing the polygon.
                 if (i == (fencePnts.Length - 1))
                 {
-                    num2 = 0;
+                    iNext = 0;
                 }
                 else
                 {
-                    num2++;
+                    iNext++;
                 }
                 if (fencePnts[i].Y <= pnt1.Y)
                 {
-                    if ((fencePnts[num2].Y > pnt1.Y) && (isLeft(fencePnts[i], fencePnts[num2], pnt1) > 0F))
+                    if ((fencePnts[iNext].Y > pnt1.Y) && (isLeft(fencePnts[i], fencePnts[iNext], pnt1) > 0F))
                     {
-                        num++;
+                        iWinding++;
                     }
                 }
-                else if ((fencePnts[num2].Y <= pnt1.Y) && (isLeft(fencePnts[i], fencePnts[num2], pnt1) < 0F))
+                else if ((fencePnts[iNext].Y <= pnt1.Y) && (isLeft(fencePnts[i], fencePnts[iNext], pnt1) < 0F))
                 {
-                    num--;
+                    iWinding--;
                 }
             }
-            if (num == 0)
+            if (iWinding == 0)
             {
                 return false;
             }

@@ -28,10 +28,10 @@ namespace MainFrmt
             {
                 for (int i = 0; i < count; i++)
                 {
-                    double startx = Math.Round((double)this.listLineRed[i].startX, 4);
-                    double starty = Math.Round((double)this.listLineRed[i].startY, 4);
-                    double endx = Math.Round((double)this.listLineRed[i].endX, 4);
-                    double endy = Math.Round((double)this.listLineRed[i].endY, 4);
+                    double startx = Math.Round(this.listLineRed[i].startX, 4);
+                    double starty = Math.Round(this.listLineRed[i].startY, 4);
+                    double endx = Math.Round(this.listLineRed[i].endX, 4);
+                    double endy = Math.Round(this.listLineRed[i].endY, 4);
                     float radius = 0f;
                     // The tolerance comes only from the first LED, so all LEDs are matched with
                     // one size. In dot-grid mode it is a fiftieth of that radius; otherwise it is
@@ -56,18 +56,18 @@ namespace MainFrmt
                             // An LED already marked as a head cannot start a second chain.
                             if (!this.listBitMap[j].bHead)
                             {
-                                double ledx = Math.Round((double)this.listBitMap[j].CenterX, 4);
+                                double ledx = Math.Round(this.listBitMap[j].CenterX, 4);
                                 // A cheap X-only prefilter. The exact test below is a square box
                                 // of side 2*radius around the centre, not a circle.
-                                if (startx >= ledx - (double)radius || endx >= ledx - (double)radius)
+                                if (startx >= ledx - radius || endx >= ledx - radius)
                                 {
-                                    if (startx <= ledx + (double)radius || endx <= ledx + (double)radius)
+                                    if (startx <= ledx + radius || endx <= ledx + radius)
                                     {
-                                        double ledy = Math.Round((double)this.listBitMap[j].CenterY, 4);
+                                        double ledy = Math.Round(this.listBitMap[j].CenterY, 4);
                                         // The start point lies in this LED, so the label is looked
                                         // up at the far end. The else branch mirrors this with the
                                         // two ends swapped.
-                                        if (ledx - (double)radius <= startx && startx <= ledx + (double)radius && ledy - (double)radius <= starty && ledy + (double)radius >= starty)
+                                        if (ledx - radius <= startx && startx <= ledx + radius && ledy - radius <= starty && ledy + radius >= starty)
                                         {
                                             // bHead is set before the label is checked. An LED
                                             // whose label fails to parse stays marked as a head,
@@ -114,7 +114,7 @@ namespace MainFrmt
                                         }
                                         else
                                         {
-                                            if (ledx - (double)radius <= endx && endx <= ledx + (double)radius && ledy - (double)radius <= endy && ledy + (double)radius >= endy)
+                                            if (ledx - radius <= endx && endx <= ledx + radius && ledy - radius <= endy && ledy + radius >= endy)
                                             {
                                                 this.listBitMap[j].bHead = true;
                                                 tdid = this.queryTongDaoID(this.listLineRed[i].startX, this.listLineRed[i].startY, this.listLineRed[i]);
@@ -249,10 +249,10 @@ namespace MainFrmt
             int index = 0;
             // Plain Euclidean distance to each label's insertion point. On a tie the earlier label
             // wins, because only a strictly smaller distance replaces it.
-            float min = Math.Abs((float)Math.Sqrt(Math.Pow((double)(fx - this.listTextDxf[0].startX), 2.0) + Math.Pow((double)(fy - this.listTextDxf[0].startY), 2.0)));
+            float min = Math.Abs((float)Math.Sqrt(Math.Pow(fx - this.listTextDxf[0].startX, 2.0) + Math.Pow(fy - this.listTextDxf[0].startY, 2.0)));
             for (int i = 1; i < count; i++)
             {
-                float ff = Math.Abs((float)Math.Sqrt(Math.Pow((double)(fx - this.listTextDxf[i].startX), 2.0) + Math.Pow((double)(fy - this.listTextDxf[i].startY), 2.0)));
+                float ff = Math.Abs((float)Math.Sqrt(Math.Pow(fx - this.listTextDxf[i].startX, 2.0) + Math.Pow(fy - this.listTextDxf[i].startY, 2.0)));
                 if (ff < min)
                 {
                     min = ff;
@@ -601,23 +601,23 @@ namespace MainFrmt
                                 // Row-major index with iDianRow as the grid width. In the
                                 // banded-by-X case the band offset temp is added to x; in the
                                 // other case it is added to y.
-                                int num = Convert.ToInt32(y * Common.NowParam.iDianRow + x + temp);
+                                int iLedIndex = Convert.ToInt32(y * Common.NowParam.iDianRow + x + temp);
                                 if (!this.bAutoFx)
                                 {
-                                    num = Convert.ToInt32((y + temp) * Common.NowParam.iDianRow + x);
+                                    iLedIndex = Convert.ToInt32((y + temp) * Common.NowParam.iDianRow + x);
                                 }
                                 // The first dot of each band becomes the port's head and takes the
                                 // current controller and port. Every other dot is appended after
                                 // it.
                                 if (f == 0 && l == 0)
                                 {
-                                    this.listBitMap[num].iControlID = Common.NowParam.iControlID;
-                                    this.listBitMap[num].iPortNo = Common.NowParam.iNowPortNo;
-                                    this.AddNewClassLedHead(this.listBitMap[num]);
+                                    this.listBitMap[iLedIndex].iControlID = Common.NowParam.iControlID;
+                                    this.listBitMap[iLedIndex].iPortNo = Common.NowParam.iNowPortNo;
+                                    this.AddNewClassLedHead(this.listBitMap[iLedIndex]);
                                 }
                                 else
                                 {
-                                    this.AddClassLedNoAuto(this.listBitMap[num]);
+                                    this.AddClassLedNoAuto(this.listBitMap[iLedIndex]);
                                 }
                             }
                         }
@@ -635,7 +635,7 @@ namespace MainFrmt
         {
             // The scrollable area matches the animation bitmap at the current zoom, rounded to
             // whole pixels.
-            this.panel1.AutoScrollMinSize = new Size(Convert.ToInt32((float)this.bpAnimation.Width * this.AnimationScala), Convert.ToInt32((float)this.bpAnimation.Height * this.AnimationScala));
+            this.panel1.AutoScrollMinSize = new Size(Convert.ToInt32(this.bpAnimation.Width * this.AnimationScala), Convert.ToInt32(this.bpAnimation.Height * this.AnimationScala));
         }
         /// <summary>
         /// Redraws the preview into bpCurrent, at the current scroll position and with a 10-pixel
@@ -680,9 +680,9 @@ namespace MainFrmt
                             // The corner and radius are scaled separately and the centre is
                             // rebuilt as corner + radius. This keeps the three values consistent
                             // after rounding to 4 places.
-                            double cx = Math.Round((double)((this.listBitMap[i].CenterX - this.listBitMap[i].Radiu) * Common.NowParam.fAnimatiStart), 4);
-                            double cy = Math.Round((double)((this.listBitMap[i].CenterY - this.listBitMap[i].Radiu) * Common.NowParam.fAnimatiStart), 4);
-                            double radiu = Math.Round((double)(this.listBitMap[i].Radiu * Common.NowParam.fAnimatiStart), 4);
+                            double cx = Math.Round((this.listBitMap[i].CenterX - this.listBitMap[i].Radiu) * Common.NowParam.fAnimatiStart, 4);
+                            double cy = Math.Round((this.listBitMap[i].CenterY - this.listBitMap[i].Radiu) * Common.NowParam.fAnimatiStart, 4);
+                            double radiu = Math.Round(this.listBitMap[i].Radiu * Common.NowParam.fAnimatiStart, 4);
                             this.listBitMap[i].CenterX = (float)Math.Round(cx + radiu, 4);
                             this.listBitMap[i].CenterY = (float)Math.Round(cy + radiu, 4);
                             this.listBitMap[i].LeftX = (float)Math.Round(cx, 4);
@@ -716,8 +716,8 @@ namespace MainFrmt
                         // LEDs that are wired to a controller are drawn BlueViolet. The others use
                         // the colour from the palette indexed by iColor.
                         p = new Pen(Color.BlueViolet);
-                        float ledx = this.listBitMap[i].LeftX + 10f + (float)x;
-                        float ledy = this.listBitMap[i].LeftY + 10f + (float)y;
+                        float ledx = this.listBitMap[i].LeftX + 10f + x;
+                        float ledy = this.listBitMap[i].LeftY + 10f + y;
                         // LEDs whose box starts left of or above the visible area are not drawn.
                         // Their links are still considered below.
                         if (ledx >= 0f && ledy >= 0f)
@@ -745,26 +745,26 @@ namespace MainFrmt
                             }
                             // The link is skipped when the successor's centre is off the visible
                             // top or left edge, even if the start LED is visible.
-                            if (headled.CenterX + 10f + (float)x >= 0f && headled.CenterY + 10f + (float)y >= 0f)
+                            if (headled.CenterX + 10f + x >= 0f && headled.CenterY + 10f + y >= 0f)
                             {
-                                this.gpBitMap.DrawLine(pns, this.listBitMap[i].CenterX + 10f + (float)x, this.listBitMap[i].CenterY + 10f + (float)y, headled.CenterX + 10f + (float)x, headled.CenterY + 10f + (float)y);
+                                this.gpBitMap.DrawLine(pns, this.listBitMap[i].CenterX + 10f + x, this.listBitMap[i].CenterY + 10f + y, headled.CenterX + 10f + x, headled.CenterY + 10f + y);
                             }
                         }
                     }
                     Pen pwhi = new Pen(Color.WhiteSmoke, 1f);
-                    int count2 = this.listLineDxf.Count;
-                    for (int j = 0; j < count2; j++)
+                    int countLine = this.listLineDxf.Count;
+                    for (int j = 0; j < countLine; j++)
                     {
                         // Only plain lines not used by a chain are drawn, in white.
                         if (!this.listLineDxf[j].bLine)
                         {
-                            this.gpBitMap.DrawLine(pwhi, this.listLineDxf[j].startX + 10f + (float)x, this.listLineDxf[j].startY + 10f + (float)y, this.listLineDxf[j].endX + (float)x + 10f, this.listLineDxf[j].endY + (float)y + 10f);
+                            this.gpBitMap.DrawLine(pwhi, this.listLineDxf[j].startX + 10f + x, this.listLineDxf[j].startY + 10f + y, this.listLineDxf[j].endX + x + 10f, this.listLineDxf[j].endY + y + 10f);
                         }
                     }
                     pwhi = new Pen(Color.BlueViolet, 1f);
                     Pen p2 = new Pen(Color.White, 1f);
-                    int count3 = this.listLWDxf.Count;
-                    for (int j = 0; j < count3; j++)
+                    int countLW = this.listLWDxf.Count;
+                    for (int j = 0; j < countLW; j++)
                     {
                         // Polylines are drawn in white as connected segments. A polyline with a
                         // single point draws nothing.
@@ -780,15 +780,15 @@ namespace MainFrmt
                         }
                     }
                     Pen pRed = new Pen(Color.Red, 1f);
-                    int count4 = this.listLineRed.Count;
-                    for (int j = 0; j < count4; j++)
+                    int countRed = this.listLineRed.Count;
+                    for (int j = 0; j < countRed; j++)
                     {
                         // Every red line is drawn, wired or not.
-                        this.gpBitMap.DrawLine(pRed, this.listLineRed[j].startX + (float)x + 10f, this.listLineRed[j].startY + 10f + (float)y, this.listLineRed[j].endX + 10f + (float)x, this.listLineRed[j].endY + (float)y + 10f);
+                        this.gpBitMap.DrawLine(pRed, this.listLineRed[j].startX + x + 10f, this.listLineRed[j].startY + 10f + y, this.listLineRed[j].endX + 10f + x, this.listLineRed[j].endY + y + 10f);
                     }
                     SolidBrush redBrush = new SolidBrush(Color.Red);
-                    int count5 = this.listTextDxf.Count;
-                    for (int j = 0; j < count5; j++)
+                    int countText = this.listTextDxf.Count;
+                    for (int j = 0; j < countText; j++)
                     {
                         // Only labels that queryTongDaoID assigned a controller and port are
                         // shown.
@@ -798,7 +798,7 @@ namespace MainFrmt
                             // the font size.
                             float tempheight = this.listTextDxf[j].Height * 2.83f;
                             Font font = new Font("宋体", tempheight, FontStyle.Bold | FontStyle.Italic);
-                            this.gpBitMap.DrawString(this.listTextDxf[j].strContent, font, redBrush, (float)this.listTextDxf[j].startX + (float)x + 10f, (float)this.listTextDxf[j].startY + (float)y + 10f);
+                            this.gpBitMap.DrawString(this.listTextDxf[j].strContent, font, redBrush, this.listTextDxf[j].startX + x + 10f, this.listTextDxf[j].startY + y + 10f);
                         }
                     }
                     this.panel1.Refresh();
@@ -822,8 +822,8 @@ namespace MainFrmt
                 {
                     // The scroll offset is multiplied by fsc, so the drawing stays aligned with
                     // the zoomed panel.
-                    int x = Convert.ToInt32((float)this.panel1.AutoScrollPosition.X * fsc);
-                    int y = Convert.ToInt32((float)this.panel1.AutoScrollPosition.Y * fsc);
+                    int x = Convert.ToInt32(this.panel1.AutoScrollPosition.X * fsc);
+                    int y = Convert.ToInt32(this.panel1.AutoScrollPosition.Y * fsc);
                     this.gpBitMap = Graphics.FromImage(this.bpCurrent);
                     this.gpBitMap.SmoothingMode = SmoothingMode.HighQuality;
                     this.gpBitMap.Clear(Color.Black);
@@ -848,8 +848,8 @@ namespace MainFrmt
                     for (int i = 0; i < this.listBitMap.Count; i++)
                     {
                         p = new Pen(Color.BlueViolet);
-                        float ledx = this.listBitMap[i].LeftX + 10f + (float)x;
-                        float ledy = this.listBitMap[i].LeftY + 10f + (float)y;
+                        float ledx = this.listBitMap[i].LeftX + 10f + x;
+                        float ledy = this.listBitMap[i].LeftY + 10f + y;
                         if (ledx >= 0f && ledy >= 0f)
                         {
                             if (this.listBitMap[i].bLine && this.listBitMap[i].iControlID > 0)
@@ -872,9 +872,9 @@ namespace MainFrmt
                             {
                                 pns = new Pen(Common.NowParam.CotColor[headled.iPortNo - 1]);
                             }
-                            if (headled.CenterX + 10f + (float)x >= 0f && headled.CenterY + 10f + (float)y >= 0f)
+                            if (headled.CenterX + 10f + x >= 0f && headled.CenterY + 10f + y >= 0f)
                             {
-                                this.gpBitMap.DrawLine(pns, this.listBitMap[i].CenterX + 10f + (float)x, this.listBitMap[i].CenterY + 10f + (float)y, headled.CenterX + 10f + (float)x, headled.CenterY + 10f + (float)y);
+                                this.gpBitMap.DrawLine(pns, this.listBitMap[i].CenterX + 10f + x, this.listBitMap[i].CenterY + 10f + y, headled.CenterX + 10f + x, headled.CenterY + 10f + y);
                             }
                         }
                     }
@@ -884,13 +884,13 @@ namespace MainFrmt
                     {
                         if (!this.listLineDxf[j].bLine)
                         {
-                            this.gpBitMap.DrawLine(pwhi, this.listLineDxf[j].startX + 10f + (float)x, this.listLineDxf[j].startY + 10f + (float)y, this.listLineDxf[j].endX + (float)x + 10f, this.listLineDxf[j].endY + (float)y + 10f);
+                            this.gpBitMap.DrawLine(pwhi, this.listLineDxf[j].startX + 10f + x, this.listLineDxf[j].startY + 10f + y, this.listLineDxf[j].endX + x + 10f, this.listLineDxf[j].endY + y + 10f);
                         }
                     }
                     pwhi = new Pen(Color.BlueViolet, 1f);
                     Pen p2 = new Pen(Color.White, 1f);
-                    int count2 = this.listLWDxf.Count;
-                    for (int j = 0; j < count2; j++)
+                    int countLW = this.listLWDxf.Count;
+                    for (int j = 0; j < countLW; j++)
                     {
                         Point p3 = new Point(this.listLWDxf[j].Arr_Point[0].X + x + 10, this.listLWDxf[j].Arr_Point[0].Y + 10 + y);
                         if (this.listLWDxf[j].Arr_Point.Length > 1)
@@ -904,14 +904,14 @@ namespace MainFrmt
                         }
                     }
                     Pen pRed = new Pen(Color.Red, 1f);
-                    int count3 = this.listLineRed.Count;
-                    for (int j = 0; j < count3; j++)
+                    int countRed = this.listLineRed.Count;
+                    for (int j = 0; j < countRed; j++)
                     {
-                        this.gpBitMap.DrawLine(pRed, this.listLineRed[j].startX + (float)x + 10f, this.listLineRed[j].startY + 10f + (float)y, this.listLineRed[j].endX + 10f + (float)x, this.listLineRed[j].endY + (float)y + 10f);
+                        this.gpBitMap.DrawLine(pRed, this.listLineRed[j].startX + x + 10f, this.listLineRed[j].startY + 10f + y, this.listLineRed[j].endX + 10f + x, this.listLineRed[j].endY + y + 10f);
                     }
                     SolidBrush redBrush = new SolidBrush(Color.Red);
-                    int count4 = this.listTextDxf.Count;
-                    for (int j = 0; j < count4; j++)
+                    int countText = this.listTextDxf.Count;
+                    for (int j = 0; j < countText; j++)
                     {
                         // As in DrawLineList(), only labels that queryTongDaoID assigned a
                         // controller and port are drawn.
@@ -919,7 +919,7 @@ namespace MainFrmt
                         {
                             float tempheight = this.listTextDxf[j].Height * 2.83f;
                             Font font = new Font("宋体", tempheight, FontStyle.Bold | FontStyle.Italic);
-                            this.gpBitMap.DrawString(this.listTextDxf[j].strContent, font, redBrush, (float)this.listTextDxf[j].startX + (float)x + 10f, (float)this.listTextDxf[j].startY + (float)y + 10f);
+                            this.gpBitMap.DrawString(this.listTextDxf[j].strContent, font, redBrush, this.listTextDxf[j].startX + x + 10f, this.listTextDxf[j].startY + y + 10f);
                         }
                     }
                     this.panel1.Refresh();

@@ -134,13 +134,13 @@ namespace MainFrmt
                     // Node tags have the form "a|b|...". Tags starting with Z or J are group nodes
                     // and cannot be edited. The int.Parse calls discard their results, but they
                     // still throw if the first two fields are not numbers.
-                    string[] array = this.treeview_jiemu.SelectedNode.Tag.ToString().Split(new char[] { '|' });
-                    if (array[0] == "Z" || array[0] == "J")
+                    string[] jiemunos = this.treeview_jiemu.SelectedNode.Tag.ToString().Split(new char[] { '|' });
+                    if (jiemunos[0] == "Z" || jiemunos[0] == "J")
                     {
                         return;
                     }
-                    int.Parse(array[0].Trim());
-                    int.Parse(array[1].Trim());
+                    int.Parse(jiemunos[0].Trim());
+                    int.Parse(jiemunos[1].Trim());
                     this.ptStart = new Point(e.X, e.Y);
                     if (this.rtContentAnimation != Rectangle.Empty)
                     {
@@ -150,8 +150,8 @@ namespace MainFrmt
                         {
                             return;
                         }
-                        float num = 0f;
-                        float num2 = 0f;
+                        float left = 0f;
+                        float top = 0f;
                         float width = 0f;
                         float height = 0f;
                         if (NowParam.Export1to3)
@@ -160,15 +160,15 @@ namespace MainFrmt
                             // padding, scaled by both AnimationScala and fAnimatiRadiu. For
                             // example, X=10, scale 2, PadLeft 5, radius 1.5 gives 10*2 + 5*2*1.5 =
                             // 35. The size is not padded.
-                            num = this.rtContentAnimation.X * this.AnimationScala + this.PadLeft * this.AnimationScala * NowParam.fAnimatiRadiu;
-                            num2 = this.rtContentAnimation.Y * this.AnimationScala + this.PadTop * this.AnimationScala * NowParam.fAnimatiRadiu;
+                            left = this.rtContentAnimation.X * this.AnimationScala + this.PadLeft * this.AnimationScala * NowParam.fAnimatiRadiu;
+                            top = this.rtContentAnimation.Y * this.AnimationScala + this.PadTop * this.AnimationScala * NowParam.fAnimatiRadiu;
                             width = this.rtContentAnimation.Width * this.AnimationScala;
                             height = this.rtContentAnimation.Height * this.AnimationScala;
                         }
                         else
                         {
-                            num = this.rtContentAnimation.X * this.AnimationScala;
-                            num2 = this.rtContentAnimation.Y * this.AnimationScala;
+                            left = this.rtContentAnimation.X * this.AnimationScala;
+                            top = this.rtContentAnimation.Y * this.AnimationScala;
                             width = this.rtContentAnimation.Width * this.AnimationScala;
                             height = this.rtContentAnimation.Height * this.AnimationScala;
                         }
@@ -177,16 +177,16 @@ namespace MainFrmt
                         // offset (x, y), so it can be compared with e.Location directly. Ceiling
                         // rounds each edge outward, so a click on a fractional border pixel still
                         // counts as inside.
-                        RectangleF a = new RectangleF(Convert.ToSingle(Math.Ceiling((double)(num + (float)x))), Convert.ToSingle(Math.Ceiling((double)(num2 + (float)y))), Convert.ToSingle(Math.Ceiling((double)width)), Convert.ToSingle(Math.Ceiling((double)height)));
+                        RectangleF rectHit = new RectangleF(Convert.ToSingle(Math.Ceiling(left + x)), Convert.ToSingle(Math.Ceiling(top + y)), Convert.ToSingle(Math.Ceiling(width)), Convert.ToSingle(Math.Ceiling(height)));
                         // GetFangXiang returns -1 when the point is not on a border handle. Cases
                         // 0 and 1 resize vertically, 2 and 3 horizontally, and 4 to 7 are corners.
                         // The corner cases set only bClickRectangleX, so the drag code treats them
                         // like a horizontal resize; only the cursor shape differs.
-                        this.iMoveFangXiang = this.GetFangXiang(a, e.Location);
+                        this.iMoveFangXiang = this.GetFangXiang(rectHit, e.Location);
                         switch (this.iMoveFangXiang)
                         {
                             case -1:
-                                if (a.Contains(e.Location))
+                                if (rectHit.Contains(e.Location))
                                 {
                                     this.bAllowMove = true;
                                     this.bClickRectangleY = false;
@@ -252,7 +252,7 @@ namespace MainFrmt
                     // origin pt0, then divide by the zoom fAnimatiStart. For example, pt0=(20,20),
                     // zoom 2 and a click at (120,60) gives (50,20). The double-click handler uses
                     // the same conversion.
-                    PointF item = new PointF(Convert.ToSingle((float)(e.X - this.pt0.X) / NowParam.fAnimatiStart), Convert.ToSingle((float)(e.Y - this.pt0.Y) / NowParam.fAnimatiStart));
+                    PointF ptClick = new PointF(Convert.ToSingle((e.X - this.pt0.X) / NowParam.fAnimatiStart), Convert.ToSingle((e.Y - this.pt0.Y) / NowParam.fAnimatiStart));
                     // Positive iAutoState values are rubber-band modes: the click only records the
                     // start point, and the selection list restarts with that single point.
                     if (this.iAutoState > 0)
@@ -272,50 +272,50 @@ namespace MainFrmt
                         if (this.panel1.Cursor == this.cursorCi)
                         {
                             this.ptStart = System.Drawing.Point.Empty;
-                            ClassLED classLED2 = new ClassLED();
-                            classLED2.CenterX = item.X;
-                            classLED2.CenterY = item.Y;
+                            ClassLED newLed = new ClassLED();
+                            newLed.CenterX = ptClick.X;
+                            newLed.CenterY = ptClick.Y;
                             // A new lamp copies the radius of the first lamp, so every lamp shares
                             // one size, and listBitMap must not be empty. The Count check at the
                             // top of the method guarantees this.
-                            classLED2.LeftX = item.X - (float)this.listBitMap[0].Radiu;
-                            classLED2.LeftY = item.Y - (float)this.listBitMap[0].Radiu;
-                            classLED2.Radiu = this.listBitMap[0].Radiu;
-                            this.listBitMap.Add(classLED2);
+                            newLed.LeftX = ptClick.X - this.listBitMap[0].Radiu;
+                            newLed.LeftY = ptClick.Y - this.listBitMap[0].Radiu;
+                            newLed.Radiu = this.listBitMap[0].Radiu;
+                            this.listBitMap.Add(newLed);
                             // Widens both the overall and the animation bounding boxes so they
                             // still enclose the new lamp's edge; without this the lamp could be
                             // clipped from redraws and exports.
-                            if (classLED2.CenterX - (float)this.listBitMap[0].Radiu < NowParam.fMinX)
+                            if (newLed.CenterX - this.listBitMap[0].Radiu < NowParam.fMinX)
                             {
-                                NowParam.fMinX = classLED2.CenterX - (float)this.listBitMap[0].Radiu;
+                                NowParam.fMinX = newLed.CenterX - this.listBitMap[0].Radiu;
                             }
-                            if (classLED2.CenterX + (float)this.listBitMap[0].Radiu > NowParam.fMaxX)
+                            if (newLed.CenterX + this.listBitMap[0].Radiu > NowParam.fMaxX)
                             {
-                                NowParam.fMaxX = classLED2.CenterX + (float)this.listBitMap[0].Radiu;
+                                NowParam.fMaxX = newLed.CenterX + this.listBitMap[0].Radiu;
                             }
-                            if (classLED2.CenterY + (float)this.listBitMap[0].Radiu > NowParam.fMaxY)
+                            if (newLed.CenterY + this.listBitMap[0].Radiu > NowParam.fMaxY)
                             {
-                                NowParam.fMaxY = classLED2.CenterY + (float)this.listBitMap[0].Radiu;
+                                NowParam.fMaxY = newLed.CenterY + this.listBitMap[0].Radiu;
                             }
-                            if (classLED2.CenterY - (float)this.listBitMap[0].Radiu < NowParam.fMinY)
+                            if (newLed.CenterY - this.listBitMap[0].Radiu < NowParam.fMinY)
                             {
-                                NowParam.fMinY = classLED2.CenterY - (float)this.listBitMap[0].Radiu;
+                                NowParam.fMinY = newLed.CenterY - this.listBitMap[0].Radiu;
                             }
-                            if (classLED2.CenterX - (float)this.listBitMap[0].Radiu < NowParam.fMinAnimationX)
+                            if (newLed.CenterX - this.listBitMap[0].Radiu < NowParam.fMinAnimationX)
                             {
-                                NowParam.fMinAnimationX = classLED2.CenterX - (float)this.listBitMap[0].Radiu;
+                                NowParam.fMinAnimationX = newLed.CenterX - this.listBitMap[0].Radiu;
                             }
-                            if (classLED2.CenterX + (float)this.listBitMap[0].Radiu > NowParam.fMaxAnimationX)
+                            if (newLed.CenterX + this.listBitMap[0].Radiu > NowParam.fMaxAnimationX)
                             {
-                                NowParam.fMaxAnimationX = classLED2.CenterX + (float)this.listBitMap[0].Radiu;
+                                NowParam.fMaxAnimationX = newLed.CenterX + this.listBitMap[0].Radiu;
                             }
-                            if (classLED2.CenterY + (float)this.listBitMap[0].Radiu > NowParam.fMaxAnimationY)
+                            if (newLed.CenterY + this.listBitMap[0].Radiu > NowParam.fMaxAnimationY)
                             {
-                                NowParam.fMaxAnimationY = classLED2.CenterY + (float)this.listBitMap[0].Radiu;
+                                NowParam.fMaxAnimationY = newLed.CenterY + this.listBitMap[0].Radiu;
                             }
-                            if (classLED2.CenterY - (float)this.listBitMap[0].Radiu < NowParam.fMinAnimationY)
+                            if (newLed.CenterY - this.listBitMap[0].Radiu < NowParam.fMinAnimationY)
                             {
-                                NowParam.fMinAnimationY = classLED2.CenterY - (float)this.listBitMap[0].Radiu;
+                                NowParam.fMinAnimationY = newLed.CenterY - this.listBitMap[0].Radiu;
                             }
                             MethodInvoker method2 = new MethodInvoker(this.UpdateDrawBitMap);
                             base.BeginInvoke(method2);
@@ -325,7 +325,7 @@ namespace MainFrmt
                         this.ptEnd = new Point(e.X, e.Y);
                         if (this.panel1.Cursor == Cursors.Default)
                         {
-                            classLED = this.QueryLedDXF(item);
+                            classLED = this.QueryLedDXF(ptClick);
                             this.rtContent = System.Drawing.Rectangle.Empty;
                             if (classLED == null)
                             {
@@ -353,9 +353,9 @@ namespace MainFrmt
                     }
                     // In the other modes a click on empty space does nothing. A click on a lamp
                     // adds it to the current port chain.
-                    ClassLED classLED3 = this.QueryLedDXF(item);
+                    ClassLED hitLed = this.QueryLedDXF(ptClick);
                     this.panel1.Cursor = Cursors.Default;
-                    if (classLED3 == null)
+                    if (hitLed == null)
                     {
                         return;
                     }
@@ -365,14 +365,14 @@ namespace MainFrmt
                     {
                         if (!this.bBuZhuo)
                         {
-                            this.AddClassLed(classLED3);
+                            this.AddClassLed(hitLed);
                             this.bBuZhuo = true;
                         }
                     }
                     else
                     {
                         this.ForLed = null;
-                        this.AddClassLed(classLED3);
+                        this.AddClassLed(hitLed);
                     }
                 }
             }
@@ -417,9 +417,9 @@ namespace MainFrmt
             }
             else
             {
-                int num = text.IndexOf('P');
-                NowParam.iControlID = int.Parse(text.Substring(1, num - 1));
-                NowParam.iNowPortNo = int.Parse(text.Substring(num + 1, text.Length - num - 1));
+                int iPortNoStart = text.IndexOf('P');
+                NowParam.iControlID = int.Parse(text.Substring(1, iPortNoStart - 1));
+                NowParam.iNowPortNo = int.Parse(text.Substring(iPortNoStart + 1, text.Length - iPortNoStart - 1));
             }
             int iNowPortNo = NowParam.iNowPortNo;
             int iControlID = NowParam.iControlID;
@@ -438,14 +438,14 @@ namespace MainFrmt
             {
                 return;
             }
-            string text2 = "是否清空通道C{0}-P{1}的所有连线？";
-            string text3 = "注意";
+            string strTip = "是否清空通道C{0}-P{1}的所有连线？";
+            string strTitle = "注意";
             if (NowParam.rm != null)
             {
-                text2 = NowParam.rm.GetString("Tip_DelLine");
-                text3 = NowParam.rm.GetString("Tip");
+                strTip = NowParam.rm.GetString("Tip_DelLine");
+                strTitle = NowParam.rm.GetString("Tip");
             }
-            if (MessageBox.Show(this, string.Format(text2, iControlID, iNowPortNo), text3, System.Windows.Forms.MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) != System.Windows.Forms.DialogResult.Yes)
+            if (MessageBox.Show(this, string.Format(strTip, iControlID, iNowPortNo), strTitle, System.Windows.Forms.MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) != System.Windows.Forms.DialogResult.Yes)
             {
                 return;
             }
@@ -460,8 +460,8 @@ namespace MainFrmt
                 item.previous = null;
                 item.next = null;
             }
-            object obj;
-            System.Threading.Monitor.Enter(obj = this.listTextDxf);
+            object objTextDxf;
+            System.Threading.Monitor.Enter(objTextDxf = this.listTextDxf);
             try
             {
                 // Only the first label and the first red line matching the port are removed,
@@ -477,10 +477,10 @@ namespace MainFrmt
             }
             finally
             {
-                System.Threading.Monitor.Exit(obj);
+                System.Threading.Monitor.Exit(objTextDxf);
             }
-            object obj2;
-            System.Threading.Monitor.Enter(obj2 = this.listLineRed);
+            object objLineRed;
+            System.Threading.Monitor.Enter(objLineRed = this.listLineRed);
             try
             {
                 for (int i = 0; i < this.listLineRed.Count; i++)
@@ -494,7 +494,7 @@ namespace MainFrmt
             }
             finally
             {
-                System.Threading.Monitor.Exit(obj2);
+                System.Threading.Monitor.Exit(objLineRed);
             }
             NowParam.dicControlPortLine[iControlID].dicPortLine.Remove(iNowPortNo);
             this.UpdatePort();
@@ -520,18 +520,18 @@ namespace MainFrmt
             int count = this.listBitMap.Count;
             Point autoScrollPosition = this.panel1.AutoScrollPosition;
             autoScrollPosition = this.panel1.AutoScrollPosition;
-            this.ptCurrent.X = (float)(e.X - this.pt0.X) / NowParam.fAnimatiStart;
-            this.ptCurrent.Y = (float)(e.Y - this.pt0.Y) / NowParam.fAnimatiStart;            
+            this.ptCurrent.X = (e.X - this.pt0.X) / NowParam.fAnimatiStart;
+            this.ptCurrent.Y = (e.Y - this.pt0.Y) / NowParam.fAnimatiStart;            
             for (int i = 0; i < count; i++)
             {
-                float num = this.listBitMap[i].CenterX - (float)this.listBitMap[i].Radiu;
-                float num2 = this.listBitMap[i].CenterX + (float)this.listBitMap[i].Radiu;
-                float num3 = this.listBitMap[i].CenterY - (float)this.listBitMap[i].Radiu;
-                float num4 = this.listBitMap[i].CenterY + (float)this.listBitMap[i].Radiu;
-                if (this.ptCurrent.X > num && this.ptCurrent.X < num2 && this.ptCurrent.Y > num3 && this.ptCurrent.Y < num4)
+                float minX = this.listBitMap[i].CenterX - this.listBitMap[i].Radiu;
+                float maxX = this.listBitMap[i].CenterX + this.listBitMap[i].Radiu;
+                float minY = this.listBitMap[i].CenterY - this.listBitMap[i].Radiu;
+                float maxY = this.listBitMap[i].CenterY + this.listBitMap[i].Radiu;
+                if (this.ptCurrent.X > minX && this.ptCurrent.X < maxX && this.ptCurrent.Y > minY && this.ptCurrent.Y < maxY)
                 {
-                    object obj;
-                    System.Threading.Monitor.Enter(obj = this.listBitMap);
+                    object objBitMap;
+                    System.Threading.Monitor.Enter(objBitMap = this.listBitMap);
                     try
                     {
                         int iControlID = this.listBitMap[i].iControlID;
@@ -561,7 +561,7 @@ namespace MainFrmt
                                     {
                                         this.listBitMap[i].next.previous = null;
                                     }
-                                    ClassLED classLED = this.listBitMap[i].next;
+                                    ClassLED clNext = this.listBitMap[i].next;
                                     this.listBitMap[i].previous = null;
                                     this.listBitMap[i].next = null;
                                     this.listBitMap[i].bHead = false;
@@ -571,12 +571,12 @@ namespace MainFrmt
                                     // Assumes the controller and port entries exist for any lamp
                                     // with a nonzero controller ID; a missing key throws here.
                                     NowParam.dicControlPortLine[iControlID].dicPortLine[iPortNo].Remove(this.listBitMap[i]);
-                                    while (classLED != null)
+                                    while (clNext != null)
                                     {
-                                        classLED.iControlID = 0;
-                                        classLED.iPortNo = 0;
-                                        NowParam.dicControlPortLine[iControlID].dicPortLine[iPortNo].Remove(classLED);
-                                        classLED = classLED.next;
+                                        clNext.iControlID = 0;
+                                        clNext.iPortNo = 0;
+                                        NowParam.dicControlPortLine[iControlID].dicPortLine[iPortNo].Remove(clNext);
+                                        clNext = clNext.next;
                                     }
                                 }
                                 else
@@ -604,7 +604,7 @@ namespace MainFrmt
                     }
                     finally
                     {
-                        System.Threading.Monitor.Exit(obj);
+                        System.Threading.Monitor.Exit(objBitMap);
                     }
                     break;
                 }
