@@ -116,7 +116,7 @@ namespace MainFrmt
                                     // Row offset is Y times stride, and X is added as a byte
                                     // offset. Only the red byte at +2 is taken, because each lamp
                                     // stands for one channel.
-                                    byte* curpos = (byte*)(led.iAniPointY * stride + led.iAniPointX + scan0);
+                                    byte* curpos = led.iAniPointY * stride + led.iAniPointX + scan0;
                                     b2 = *(curpos + 2);
                                 }
                                 a += 1;
@@ -133,7 +133,7 @@ namespace MainFrmt
                                     }
                                     else
                                     {
-                                        byte* curpos = (byte*)(led.iAniPointY * stride + led.iAniPointX + scan0);
+                                        byte* curpos = led.iAniPointY * stride + led.iAniPointX + scan0;
                                         b3 = *(curpos + 2);
                                     }
                                 }
@@ -151,7 +151,7 @@ namespace MainFrmt
                                     }
                                     else
                                     {
-                                        byte* curpos = (byte*)(led.iAniPointY * stride + led.iAniPointX + scan0);
+                                        byte* curpos = led.iAniPointY * stride + led.iAniPointX + scan0;
                                         b4 = *(curpos + 2);
                                     }
                                 }
@@ -176,7 +176,7 @@ namespace MainFrmt
                                     }
                                     else
                                     {
-                                        byte* curpos = (byte*)(led.iAniPointY * stride + led.iAniPointX + scan0);
+                                        byte* curpos = led.iAniPointY * stride + led.iAniPointX + scan0;
                                         b1 = *(curpos + 2);
                                     }
                                     a += 1;
@@ -240,11 +240,11 @@ namespace MainFrmt
                                 // becomes 3 and is kept.
                                 if (NowParam.liangD != 100)
                                 {
-                                    float num = NowParam.liangD / 100f;
-                                    r = (byte)Convert.ToInt32(r * num);
-                                    g = (byte)Convert.ToInt32(g * num);
-                                    b = (byte)Convert.ToInt32(b * num);
-                                    w = (byte)Convert.ToInt32(w * num);
+                                    float fBrightness = NowParam.liangD / 100f;
+                                    r = (byte)Convert.ToInt32(r * fBrightness);
+                                    g = (byte)Convert.ToInt32(g * fBrightness);
+                                    b = (byte)Convert.ToInt32(b * fBrightness);
+                                    w = (byte)Convert.ToInt32(w * fBrightness);
                                 }
                                 
 
@@ -373,7 +373,7 @@ namespace MainFrmt
                                 }
                                 else
                                 {
-                                    byte* curpos = (byte*)(led.iAniPointY * stride + led.iAniPointX + scan0);
+                                    byte* curpos = led.iAniPointY * stride + led.iAniPointX + scan0;
                                     // The 24bpp layout stores blue first, so the channel bytes are
                                     // read in B, G, R order.
                                     b = *curpos;
@@ -488,14 +488,14 @@ namespace MainFrmt
                                                 // and no division happens.
                                                 if (max > 0)
                                                 {
-                                                    float num6 = (float)min / max;
+                                                    float fMinRatio = (float)min / max;
                                                     // The minimum channel becomes white and is
                                                     // subtracted from each colour channel. Results are
                                                     // cast to byte after Convert.ToInt32.
                                                     iW = (byte)min;
-                                                    iR = (byte)Convert.ToInt32((float)((1.0 + (double)num6) * iR - (float)iW));
-                                                    iG = (byte)Convert.ToInt32((float)((1.0 + (double)num6) * iG - (float)iW));
-                                                    iB = (byte)Convert.ToInt32((float)((1.0 + (double)num6) * iB - (float)iW));
+                                                    iR = (byte)Convert.ToInt32((float)((1.0 + fMinRatio) * iR - iW));
+                                                    iG = (byte)Convert.ToInt32((float)((1.0 + fMinRatio) * iG - iW));
+                                                    iB = (byte)Convert.ToInt32((float)((1.0 + fMinRatio) * iB - iW));
                                                 }
                                                 break;
                                             case 5:
@@ -542,12 +542,12 @@ namespace MainFrmt
                                                     }
                                                     else
                                                     {
-                                                        float num7 = (float)(mins - maxs) / mins;
-                                                        iW = (byte)Convert.ToInt32((float)maxs * (1.0f - num7));
-                                                        float num8 = (float)(mins + iW) / mins;
-                                                        iR = (byte)Convert.ToInt32((float)((double)num8 * iR) - (float)iW);
-                                                        iG = (byte)Convert.ToInt32((float)((double)num8 * iG) - (float)iW);
-                                                        iB = (byte)Convert.ToInt32((float)((double)num8 * iB) - (float)iW);
+                                                        float fSaturation = (float)(mins - maxs) / mins;
+                                                        iW = (byte)Convert.ToInt32(maxs * (1.0f - fSaturation));
+                                                        float fScale = (float)(mins + iW) / mins;
+                                                        iR = (byte)Convert.ToInt32((float)((double)fScale * iR) - iW);
+                                                        iG = (byte)Convert.ToInt32((float)((double)fScale * iG) - iW);
+                                                        iB = (byte)Convert.ToInt32((float)((double)fScale * iB) - iW);
                                                     }
                                                 }
                                                 break;
@@ -661,11 +661,11 @@ namespace MainFrmt
                                             }
                                             if (max > 0)
                                             {
-                                                float num6 = (float)min / max;
+                                                float fMinRatio = (float)min / max;
                                                 iW = (byte)min;
-                                                iR = (byte)Convert.ToInt32((float)((1.0 + (double)num6) * iR - (float)iW));
-                                                iG = (byte)Convert.ToInt32((float)((1.0 + (double)num6) * iG - (float)iW));
-                                                iB = (byte)Convert.ToInt32((float)((1.0 + (double)num6) * iB - (float)iW));
+                                                iR = (byte)Convert.ToInt32((float)((1.0 + fMinRatio) * iR - iW));
+                                                iG = (byte)Convert.ToInt32((float)((1.0 + fMinRatio) * iG - iW));
+                                                iB = (byte)Convert.ToInt32((float)((1.0 + fMinRatio) * iB - iW));
                                             }
                                             break;
                                         case 5:
@@ -706,12 +706,12 @@ namespace MainFrmt
                                                 }
                                                 else
                                                 {
-                                                    float num7 = (float)(mins - maxs) / mins;
-                                                    iW = (byte)Convert.ToInt32((float)maxs * (1.0f - num7));
-                                                    float num8 = (float)(mins + iW) / mins;
-                                                    iR = (byte)Convert.ToInt32((float)((double)num8 * iR) - (float)iW);
-                                                    iG = (byte)Convert.ToInt32((float)((double)num8 * iG) - (float)iW);
-                                                    iB = (byte)Convert.ToInt32((float)((double)num8 * iB) - (float)iW);
+                                                    float fSaturation = (float)(mins - maxs) / mins;
+                                                    iW = (byte)Convert.ToInt32(maxs * (1.0f - fSaturation));
+                                                    float fScale = (float)(mins + iW) / mins;
+                                                    iR = (byte)Convert.ToInt32((float)((double)fScale * iR) - iW);
+                                                    iG = (byte)Convert.ToInt32((float)((double)fScale * iG) - iW);
+                                                    iB = (byte)Convert.ToInt32((float)((double)fScale * iB) - iW);
                                                 }
                                             }
                                             break;
@@ -804,7 +804,7 @@ namespace MainFrmt
             // The inversion comes after the mirroring, so 0x00 always becomes 0xFF and 0xFF always
             // becomes 0x00.
             c = (byte)(~c);
-            return (byte)c;
+            return c;
         }
     }
 }
