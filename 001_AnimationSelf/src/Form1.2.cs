@@ -599,11 +599,11 @@ namespace AnimationSelf
                             int n = Math.Min(row, col);
                             for (int i = 0; i < m; i++)
                             {
-                                int num = Math.Min(Math.Min(i + 1, n), m - i);
+                                int layerSize = Math.Min(Math.Min(i + 1, n), m - i);
                                 int x = Math.Min(i, row - 1);
                                 int y = Math.Max(0, i - row + 1);
                                 List<Point> listP = new List<Point>();
-                                for (int j = 0; j < num; j++)
+                                for (int j = 0; j < layerSize; j++)
                                 {
                                     listP.Add(new Point(x - j, y + j));
                                 }
@@ -654,11 +654,11 @@ namespace AnimationSelf
                             int n = Math.Min(iRow, iCol);
                             for (int i = 0; i < m; i++)
                             {
-                                int num = Math.Min(Math.Min(i + 1, n), m - i);
+                                int layerSize = Math.Min(Math.Min(i + 1, n), m - i);
                                 int x = Math.Min(i, iRow - 1);
                                 int y = Math.Max(0, i - iRow + 1);
                                 List<Point> listP = new List<Point>();
-                                for (int j = 0; j < num; j++)
+                                for (int j = 0; j < layerSize; j++)
                                 {
                                     listP.Add(new Point(x - j, y + j));
                                 }

@@ -639,17 +639,17 @@ namespace AnimationSelf
                             {
                                 //这里第一个参数是得到当前行有几个坐标
                                 //count + 1  表示到第几行
-                                int num0 = Math.Min(Math.Min(count + 1, m_iLen), sum - count);
-                                // num1 is the starting row and num2 is how far the start column
+                                int layerSize = Math.Min(Math.Min(count + 1, m_iLen), sum - count);
+                                // layerRowStart is the starting row and layerColStart is how far the start column
                                 // has moved left of the last column. The cells then step up one
                                 // row and left one column. For a 3×4 grid, count 4 starts at (2,
                                 // 2) and then (1, 1).
-                                int num1 = Math.Min(count, row - 1);
-                                int num2 = Math.Max(0, count - row + 1);
+                                int layerRowStart = Math.Min(count, row - 1);
+                                int layerColStart = Math.Max(0, count - row + 1);
                                 List<Point> point = new List<Point>();
-                                for (int i = 0; i < num0; i++)
+                                for (int i = 0; i < layerSize; i++)
                                 {
-                                    point.Add(new Point(num1 - i, col - 1 - num2 - i));
+                                    point.Add(new Point(layerRowStart - i, col - 1 - layerColStart - i));
                                 }
                                 listCur.Add(point);
                             }
@@ -701,13 +701,13 @@ namespace AnimationSelf
                             {
                                 //这里第一个参数是得到当前行有几个坐标
                                 //count + 1  表示到第几行
-                                int num0 = Math.Min(Math.Min(count + 1, m_iLen), sum - count);
-                                int num1 = Math.Min(count, iRow - 1);
-                                int num2 = Math.Max(0, count - iRow + 1);
+                                int layerSize = Math.Min(Math.Min(count + 1, m_iLen), sum - count);
+                                int layerRowStart = Math.Min(count, iRow - 1);
+                                int layerColStart = Math.Max(0, count - iRow + 1);
                                 List<Point> point = new List<Point>();
-                                for (int i = 0; i < num0; i++)
+                                for (int i = 0; i < layerSize; i++)
                                 {
-                                    point.Add(new Point(num1 - i, iCol - 1 - num2 - i));
+                                    point.Add(new Point(layerRowStart - i, iCol - 1 - layerColStart - i));
                                 }
                                 listCur.Add(point);
                             }
