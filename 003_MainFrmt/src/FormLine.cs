@@ -71,12 +71,12 @@ namespace MainFrmt
                 NowParam.iIndex = 0;
             }
 
-            var num = pictureBox1.Width - 30;
+            var width = pictureBox1.Width - 30;
             var height = pictureBox1.Height;
             // Nine pitches fit across: seven dots plus a margin pitch on each side. With the
             // designer width 297: (297-30)/9 = 29, so dot centres fall at 32..206 px.
-            iSpan = num / 9;
-            bp = new Bitmap(num, height);
+            iSpan = width / 9;
+            bp = new Bitmap(width, height);
             gp = Graphics.FromImage(bp);
             MouseWheel += FormLine_MouseWheel;
             listBox1.MouseWheel += FormLine_MouseWheel;
@@ -114,10 +114,10 @@ namespace MainFrmt
                 EnumControls(this);
             }
 
-            var num = pictureBox1.Width - 30;
+            var width = pictureBox1.Width - 30;
             var height = pictureBox1.Height;
-            iSpan = num / 9;
-            bp = new Bitmap(num, height);
+            iSpan = width / 9;
+            bp = new Bitmap(width, height);
             gp = Graphics.FromImage(bp);
             MouseWheel += FormLine_MouseWheel;
             listBox1.MouseWheel += FormLine_MouseWheel;
@@ -303,11 +303,11 @@ namespace MainFrmt
 
             // The localized comma-separated list replaces the items. Its order must match the
             // eight cases of the selection switches.
-            var @string = NowParam.rm.GetString("LI_Mode");
-            var array = @string.Split(',');
+            var strModes = NowParam.rm.GetString("LI_Mode");
+            var arrModes = strModes.Split(',');
             listBox1.BeginUpdate();
             listBox1.Items.Clear();
-            foreach (var text in array)
+            foreach (var text in arrModes)
             {
                 listBox1.Items.Add(text);
             }

@@ -84,13 +84,13 @@ namespace MainFrmt.Mokuai
                     string text = streamReader.ReadLine();
                     if (text.Length > 0)
                     {
-                        string[] array = text.Split(new char[]
+                        string[] arrXY = text.Split(new char[]
                         {
                             '-'
                         });
                         ClassLED classLED = new ClassLED();
-                        classLED.CenterX = Convert.ToInt32(array[0].Trim());
-                        classLED.CenterY = Convert.ToInt32(array[1].Trim());
+                        classLED.CenterX = Convert.ToInt32(arrXY[0].Trim());
+                        classLED.CenterY = Convert.ToInt32(arrXY[1].Trim());
                         list.Add(classLED);
                     }
                 }
@@ -129,13 +129,13 @@ namespace MainFrmt.Mokuai
                     string text = streamReader.ReadLine();
                     if (text.Length > 0)
                     {
-                        string[] array = text.Split(new char[]
+                        string[] arrXY = text.Split(new char[]
                         {
                             '-'
                         });
                         ClassLED classLED = new ClassLED();
-                        classLED.CenterX = Convert.ToInt32(array[0].Trim());
-                        classLED.CenterY = Convert.ToInt32(array[1].Trim());
+                        classLED.CenterX = Convert.ToInt32(arrXY[0].Trim());
+                        classLED.CenterY = Convert.ToInt32(arrXY[1].Trim());
                         list.Add(classLED);
                     }
                 }
