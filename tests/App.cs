@@ -39,7 +39,7 @@ namespace Tests
             NowParam.dicControlPortLine.Clear();
             NowParam.Export1to3 = false;
             NowParam.bStopState = false;
-            NowParam.bAniMaitonOrLine = false;
+            NowParam.bAnimationOrLine = false;
             NowParam.bPlayAnimation = false;
             NowParam.bFullColor = false;
             NowParam.isDianZhen = false;

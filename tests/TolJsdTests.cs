@@ -38,7 +38,7 @@ namespace Tests
             {
                 Assert.True(tol.SetParam(path));
                 Assert.Equal(new[] { 2, 2, 3, 4, 5, 12, 15, 8, 18 },
-                    new[] { tol.iFrameCount, tol.iHeiCount, tol.iWidCount, tol.iHeiXS, tol.iWidXS, tol.iSpeed, tol.iWid, tol.iHei, tol.iBitmapLenght });
+                    new[] { tol.iFrameCount, tol.iHeiCount, tol.iWidCount, tol.iHeiXS, tol.iWidXS, tol.iSpeed, tol.iWid, tol.iHei, tol.iBitmapLength });
                 Color[,] c = tol.GetBitMap(1);
                 Assert.Equal(new[] { 2, 3 }, new[] { c.GetLength(0), c.GetLength(1) });
                 Assert.Equal(Color.FromArgb(22, 44, 0xF8).ToArgb(), c[1, 2].ToArgb());
@@ -93,7 +93,7 @@ namespace Tests
             try
             {
                 Assert.True(ja.SetParam(path));
-                Assert.Equal(new[] { 2, 2, 3, 20, 8, 8, 18 }, new[] { ja.iFrameCount, ja.iHeiCount, ja.iWidCount, ja.iSpeed, ja.iWid, ja.iHei, ja.iBitmapLenght });
+                Assert.Equal(new[] { 2, 2, 3, 20, 8, 8, 18 }, new[] { ja.iFrameCount, ja.iHeiCount, ja.iWidCount, ja.iSpeed, ja.iWid, ja.iHei, ja.iBitmapLength });
                 Assert.Equal(new[] { 2.5f, 4f }, new[] { ja.fWidXS, ja.fHeiXS });
                 Color[,] c = ja.GetBitMap(1);
                 for (int r = 0; r < 2; r++)

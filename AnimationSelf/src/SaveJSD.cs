@@ -46,7 +46,7 @@ namespace AnimationSelf
         /// Byte length of one frame, row * col * 3, set by Open; e.g. 16 rows by 32 columns gives
         /// 1536 bytes.
         /// </summary>
-        public int iBitmapLenght = 0;
+        public int iBitmapLength = 0;
         /// <summary>
         /// Display width in pixels, col * fwidth truncated to int; e.g. 32 columns of 4.5 gives
         /// 144.
@@ -197,7 +197,7 @@ namespace AnimationSelf
                 // never seeks past the data it expects.
                 if (lBitmap > int.MaxValue || (iCount > 0 && (lBitmap == 0 || lBitmap * iCount > lData)))
                     throw new InvalidDataException();
-                iBitmapLenght = (int)lBitmap;
+                iBitmapLength = (int)lBitmap;
                 iWid = (int)(col * fwidth);
                 iHei = (int)(row * fheight);
                 bret = true;
@@ -220,15 +220,15 @@ namespace AnimationSelf
             {
                 List<Zhen> listzhen = new List<Zhen>();
                 int mo = col * 3;
-                // Open must have succeeded first, since this relies on iBitmapLenght, row and col
+                // Open must have succeeded first, since this relies on iBitmapLength, row and col
                 // set there.
                 for (int j = 0; j < iCount; j++)
                 {
 
-                    byte[] data = new byte[iBitmapLenght];
-                    int offset = 512 + j * iBitmapLenght;
+                    byte[] data = new byte[iBitmapLength];
+                    int offset = 512 + j * iBitmapLength;
                     udiskFile.Seek(offset, SeekOrigin.Begin);
-                    udiskFile.Read(data, 0, iBitmapLenght);
+                    udiskFile.Read(data, 0, iBitmapLength);
 
                     Zhen z = new Zhen();
                     z.ListColor = new Color[row, col];
@@ -272,12 +272,12 @@ namespace AnimationSelf
         {
             try
             {
-                    byte[] data = new byte[iBitmapLenght];
+                    byte[] data = new byte[iBitmapLength];
                     // Frame iIndex starts at 512 plus iIndex frame lengths; e.g. frame 2 of
                     // 1536-byte frames starts at 3584.
-                    int offset = 512 + iIndex * iBitmapLenght;
+                    int offset = 512 + iIndex * iBitmapLength;
                     udiskFile.Seek(offset, SeekOrigin.Begin);
-                    udiskFile.Read(data, 0, iBitmapLenght);
+                    udiskFile.Read(data, 0, iBitmapLength);
 
                     Zhen z = new Zhen();
                     z.ListColor = new Color[row, col];

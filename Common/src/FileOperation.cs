@@ -26,7 +26,7 @@ namespace Common
                 if (!File.Exists(fileName))
                 {
                     //文件不存在则创建
-                    if (CtreateFile(fileName))
+                    if (CreateFile(fileName))
                     {
                         using (FileStream fs = new FileStream(fileName, FileMode.Append, FileAccess.Write))
                         {
@@ -62,7 +62,7 @@ namespace Common
         /// </summary>
         /// <param name="strFileName">文件名</param>
         /// <returns></returns>
-        public bool CtreateFile(string strFileName)
+        public bool CreateFile(string strFileName)
         {
             bool bRet = true;
             try
@@ -224,7 +224,7 @@ namespace Common
             // an error.
             if (!File.Exists(filePath))
             {
-                CtreateFile(filePath);
+                CreateFile(filePath);
             }
             Dictionary<string, string[]> dic = new Dictionary<string, string[]>();
             try

@@ -32,7 +32,7 @@ namespace Common
         public static Color colorAni = Color.Black;
         public static Color colorBac = Color.Black;
         public static Color[] CotColor = { Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.Fuchsia, Color.Cyan, Color.Orange, Color.White };
-        public static bool bAniMaitonOrLine;
+        public static bool bAnimationOrLine;
         public static bool bPlayAnimation;
         public static bool bFullColor;
         public static bool bbpAnimation;
@@ -86,7 +86,7 @@ namespace Common
         /// <summary>
         /// 读取图片文件（不锁定文件）
         /// </summary>
-        public static Bitmap getBitmpa(string file)
+        public static Bitmap getBitmap(string file)
         {
             using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read))
             using (Image img = Image.FromStream(fs))

@@ -56,8 +56,8 @@ namespace Common
         /// <summary>
         /// 设置进度条最大值可定制
         /// </summary>
-        public delegate void setPrgrassBarMax(int max,int iControlID);
-            public event setPrgrassBarMax setBarMax;
+        public delegate void setProgressBarMax(int max,int iControlID);
+            public event setProgressBarMax setBarMax;
             public void SetMaxValueEvent(int max,int iControlID)
             {
                 // Does nothing when no handler is attached.
@@ -66,8 +66,8 @@ namespace Common
         /// <summary>
         /// 设置进度条当前值可定制
         /// </summary>
-        public delegate void setPrgrassBarValue(int val,int iControlID);
-            public event setPrgrassBarValue setBarVal;
+        public delegate void setProgressBarValue(int val,int iControlID);
+            public event setProgressBarValue setBarVal;
             /// <summary>
             /// The first argument is forwarded as the current value despite its name.
             /// </summary>
@@ -77,8 +77,8 @@ namespace Common
             }
 
  
-            public delegate void setPrgrassBarMax2(int max,string strTi);
-            public event setPrgrassBarMax2 setBarMax2;
+            public delegate void setProgressBarMax2(int max,string strTi);
+            public event setProgressBarMax2 setBarMax2;
             public void SetMaxValueEvent2(int max,string strti)
             {
                 // Does nothing when no handler is attached.
@@ -87,8 +87,8 @@ namespace Common
         /// <summary>
         /// 设置进度条当前值可定制
         /// </summary>
-            public delegate void setPrgrassBarValue2(int val);
-            public event setPrgrassBarValue2 setBarVal2;
+            public delegate void setProgressBarValue2(int val);
+            public event setProgressBarValue2 setBarVal2;
             public void SetValueEvent2(int max)
             {
                 if (setBarVal2 != null) setBarVal2(max);

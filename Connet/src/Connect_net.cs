@@ -41,7 +41,7 @@ namespace Connet
         public string DataValue = string.Empty;
         public int BufferLength;
         public int RepairNumber;
-        public Thread TCPSeverReceiveThread = null;
+        public Thread TCPServerReceiveThread = null;
         public int responsionSendTime = 0;
         public IAsyncResult ProtDataReceivedResult = null;
         public System.Net.Sockets.Socket ClientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
@@ -104,8 +104,8 @@ namespace Connet
                 // The socket is not bound here, so ReceiveFrom only sees replies once a SendTo has
                 // bound it to a local port.
                 bThreadRev = true;
-                UDP.TCPSeverReceiveThread = new Thread(DataReceived);
-                UDP.TCPSeverReceiveThread.Start();
+                UDP.TCPServerReceiveThread = new Thread(DataReceived);
+                UDP.TCPServerReceiveThread.Start();
             }
             catch (Exception e)
             {
@@ -216,9 +216,9 @@ namespace Connet
                 // Clearing the flag lets the loop end on its next pass. Abort is there to stop the
                 // thread if it is inside a call.
                 bThreadRev = false;
-                if (UDP.TCPSeverReceiveThread != null)
+                if (UDP.TCPServerReceiveThread != null)
                 {
-                    UDP.TCPSeverReceiveThread.Abort();
+                    UDP.TCPServerReceiveThread.Abort();
                 }
                 if (UDP.ClientSocket != null)
                 {

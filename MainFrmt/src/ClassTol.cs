@@ -49,7 +49,7 @@ namespace MainFrmt
         /// <summary>
         /// 帧长度
         /// </summary>
-        public int iBitmapLenght;
+        public int iBitmapLength;
 
         private FileStream fs;
 
@@ -148,12 +148,12 @@ namespace MainFrmt
         /// <returns>返回动画帧的Color数组</returns>
         public System.Drawing.Color[,] GetBitMap(int iIndex)
         {
-            byte[] bpTmp = new byte[this.iBitmapLenght];
+            byte[] bpTmp = new byte[this.iBitmapLength];
             // The file has a 14-byte header followed by fixed-size frames. For example, with 10
             // columns, 4 rows and 120-byte frames, frame 2 starts at 14 + 2 * 120 = 254.
-            long iInt = 14L + (long)iIndex * this.iBitmapLenght;
+            long iInt = 14L + (long)iIndex * this.iBitmapLength;
             fs.Seek(iInt, SeekOrigin.Begin);
-            fs.Read(bpTmp, 0, iBitmapLenght);
+            fs.Read(bpTmp, 0, iBitmapLength);
             Color[,] c = new Color[iHeiCount, iWidCount];
 
             int iLong = iWidCount * 3;
@@ -178,10 +178,10 @@ namespace MainFrmt
         /// <returns>返回动画帧的Color数组</returns>
         public Color[] GetBitMap(int iIndex, int wid)
         {
-            byte[] bpTmp = new byte[this.iBitmapLenght];
-            long iInt = 14L + (long)iIndex * this.iBitmapLenght;
+            byte[] bpTmp = new byte[this.iBitmapLength];
+            long iInt = 14L + (long)iIndex * this.iBitmapLength;
             fs.Seek(iInt, SeekOrigin.Begin);
-            fs.Read(bpTmp, 0, iBitmapLenght);
+            fs.Read(bpTmp, 0, iBitmapLength);
             Color[] c = new Color[wid];
             // Only the first row of the frame is read. ff stays 1 unless the row is stretched, so
             // a narrower wid takes the leading columns.
@@ -274,7 +274,7 @@ namespace MainFrmt
                     return false;
                 }
 
-                iBitmapLenght = (int)lFrameLength;
+                iBitmapLength = (int)lFrameLength;
                 return true;
             }
             catch (Exception)
@@ -294,10 +294,10 @@ namespace MainFrmt
         /// <returns>返回Bitmap</returns>
         public Bitmap ReadBitmapParam(int iIndex, int newW, int newH)
         {
-            byte[] bpTmp = new byte[this.iBitmapLenght];
-            long iInt = 14L + (long)iIndex * this.iBitmapLenght;
+            byte[] bpTmp = new byte[this.iBitmapLength];
+            long iInt = 14L + (long)iIndex * this.iBitmapLength;
             fs.Seek(iInt, SeekOrigin.Begin);
-            fs.Read(bpTmp, 0, iBitmapLenght);
+            fs.Read(bpTmp, 0, iBitmapLength);
             Bitmap bmpTmp = GetBitMapPtr(bpTmp);
             Bitmap bmpSrc = bmpTmp;
             // One axis is stretched by the spacing ratio so cells keep their aspect, and the

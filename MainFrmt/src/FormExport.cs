@@ -51,11 +51,11 @@ namespace MainFrmt
 
             // These four handlers may be raised from the export worker, so each one writes to a
             // progress bar under a guard.
-            this._sp.setBarMax += new Common.SysParam.setPrgrassBarMax(_sp_setBarMax);
-            this._sp.setBarVal += new Common.SysParam.setPrgrassBarValue(_sp_setBarVal);
+            this._sp.setBarMax += new Common.SysParam.setProgressBarMax(_sp_setBarMax);
+            this._sp.setBarVal += new Common.SysParam.setProgressBarValue(_sp_setBarVal);
 
-            this._sp.setBarMax2 += new Common.SysParam.setPrgrassBarMax2(_sp_setBarMax2);
-            this._sp.setBarVal2 += new Common.SysParam.setPrgrassBarValue2(_sp_setBarVal2);
+            this._sp.setBarMax2 += new Common.SysParam.setProgressBarMax2(_sp_setBarMax2);
+            this._sp.setBarVal2 += new Common.SysParam.setProgressBarValue2(_sp_setBarVal2);
         }
         /// <summary>
         /// Recurses through nested controls, so labels inside groupBox1 are renamed too. Each

@@ -671,7 +671,7 @@ namespace MainFrmt
                     // scaled by fAnimatiStart. The stored geometry changes, so each call applies
                     // the factor again to the values the previous call left. For example, a factor
                     // of 2 applied twice gives 4 times the original size.
-                    if (Common.NowParam.bAniMaitonOrLine)
+                    if (Common.NowParam.bAnimationOrLine)
                     {
                         Pen p1 = new Pen(Color.White);
                         int count = this.listBitMap.Count;
@@ -833,7 +833,7 @@ namespace MainFrmt
                     gpAnimation.Clear(Color.Black);
                     // Animation mode only redraws the stored geometry here; the LED positions are
                     // not changed.
-                    if (Common.NowParam.bAniMaitonOrLine)
+                    if (Common.NowParam.bAnimationOrLine)
                     {
                         Pen p1 = new Pen(Color.White);
                         for (int i = 0; i < this.listBitMap.Count; i++)

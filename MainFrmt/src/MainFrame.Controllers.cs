@@ -803,7 +803,7 @@ namespace MainFrmt
         {
             if (playani != null)
             {
-                playani.Speen_Add();
+                playani.Speed_Add();
             }
         }
 
@@ -812,7 +812,7 @@ namespace MainFrmt
         {
             if (playani != null)
             {
-                playani.Speen_Del();
+                playani.Speed_Del();
             }
         }
 

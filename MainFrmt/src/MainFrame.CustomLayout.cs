@@ -546,12 +546,12 @@ namespace MainFrmt
                     bpAniDraw = null;
                 }
 
-                // formsortShow is posted to the UI queue before the thread starts. updataDrawMZ
+                // formsortShow is posted to the UI queue before the thread starts. updateDrawMZ
                 // posts itself later, so formsortShow runs first.
                 bThread = true;
                 MethodInvoker show = new MethodInvoker(formsortShow);
                 this.BeginInvoke(show);
-                threadSort = new Thread(updataDrawMZ);
+                threadSort = new Thread(updateDrawMZ);
                 threadSort.IsBackground = true;
                 threadSort.Start();
             }
@@ -562,7 +562,7 @@ namespace MainFrmt
         /// panel scale, recomputes the preview factor from the layout extent alone, rebuilds the
         /// preview bitmaps and starts sortMZ.
         /// </summary>
-        private void updataDrawMZ()
+        private void updateDrawMZ()
         {
             try
             {
@@ -571,7 +571,7 @@ namespace MainFrmt
                 // thread.
                 if (panel1.InvokeRequired)
                 {
-                    MethodInvoker show = new MethodInvoker(updataDrawMZ);
+                    MethodInvoker show = new MethodInvoker(updateDrawMZ);
                     this.BeginInvoke(show);
                     return;
                 }

@@ -24,7 +24,7 @@ namespace MainFrmt
                 #region 连线状态
                 // In line mode the animation canvas is drawn; otherwise only the static wiring
                 // bitmap bpCurrent is shown.
-                if (NowParam.bAniMaitonOrLine)
+                if (NowParam.bAnimationOrLine)
                 {
                     // A new buffer is allocated on every paint so it always matches the panel's
                     // current size.
@@ -361,7 +361,7 @@ namespace MainFrmt
                                 i++;
                             }
                         }
-                        updataDrawMZ();
+                        updateDrawMZ();
                     }
                     #endregion
                     return;
@@ -500,7 +500,7 @@ namespace MainFrmt
                             //判断
                             if (iIndex > x)
                             {
-                                updataDrawMZ();
+                                updateDrawMZ();
                                 return;
                             }
                             // The last port may get fewer lines than the step; it takes only what
@@ -516,7 +516,7 @@ namespace MainFrmt
                             //判断
                             if (iIndex > y)
                             {
-                                updataDrawMZ();
+                                updateDrawMZ();
                                 return;
                             }
                             if ((y - iIndex) < iAutoStep)
@@ -630,7 +630,7 @@ namespace MainFrmt
                 }
                 // Reached only when every port was filled without running out of lines; the early
                 // returns above redraw on their own.
-                updataDrawMZ();
+                updateDrawMZ();
             }
             catch (Exception ex)
             {
@@ -675,7 +675,7 @@ namespace MainFrmt
                     li.Add(k);
                 }
                 //获取整个动画的包含灯珠的图片
-                if (NowParam.bAniMaitonOrLine)
+                if (NowParam.bAnimationOrLine)
                 {
                     pt0.X = 0;
                     pt0.Y = 0;
@@ -814,7 +814,7 @@ namespace MainFrmt
             if (iRet == 0)
             {
                 splitContainer2.Panel1.Enabled = true;
-                if (!NowParam.bAniMaitonOrLine)
+                if (!NowParam.bAnimationOrLine)
                 {
                     this.ResumeLayout(false);
                     return;
@@ -822,7 +822,7 @@ namespace MainFrmt
                 this.panel1.Cursor = Cursors.Default;
                 tabPage_jiemu.Parent = null;
                 tabpage_control.Parent = tabControl_mainlist;
-                NowParam.bAniMaitonOrLine = false;
+                NowParam.bAnimationOrLine = false;
                 panel1.AutoScrollMinSize = new Size(0, 0);
                 ScalaDefault();
                 UpdateDrawBitMap();
@@ -835,8 +835,8 @@ namespace MainFrmt
                 splitContainer2.Panel1.Enabled = true;
                 tabpage_control.Parent = null;
                 tabPage_jiemu.Parent = tabControl_mainlist;
-                NowParam.bAniMaitonOrLine = true;
-                if (NowParam.bAniMaitonOrLine && bpAnimation != null)
+                NowParam.bAnimationOrLine = true;
+                if (NowParam.bAnimationOrLine && bpAnimation != null)
                 {
                     if (NowParam.bFullColor)
                     {
@@ -863,14 +863,14 @@ namespace MainFrmt
             else
             {
                 splitContainer2.Panel1.Enabled = false;
-                if (NowParam.bAniMaitonOrLine)
+                if (NowParam.bAnimationOrLine)
                 {
                     this.ResumeLayout(false);
                     return;
                 }
                 tabpage_control.Parent = null;
                 tabPage_jiemu.Parent = tabControl_mainlist;
-                NowParam.bAniMaitonOrLine = true;
+                NowParam.bAnimationOrLine = true;
                 if (bpAnimation != null)
                 {
                     if (NowParam.bFullColor)

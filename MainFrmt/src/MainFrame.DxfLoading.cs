@@ -34,7 +34,7 @@ namespace MainFrmt
                     bpAnimationPlay = bpAnimation;
                     bThreadStart = false;
                 }
-                else if (NowParam.bAniMaitonOrLine)
+                else if (NowParam.bAnimationOrLine)
                 {
                     bg.Graphics.Clear(System.Drawing.Color.Black);
                     bpAnimationPlay = bpAnimationCurrent;
@@ -722,7 +722,7 @@ namespace MainFrmt
                     }
                 }
                 initLineList();
-                if (NowParam.bAniMaitonOrLine)
+                if (NowParam.bAnimationOrLine)
                 {
                     pt0.X = 0;
                     pt0.Y = 0;

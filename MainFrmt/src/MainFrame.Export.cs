@@ -37,7 +37,7 @@ namespace MainFrmt
                 NowParam.bDataNet = false;
                 Decompose.ClassComm.bList = false;
                 //内存动画，导出时下一次播放时间与dll冲突
-                if (NowParam.bAniMaitonOrLine)
+                if (NowParam.bAnimationOrLine)
                 {
                     // While the memory animation thread is running, the scale is forced to 1 and
                     // the bitmap is redrawn before playback is stopped.

@@ -29,7 +29,7 @@ namespace MainFrmt
                     return;
                 }
 
-                string strShwo = "软件关闭前是否对当前工程进行保存操作？\r（是：保存并退出 否：不保存退出）";
+                string strShow = "软件关闭前是否对当前工程进行保存操作？\r（是：保存并退出 否：不保存退出）";
                 string strTitle = @"退出提示";
 
 
@@ -38,11 +38,11 @@ namespace MainFrmt
                 if (NowParam.rm != null)
                 {
                     //lang
-                    strShwo = NowParam.rm.GetString("Tip_CloseSave");
+                    strShow = NowParam.rm.GetString("Tip_CloseSave");
                     strTitle = NowParam.rm.GetString("Tip");
                 }
 
-                DialogResult dr = MessageBox.Show(this, strShwo, strTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+                DialogResult dr = MessageBox.Show(this, strShow, strTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
                 if (dr == DialogResult.Yes)
                 {
                     // A project that has never been saved has an empty path, so a file is asked
@@ -321,18 +321,18 @@ namespace MainFrmt
             iJiemu = int.Parse(strInfo[0].Trim());
             iFenqu = int.Parse(strInfo[1].Trim());
 
-            string strShwo = @"是否要删除{0}?";
+            string strShow = @"是否要删除{0}?";
             string strTitle = @"提示";
 
 
             if (NowParam.rm != null)
             {
                 //lang
-                strShwo = NowParam.rm.GetString("Tip_DelJimu");
+                strShow = NowParam.rm.GetString("Tip_DelJimu");
                 strTitle = NowParam.rm.GetString("Tip");
             }
 
-            if (DialogResult.Yes == MessageBox.Show(this, string.Format(strShwo, treeview_jiemu.SelectedNode.Text), strTitle, MessageBoxButtons.YesNo))
+            if (DialogResult.Yes == MessageBox.Show(this, string.Format(strShow, treeview_jiemu.SelectedNode.Text), strTitle, MessageBoxButtons.YesNo))
             {
                 // Shifts each later partition down one key so the keys stay contiguous from 0;
                 // e.g. with keys 0..3 and partition 1 deleted, 2 moves to 1 and 3 moves to 2, and
@@ -656,7 +656,7 @@ namespace MainFrmt
 
         private void dengxiangmenu_EnabledChanged(object sender, EventArgs e)
         {
-            UpadateAnimationMenu();
+            UpdateAnimationMenu();
         }
 
         #region 语言作修改

@@ -101,7 +101,7 @@ namespace MainFrmt
                 this.def.Y = this.panel1.VerticalScroll.Value;
                 this.ptStart = new Point(e.X, e.Y);
                 this.ptEnd = new Point(e.X, e.Y);
-                if (NowParam.bAniMaitonOrLine)
+                if (NowParam.bAnimationOrLine)
                 {
                     return;
                 }
@@ -120,7 +120,7 @@ namespace MainFrmt
                 this.bAllowMove = false;
                 this.bClickRectangleY = false;
                 this.bClickRectangleX = false;
-                if (NowParam.bAniMaitonOrLine)
+                if (NowParam.bAnimationOrLine)
                 {
                     if (NowParam.bPlayAnimation)
                     {
@@ -509,7 +509,7 @@ namespace MainFrmt
             {
                 return;
             }
-            if (NowParam.bAniMaitonOrLine)
+            if (NowParam.bAnimationOrLine)
             {
                 return;
             }

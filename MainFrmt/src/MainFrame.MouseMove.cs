@@ -87,7 +87,7 @@ namespace MainFrmt
             else if (e.Button == MouseButtons.Right)
             {
                 //非逐点1-16模式
-                if (NowParam.bAniMaitonOrLine)
+                if (NowParam.bAnimationOrLine)
                 {
                     return;
                 }
@@ -118,7 +118,7 @@ namespace MainFrmt
                 Point p = e.Location;
 
                 //非逐点1-16模式
-                if (NowParam.bAniMaitonOrLine)
+                if (NowParam.bAnimationOrLine)
                 {
                     // The crop rectangle cannot be edited while the animation is playing.
                     if (NowParam.bPlayAnimation)

@@ -42,7 +42,7 @@ namespace MainFrmt
 
                 // In animation mode a right release only resets the cursor; the lamp bitmap is
                 // redrawn only in wiring mode.
-                if (NowParam.bAniMaitonOrLine)
+                if (NowParam.bAnimationOrLine)
                     return;
                 MethodInvoker mi4 = new MethodInvoker(UpdateDrawBitMap);
                
@@ -52,7 +52,7 @@ namespace MainFrmt
 
                 return;
             }
-            if (NowParam.bAniMaitonOrLine)
+            if (NowParam.bAnimationOrLine)
             {
                 //动画圈选操作
                 panel1.Cursor = Cursors.Default;
@@ -151,7 +151,7 @@ namespace MainFrmt
                         {
                             // The loaded image replaces the sized blank, so the preview takes the
                             // file's own size.
-                            bitCurr = NowParam.getBitmpa(NowParam.dicAniationList[iSeactKeyId].DicAniList[iAnimationNo].strFileName);
+                            bitCurr = NowParam.getBitmap(NowParam.dicAniationList[iSeactKeyId].DicAniList[iAnimationNo].strFileName);
                         }
                         setView(rtContentAnimation, bitCurr, new Point(0, 0), false);
                     }
@@ -843,7 +843,7 @@ namespace MainFrmt
                     ptEnd = new Point(e.X, e.Y);
                     // Wiring mode was checked at entry, so this return is reached only if a step
                     // above switched modes.
-                    if (NowParam.bAniMaitonOrLine)
+                    if (NowParam.bAnimationOrLine)
                     {
                         return;
                     }

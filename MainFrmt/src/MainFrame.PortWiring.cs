@@ -695,7 +695,7 @@ namespace MainFrmt
         #region 画面区域事件
         private void panel1_MouseEnter(object sender, EventArgs e)
         {
-            if (!Common.NowParam.bAniMaitonOrLine)
+            if (!Common.NowParam.bAnimationOrLine)
             {
                 if (tree_control.SelectedNode == null)
                 {

@@ -97,7 +97,7 @@ namespace MainFrmt
         /// resource manager is loaded. There is one level of subfolders, and each subfolder becomes
         /// a submenu.
         /// </summary>
-        private void UpadateAnimationMenu()
+        private void UpdateAnimationMenu()
         {
             contextMenuStrip1.Items.Clear();
             string FilePath1 = AppDomain.CurrentDomain.BaseDirectory + "Effect\\";
@@ -323,7 +323,7 @@ namespace MainFrmt
                         }
                         else
                         {
-                            Image image = NowParam.getBitmpa(jingtai.strfilepath);
+                            Image image = NowParam.getBitmap(jingtai.strfilepath);
                             NowParam.dicAniationList[key].AnimationMain.strBackFileName = jingtai.strfilepath;
                             NowParam.dicAniationList[key].AnimationMain.BackColor = Color.Black;
                             this.setView(new Rectangle(0, 0, this.bpAnimation.Width, this.bpAnimation.Height),
@@ -433,7 +433,7 @@ namespace MainFrmt
                         }
                         else
                         {
-                            Image image = NowParam.getBitmpa(jingtai.strfilepath);
+                            Image image = NowParam.getBitmap(jingtai.strfilepath);
                             Common.NowParam.dicAniationList[key].DicAniList[aniindex].strFileName = jingtai.strfilepath;
                             Common.NowParam.dicAniationList[key].DicAniList[aniindex].BackColor = Color.Empty;
                             setView(rtContentAnimation, (Bitmap)image, Common.NowParam.dicAniationList[key].DicAniList[aniindex].ptLocation, false);

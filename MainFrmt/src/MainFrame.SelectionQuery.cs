@@ -70,7 +70,7 @@ namespace MainFrmt
             {
                 // In this mode every light in range is taken, whether or not it is already wired,
                 // and the whole list is scanned.
-                if (NowParam.bAniMaitonOrLine)
+                if (NowParam.bAnimationOrLine)
                 {
                     if (listBitMap[i].CenterX >= fXstart && listBitMap[i].CenterX <= fXend)
                     {
@@ -247,7 +247,7 @@ namespace MainFrmt
         }
 
         /// <summary>
-        /// Returns lights in rt only in the mode where bAniMaitonOrLine is set. In the other mode
+        /// Returns lights in rt only in the mode where bAnimationOrLine is set. In the other mode
         /// it always returns an empty list.
         /// </summary>
         private List<int> queryRect(RectangleF rt)
@@ -256,7 +256,7 @@ namespace MainFrmt
             int iConut = listBitMap.Count;
             for (int i = 0; i < iConut; i++)
             {
-                if (NowParam.bAniMaitonOrLine)
+                if (NowParam.bAnimationOrLine)
                 {
                     if (listBitMap[i].CenterX > rt.Right)
                     {

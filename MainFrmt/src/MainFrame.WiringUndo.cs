@@ -514,7 +514,7 @@ namespace MainFrmt
             // The log is recreated and every line except the last is written back, even when
             // parsing the last line failed, so an unreadable entry is dropped instead of blocking
             // undo forever.
-            FO.CtreateFile(AppDomain.CurrentDomain.BaseDirectory + "\\Log\\Operate.data");
+            FO.CreateFile(AppDomain.CurrentDomain.BaseDirectory + "\\Log\\Operate.data");
             for (int j = 0; j < lines.Length-1; j++)
             {
                 FO.insertFile(AppDomain.CurrentDomain.BaseDirectory + "\\Log\\Operate.data", lines[j]);
@@ -573,7 +573,7 @@ namespace MainFrmt
                 {
                     listBitMap[i].iSunXu = i;
                 }
-                FO.CtreateFile(AppDomain.CurrentDomain.BaseDirectory + "\\Log\\Operate.data");
+                FO.CreateFile(AppDomain.CurrentDomain.BaseDirectory + "\\Log\\Operate.data");
                 listSelectBitMap.Clear();
                 UpdateDrawBitMap();
             }

@@ -167,7 +167,7 @@ namespace MainFrmt
                                     else
                                     {
                                         // The image is copied out of its file, so it needs no open stream.
-                                        Image btp = NowParam.getBitmpa(NowParam.dicAniationList[ijm].AnimationMain.strBackFileName);
+                                        Image btp = NowParam.getBitmap(NowParam.dicAniationList[ijm].AnimationMain.strBackFileName);
                                         setView(new RectangleF(0, 0, this.bpAnimation.Width, this.bpAnimation.Height), (Bitmap)btp, new Point(0, 0), false);
                                     }
                                     if (NowParam.dicAniationList[ijm].AnimationMain.strBackFileName.Length < 1)
@@ -233,7 +233,7 @@ namespace MainFrmt
                                 {
                                     if (NowParam.dicAniationList[ijm].DicAniList[iKey].strFileName.Length > 0)
                                     {
-                                        tlBitmap = NowParam.getBitmpa(NowParam.dicAniationList[ijm].DicAniList[iKey].strFileName);
+                                        tlBitmap = NowParam.getBitmap(NowParam.dicAniationList[ijm].DicAniList[iKey].strFileName);
                                     }
                                     else
                                     {
@@ -433,7 +433,7 @@ namespace MainFrmt
                     }
                     else
                     {
-                        Image btp = NowParam.getBitmpa(NowParam.dicAniationList[ijm].AnimationMain.strBackFileName);
+                        Image btp = NowParam.getBitmap(NowParam.dicAniationList[ijm].AnimationMain.strBackFileName);
                         setView(new RectangleF(0, 0, this.bpAnimation.Width, this.bpAnimation.Height), (Bitmap)btp, new Point(0, 0), false);
                     }
 

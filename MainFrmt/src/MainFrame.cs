@@ -45,7 +45,7 @@ namespace MainFrmt
                     this.bpAnimationPlay = this.bpAnimation;
                     bThreadStart = false;
                 }
-                else if (!NowParam.bAniMaitonOrLine)
+                else if (!NowParam.bAnimationOrLine)
                 {
                     Bitmap show = new Bitmap(this.panel1.Width, this.panel1.Height);
                     Graphics anigp = Graphics.FromImage(show);

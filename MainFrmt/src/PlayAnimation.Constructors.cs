@@ -203,7 +203,7 @@ namespace MainFrmt
             {
                 if (Common.NowParam.dicAniationList[jm].AnimationMain.strBackFileName.Length > 0)
                 {
-                    Bitmap bp = Common.NowParam.getBitmpa(Common.NowParam.dicAniationList[jm].AnimationMain.strBackFileName);
+                    Bitmap bp = Common.NowParam.getBitmap(Common.NowParam.dicAniationList[jm].AnimationMain.strBackFileName);
 
                     subMain.bp = bp;
                 }
@@ -335,7 +335,7 @@ namespace MainFrmt
 
                 if (Common.NowParam.dicAniationList[jm].DicAniList[key].iRet == 1)//纯图片
                 {
-                    Bitmap bp = Common.NowParam.getBitmpa(Common.NowParam.dicAniationList[jm].DicAniList[key].strFileName);
+                    Bitmap bp = Common.NowParam.getBitmap(Common.NowParam.dicAniationList[jm].DicAniList[key].strFileName);
                     // Still pictures are resized once here to the scaled rectangle, not on every
                     // tick.
                     subAnimation.bp = KiResizeImage(bp, subAnimation.rect.Width, subAnimation.rect.Height);

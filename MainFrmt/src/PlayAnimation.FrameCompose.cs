@@ -629,7 +629,7 @@ namespace MainFrmt
         /// Playback rate is capped at 30 fps. The interval is 1000 / fps, e.g. 25 fps gives 40 ms.
         /// The rate is stored as the programme's iZhenPin so export uses it.
         /// </summary>
-        public void Speen_Add()
+        public void Speed_Add()
         {
             ifps++;
             ifps = ifps > 30 ? 30 : ifps;
@@ -641,7 +641,7 @@ namespace MainFrmt
         /// <summary>
         /// The lower limit is 1 fps (1000 ms), which also keeps the division away from zero.
         /// </summary>
-        public void Speen_Del()
+        public void Speed_Del()
         {
             ifps--;
             ifps = ifps < 1 ? 1 : ifps;

@@ -257,7 +257,7 @@ namespace MainFrmt
                         // plain fill of BackColor at the preview size.
                         if (Common.NowParam.dicAniationList[jm].AnimationMain.strBackFileName.Length > 0)
                         {
-                            Bitmap bpBack = Common.NowParam.getBitmpa(Common.NowParam.dicAniationList[jm].AnimationMain.strBackFileName);
+                            Bitmap bpBack = Common.NowParam.getBitmap(Common.NowParam.dicAniationList[jm].AnimationMain.strBackFileName);
 
 
                             subMain.bp = bpBack;
@@ -432,7 +432,7 @@ namespace MainFrmt
                         {
                             if (Common.NowParam.dicAniationList[jm].DicAniList[i].strFileName.Length > 3)
                             {
-                                bp2 = Common.NowParam.getBitmpa(Common.NowParam.dicAniationList[jm].DicAniList[i].strFileName);
+                                bp2 = Common.NowParam.getBitmap(Common.NowParam.dicAniationList[jm].DicAniList[i].strFileName);
                             }
                         }
                         sAni.bp = KiResizeImage(bp2, sAni.rect.Width, sAni.rect.Height);

@@ -549,7 +549,7 @@ namespace MainFrmt
                 // bitmap is filled with the background colour.
                 if (Common.NowParam.dicAniationList[jm].AnimationMain.strBackFileName.Length > 0)
                 {
-                    Bitmap bp = Common.NowParam.getBitmpa(Common.NowParam.dicAniationList[jm].AnimationMain.strBackFileName);
+                    Bitmap bp = Common.NowParam.getBitmap(Common.NowParam.dicAniationList[jm].AnimationMain.strBackFileName);
                     subMain.bp = bp;
                 }
                 else
@@ -706,7 +706,7 @@ namespace MainFrmt
                     {
                         if (Common.NowParam.dicAniationList[jm].DicAniList[key].strFileName.Length > 3)
                         {
-                            bp1 = Common.NowParam.getBitmpa(Common.NowParam.dicAniationList[jm].DicAniList[key].strFileName);
+                            bp1 = Common.NowParam.getBitmap(Common.NowParam.dicAniationList[jm].DicAniList[key].strFileName);
                         }
                     }
                     // The area image is resized once here, so ticks can draw it without rescaling.

@@ -28,7 +28,7 @@ namespace Common.Protocol
         /// </summary>
         public static MessageInfo ProtocalCompose(MessageInfo mi)
         {
-            // Returns a new object; the caller's mi changes only in DataLenght.
+            // Returns a new object; the caller's mi changes only in DataLength.
             MessageInfo s1 = new MessageInfo();
 
             // The buffer is fixed at 2048 bytes and data starts at index 24, so Data may hold at
@@ -52,11 +52,11 @@ namespace Common.Protocol
             if (mi.Data != null)
             {
                 // Data must be a byte[]; any other type throws InvalidCastException.
-                mi.DataLenght = ((byte[])(mi.Data)).Length;
+                mi.DataLength = ((byte[])(mi.Data)).Length;
                 // The length is written low byte first, e.g. 300 (0x012C) gives index 22 = 0x2C
                 // and index 23 = 0x01.
-                arrRet[23] = (byte)(((mi.DataLenght) & 0xFF00) >> 8);
-                arrRet[22] = (byte)((mi.DataLenght) & 0x00FF);
+                arrRet[23] = (byte)(((mi.DataLength) & 0xFF00) >> 8);
+                arrRet[22] = (byte)((mi.DataLength) & 0x00FF);
                 // The flash address is written low byte first, e.g. 0x12345678 gives 78 56 34 12
                 // at indexes 18 to 21.
                 arrRet[18] = LoLoByte((uint)mi.SaveAdd);
@@ -64,21 +64,21 @@ namespace Common.Protocol
                 arrRet[20] = HiLoByte((uint)mi.SaveAdd);
                 arrRet[21] = HiHiByte((uint)mi.SaveAdd);
 
-                Array.Copy((byte[])mi.Data, 0, arrRet, 24, mi.DataLenght);
+                Array.Copy((byte[])mi.Data, 0, arrRet, 24, mi.DataLength);
             }
             else
             {
-                mi.DataLenght = 0;
+                mi.DataLength = 0;
             }
 
             // The frame length counts from index 2: 22 header bytes plus data, ending at index 23
-            // + DataLenght.
-            int iSendLenght = 22 + mi.DataLenght;
-            // The checksum covers index 6 through the last data byte, 18 + DataLenght bytes; with
+            // + DataLength.
+            int iSendLength = 22 + mi.DataLength;
+            // The checksum covers index 6 through the last data byte, 18 + DataLength bytes; with
             // no data that is indexes 6 to 23.
-            arrRet[5] = GetChecksum(arrRet, 6, iSendLenght - 4);
-            s1.SendData = new byte[iSendLenght];
-            Array.Copy(arrRet, 2, s1.SendData, 0, iSendLenght);
+            arrRet[5] = GetChecksum(arrRet, 6, iSendLength - 4);
+            s1.SendData = new byte[iSendLength];
+            Array.Copy(arrRet, 2, s1.SendData, 0, iSendLength);
             s1.Mark = mi.Mark;
             s1.MessageCmd = mi.MessageCmd;
             s1.ControlType = mi.ControlType;

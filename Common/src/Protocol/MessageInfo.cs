@@ -16,7 +16,7 @@ namespace Common.Protocol
         /// Defaults to a send frame.
         /// </summary>
         public byte Mark = Common.Protocol.MessageAPI.SEND;//命令码
-        public int DataLenght;//数据长度
+        public int DataLength;//数据长度
         public byte[] SendData;//数据
         public int SaveAdd;//Flash Block 中的起始地址
         public System.Net.EndPoint RemoteEnd;

@@ -16,7 +16,7 @@ namespace MainFrmt.Animation
         public int     iWid;
         public int     iHei;
         public int     iSpeed;
-        public int     iBitmapLenght;
+        public int     iBitmapLength;
 
         int         HeadLeng;
         FileStream  fs;
@@ -97,12 +97,12 @@ namespace MainFrmt.Animation
 
         public Color[,] GetBitMap(int iIndex)
         {
-            byte[] bpTmp = new byte[iBitmapLenght];
+            byte[] bpTmp = new byte[iBitmapLength];
             // Frames are read starting at byte 512, so frame 2 of a 120-byte frame starts at 752.
-            int iOffset = 512 + iIndex * iBitmapLenght;
+            int iOffset = 512 + iIndex * iBitmapLength;
 
             fs.Seek(iOffset, SeekOrigin.Begin);
-            fs.Read(bpTmp, 0, iBitmapLenght);
+            fs.Read(bpTmp, 0, iBitmapLength);
             {
                 Color[,] cl = new Color[iHeiCount, iWidCount];
                 int iLen = iWidCount * 3;
@@ -123,12 +123,12 @@ namespace MainFrmt.Animation
 
         public Color[] GetBitMap(int iIndex,int wid)
         {
-            byte[] bpTmp = new byte[iBitmapLenght];
+            byte[] bpTmp = new byte[iBitmapLength];
             // Frames are read starting at byte 512, as in the other frame readers.
-            int iOffset = 512 + iIndex * iBitmapLenght;
+            int iOffset = 512 + iIndex * iBitmapLength;
 
             fs.Seek(iOffset, SeekOrigin.Begin);
-            fs.Read(bpTmp, 0, iBitmapLenght);
+            fs.Read(bpTmp, 0, iBitmapLength);
             {
                 Color[] cl = new Color[wid];
                 // Stretches the first pixel row to wid entries; ss stays 1 when wid is not larger,
@@ -204,7 +204,7 @@ namespace MainFrmt.Animation
                         return false;
                     }
                     // Bytes per frame: 3 per pixel, e.g. a 10 x 4 grid gives 120 bytes.
-                    iBitmapLenght = iWidCount * iHeiCount * 3;
+                    iBitmapLength = iWidCount * iHeiCount * 3;
                     // Scaled size is rounded up, e.g. 10 cells at scale 2.5 gives 25 pixels; a
                     // zero or negative result is raised to 1 below.
                     iWid = (int)(Math.Ceiling(iWidCount * fWidXS));
@@ -235,11 +235,11 @@ namespace MainFrmt.Animation
 
         public Bitmap ReadBitmapParam(int iIndex,int newW,int newH)
         {
-            byte[] bpTmp = new byte[iBitmapLenght];
-            int iOffset = 512 + iIndex * iBitmapLenght;
+            byte[] bpTmp = new byte[iBitmapLength];
+            int iOffset = 512 + iIndex * iBitmapLength;
 
             fs.Seek(iOffset, SeekOrigin.Begin);
-            fs.Read(bpTmp, 0, iBitmapLenght);
+            fs.Read(bpTmp, 0, iBitmapLength);
             Bitmap baseBitmap = GetBitMapPtr(bpTmp);
             Bitmap resized = KiResizeImage(baseBitmap,newW,newH);
             baseBitmap.Dispose();
