@@ -221,6 +221,60 @@ namespace Tests
             finally { File.Delete(ModulePath(mod)); }
         }
 
+        // Ctrl+Z takes back the last LED and, once Ctrl is up, clicks draw again; clearing a port
+        // and deleting a controller free their cells; a module put on a port not yet drawn skips
+        // the cells already taken.
+        [Fact]
+        public void CustomLayout_UndoClearAndDelete_LeaveTheEditorDrawing()
+        {
+            string mod = NewModuleName();
+            File.WriteAllLines(ModulePath(mod), new[] { "0-0", "0-1" });
+            try
+            {
+                Ui.Run(() =>
+                {
+                    using (MainFrame mf = App.Start())
+                    {
+                        Then<FormDrawMZ>(f =>
+                        {
+                            TreeView tree = App.Get<TreeView>(f, "tree_control");
+                            Func<int, int, List<ClassLED>> port = (c, p) => f.dicControlPortLine[c].dicPortLine[p];
+                            Cell(f, "panel1_MouseDown", 0, 0);
+                            Cell(f, "panel1_MouseDown", 0, 1);
+                            App.Call(f, "FormDrawMZ_KeyDown", f, new KeyEventArgs(Keys.ControlKey | Keys.Control));
+                            App.Call(f, "FormDrawMZ_KeyDown", f, new KeyEventArgs(Keys.Z | Keys.Control));
+                            App.Call(f, "FormDrawMZ_KeyUp", f, new KeyEventArgs(Keys.ControlKey));
+                            Cell(f, "panel1_MouseDown", 0, 2);
+                            Assert.Equal("0,0 0,2", Pos(port(1, 1)));
+
+                            tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                            App.Call(f, "clearControl_Click");
+                            Assert.Equal("C1-P1(0)", tree.Nodes[0].Nodes[0].Text);
+                            Cell(f, "panel1_MouseDown", 0, 0);
+                            Assert.Equal("0,0", Pos(port(1, 1)));
+
+                            tree.SelectedNode = tree.Nodes[0].Nodes[1];
+                            PlaceModule(f, mod, 0, 0);
+                            Assert.Equal("0,1", Pos(port(1, 2)));
+
+                            AddD4AndSelectItsPort1(f);
+                            Cell(f, "panel1_MouseDown", 1, 0);
+                            Ui.MessageResult = DialogResult.OK;
+                            App.Call(f, "delcontrol_Click");
+                            App.Get<RadioButton>(f, "rb_cirl").Checked = true;
+                            tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                            Cell(f, "panel1_MouseDown", 1, 0);
+                            Assert.Equal("0,0 1,0", Pos(port(1, 1)));
+                            f.Close();
+                        });
+                        App.Click(mf, "tb_myDing");
+                        Check();
+                    }
+                });
+            }
+            finally { File.Delete(ModulePath(mod)); }
+        }
+
         // 模块编辑: a new module, three lamps in click order, saved as "row-col" lines; the dot
         // matrix repeats it 2 x 3 at spacing 38 and, with automatic wiring, chains the modules
         // of both rows on port 1 in S order.

@@ -17,6 +17,7 @@ namespace MainFrmt.Mokuai
     {
         private BufferedGraphics bg;//双缓冲
         private BufferedGraphicsContext bgc = BufferedGraphicsManager.Current;
+        private Graphics gBuffer;
         bool bShift = false;//是否按下shift键
         bool bContrl = false;
         //模块布局块的信息
@@ -247,6 +248,10 @@ namespace MainFrmt.Mokuai
 
         private void DrawBitmap()
         {
+            if (bpCurrent != null)
+            {
+                bpCurrent.Dispose();
+            }
             bpCurrent = new Bitmap(panel1.Width, panel1.Height);
             Graphics g = Graphics.FromImage(bpCurrent);
             g.SmoothingMode = SmoothingMode.HighSpeed;
@@ -306,6 +311,7 @@ namespace MainFrmt.Mokuai
                                 g.FillEllipse(sCor, rs);
                             }
                         }
+                        sCor.Dispose();
                     }
                 }
             }
@@ -315,6 +321,11 @@ namespace MainFrmt.Mokuai
             //绘当前显示范围框
             Pen pen = new Pen(Color.Yellow, 1 / fScala);
             g.DrawRectangle(pen, rtCurrent);
+            pen.Dispose();
+            pen1.Dispose();
+            pennew1.Dispose();
+            sCor1.Dispose();
+            g.Dispose();
             this.panel1.Refresh();
         }
         /// <summary>
@@ -348,7 +359,18 @@ namespace MainFrmt.Mokuai
 
         private void panel1_Paint(object sender, PaintEventArgs e)
         {
-            this.bg = this.bgc.Allocate(this.panel1.CreateGraphics(),
+            // The buffer and the panel Graphics it was allocated on are renewed on every paint, so
+            // the previous ones are disposed first.
+            if (this.bg != null)
+            {
+                this.bg.Dispose();
+            }
+            if (gBuffer != null)
+            {
+                gBuffer.Dispose();
+            }
+            gBuffer = this.panel1.CreateGraphics();
+            this.bg = this.bgc.Allocate(gBuffer,
                 new Rectangle(0, 0, this.panel1.Width, this.panel1.Height));
             Graphics g = this.bg.Graphics;
             g.Clear(Color.Black);
@@ -510,7 +532,7 @@ namespace MainFrmt.Mokuai
                             int maxNum = NowParam.Export1to3 ? dicControlPortLine[NowParam.iControlID].iPortLedNum * 3 
                                 : dicControlPortLine[NowParam.iControlID].iPortLedNum;
                             //绘画已满
-                            if (dicControlPortLine[NowParam.iControlID].
+                            if (dicControlPortLine[NowParam.iControlID].dicPortLine.ContainsKey(NowParam.iNowPortNo) && dicControlPortLine[NowParam.iControlID].
                                 dicPortLine[NowParam.iNowPortNo].Count >=maxNum )
                             {
                                 if (NowParam.rm != null)
@@ -1698,6 +1720,8 @@ namespace MainFrmt.Mokuai
                         led.iControlID = -1;
                         led.previous = null;
                         led.next = null;
+                        // The deleted controller's cells are freed so they can be drawn again.
+                        this.listBitMap.RemoveAll(l => l.CenterX == led.CenterX && l.CenterY == led.CenterY);
                     }
                 }
                 lock (this.dicControlPortLine)
@@ -1800,9 +1824,16 @@ namespace MainFrmt.Mokuai
                     {
                         if (this.dicControlPortLine[iD].dicPortLine.ContainsKey(iP))
                         {
+                            // The cleared LEDs' cells are freed so they can be drawn again.
+                            foreach (ClassLED led in this.dicControlPortLine[iD].dicPortLine[iP])
+                            {
+                                this.listBitMap.RemoveAll(l => l.CenterX == led.CenterX && l.CenterY == led.CenterY);
+                            }
                             this.dicControlPortLine[iD].dicPortLine[iP].Clear();
                         }
                     }
+                    UpdatePort();
+                    DrawBitmap();
                 }
             }
         }
@@ -1902,6 +1933,10 @@ namespace MainFrmt.Mokuai
             if (e.KeyCode == Keys.ShiftKey || e.KeyCode == Keys.Shift)
             {
                 bShift = false;
+            }
+            if (e.KeyCode == Keys.Control || e.KeyCode == Keys.ControlKey)
+            {
+                bContrl = false;
             }
         }
     }
