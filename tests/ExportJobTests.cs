@@ -352,6 +352,7 @@ namespace Tests
         // Programme 1: Rainbow (16 frames); programme 2: a background video (10 blue frames, 9 of
         // them in its range); programme 3: a still colour (1 frame). One MPEG4 .avi per programme
         // at 12 fps, the canvas made even; the video shows through the lamp holes. Stop ends the first file early and writes no second.
+        // A background video that has gone stops the export at its programme.
         [Fact]
         public void AviExport_WritesOneMpeg4PerProgrammeAndStops()
         {
@@ -418,6 +419,13 @@ namespace Tests
                         r.Open(stopped[0]);
                         Assert.InRange(r.FrameCount, 3, 15);
                     }
+
+                    // the background video gone: its programme reports the error and the export stops there
+                    File.Delete(input);
+                    Ui.Messages.Clear();
+                    ExportAvi(mf, stopDir, f => Ui.Messages.Count > 0);
+                    Assert.DoesNotContain("导出完成！", Ui.Messages);
+                    Assert.Single(Directory.GetFiles(stopDir));
                 }
                 Directory.Delete(dir, true);
                 Directory.Delete(stopDir, true);

@@ -87,7 +87,7 @@ namespace MainFrmt
                 // over it with the same offsets, so both scroll together.
                 if (bAni)
                 {
-                    Bitmap bpPIC = new Bitmap(1, 1);
+                    Bitmap bpPIC = null;
                     if (TOL != null)
                     {
                         // The frame index wraps modulo Txticount. A Txticount of zero would throw
@@ -99,13 +99,15 @@ namespace MainFrmt
                         // This path reads frame (step + 1) rather than step, one frame ahead of
                         // the TOL path, and then resizes the result to the text bitmap's size so
                         // both sources share the same coordinates.
-                        bpPIC = fa.getBitmap(iKey, (Common.NowParam.dicAniationList[iJieMu].DicAniList[iKey].iPro * iFrame + 1) % Txticount);//读动画
-                        bpPIC = KiResizeImage(bpPIC, bpTEXT.Width, bpTEXT.Height);
+                        Bitmap bpFrame = fa.getBitmap(iKey, (Common.NowParam.dicAniationList[iJieMu].DicAniList[iKey].iPro * iFrame + 1) % Txticount);//读动画
+                        bpPIC = KiResizeImage(bpFrame, bpTEXT.Width, bpTEXT.Height);
+                        bpFrame.Dispose();
                     }
                     // Negating the offsets turns the text position into a source offset. A text
                     // left of -20 reads the source from x = 20, which shifts the content left
                     // inside RECTDIS.
                     g.DrawImage(bpPIC, RECTDIS, -nleft, -ntop, RECTDIS.Width, RECTDIS.Height, GraphicsUnit.Pixel);
+                    bpPIC.Dispose();
                 }
                 g.DrawImage(bpTEXT, RECTDIS, -nleft, -ntop, RECTDIS.Width, RECTDIS.Height, GraphicsUnit.Pixel);
                 // bpAnimation is drawn last at full size, so its frame lines sit on top of the
@@ -161,13 +163,14 @@ namespace MainFrmt
                          int dheight = dicBp.Height;
 
                          Color colorgrb = Color.Empty;
+                         System.Drawing.Imaging.BitmapData Iptr = null;
 
                          try
                          {
                              // The bitmap is locked as Format24bppRgb whatever its stored format,
                              // so each pixel is exactly three bytes in B, G, R order, as the reads
                              // below assume.
-                             System.Drawing.Imaging.BitmapData Iptr = dicBp.LockBits(new Rectangle(0, 0, dicBp.Width, dicBp.Height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                             Iptr = dicBp.LockBits(new Rectangle(0, 0, dicBp.Width, dicBp.Height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
                              unsafe
                              {
@@ -259,9 +262,9 @@ namespace MainFrmt
                                      }
                                  }
                              }
-                             // The head entry is removed only after the whole frame has been
-                             // exported. If an exception occurs, the entry stays at the head and
-                             // is retried on the next pass, and the bitmap may still be locked.
+                             // The head entry is removed once the whole frame has been exported.
+                             // If an exception occurs, the catch unlocks the bitmap and drops the
+                             // entry, so later frames are not blocked.
                              dicBp.UnlockBits(Iptr);
                              if (listWorkCont1[0] != null)
                              {
@@ -270,7 +273,11 @@ namespace MainFrmt
                          }
                          catch (Exception ex)
                          {
-
+                             if (Iptr != null)
+                             {
+                                 dicBp.UnlockBits(Iptr);
+                             }
+                             listWorkCont1.RemoveAt(0);
                          }
                      }
                  }
@@ -308,12 +315,13 @@ namespace MainFrmt
                          int dheight = dicBp.Height;
 
                          Color colorgrb = Color.Empty;
+                         System.Drawing.Imaging.BitmapData Iptr = null;
 
                          try
                          {
                              // This method relies on the same 24bpp B, G, R layout as
                              // SetListBitmap11.
-                             System.Drawing.Imaging.BitmapData Iptr = dicBp.LockBits(new Rectangle(0, 0, dicBp.Width, dicBp.Height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                             Iptr = dicBp.LockBits(new Rectangle(0, 0, dicBp.Width, dicBp.Height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
                              unsafe
                              {
@@ -384,8 +392,8 @@ namespace MainFrmt
                                  }
                              }
                              dicBp.UnlockBits(Iptr);
-                             // The head entry is removed only after a successful export. If an
-                             // exception occurs, the entry is left at the head.
+                             // The head entry is removed after a successful export. If an
+                             // exception occurs, the catch unlocks the bitmap and drops it.
                              if (listWorkCont2[0] != null)
                              {
                                  listWorkCont2.RemoveAt(0);
@@ -393,7 +401,11 @@ namespace MainFrmt
                          }
                          catch (Exception ex)
                          {
-
+                             if (Iptr != null)
+                             {
+                                 dicBp.UnlockBits(Iptr);
+                             }
+                             listWorkCont2.RemoveAt(0);
                          }
                      }
                  }
@@ -434,9 +446,10 @@ namespace MainFrmt
                          // outside the try block. An empty list would throw and end the worker
                          // thread.
                          int iNowRadiu = (int)listled[0].Radiu;
+                         System.Drawing.Imaging.BitmapData Iptr = null;
                          try
                          {
-                             System.Drawing.Imaging.BitmapData Iptr = dicBp.LockBits(new Rectangle(0, 0, dicBp.Width, dicBp.Height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                             Iptr = dicBp.LockBits(new Rectangle(0, 0, dicBp.Width, dicBp.Height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                              unsafe
                              {
 
@@ -507,8 +520,8 @@ namespace MainFrmt
                                  }
                              }
                              dicBp.UnlockBits(Iptr);
-                             // The head entry is removed only after a successful export. If an
-                             // exception occurs, the entry is left at the head.
+                             // The head entry is removed after a successful export. If an
+                             // exception occurs, the catch unlocks the bitmap and drops it.
                              if (listWorkCont3[0] != null)
                              {
                                  listWorkCont3.RemoveAt(0);
@@ -516,7 +529,11 @@ namespace MainFrmt
                          }
                          catch (Exception ex)
                          {
-
+                             if (Iptr != null)
+                             {
+                                 dicBp.UnlockBits(Iptr);
+                             }
+                             listWorkCont3.RemoveAt(0);
                          }
                      }
                  }
@@ -553,9 +570,10 @@ namespace MainFrmt
                          int dwidth = dicBp.Width;
                          int dheight = dicBp.Height;
                          Color colorgrb = Color.Empty;
+                         System.Drawing.Imaging.BitmapData Iptr = null;
                          try
                          {
-                             System.Drawing.Imaging.BitmapData Iptr = dicBp.LockBits(new Rectangle(0, 0, dicBp.Width, dicBp.Height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+                             Iptr = dicBp.LockBits(new Rectangle(0, 0, dicBp.Width, dicBp.Height), ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
                              unsafe
                              {
@@ -626,8 +644,8 @@ namespace MainFrmt
                                  }
                              }
                              dicBp.UnlockBits(Iptr);
-                             // The head entry is removed only after a successful export. If an
-                             // exception occurs, the entry is left at the head.
+                             // The head entry is removed after a successful export. If an
+                             // exception occurs, the catch unlocks the bitmap and drops it.
                              if (listWorkCont4[0] != null)
                              {
                                  listWorkCont4.RemoveAt(0);
@@ -635,7 +653,11 @@ namespace MainFrmt
                          }
                          catch (Exception ex)
                          {
-
+                             if (Iptr != null)
+                             {
+                                 dicBp.UnlockBits(Iptr);
+                             }
+                             listWorkCont4.RemoveAt(0);
                          }
                      }
                  }

@@ -130,7 +130,10 @@ namespace MainFrmt
                         // second.
                         TimerAnimation.Interval = 40;
                         onTimerID = 21;
-                        initParam(lKeys[iCurrentKey]);
+                        if (!initParam(lKeys[iCurrentKey]))
+                        {
+                            return;
+                        }
 
                         // Every exporter receives the full programme table. mIndex is the position
                         // in lKeys, and mModeValue and mFrameSpeed are truncated to a byte.

@@ -18,10 +18,10 @@ namespace MainFrmt
         /// <summary>
         /// Rebuilds the whole playback state for program jm: the main background in subMain and one
         /// SubPlayAni per child element in dicSubPlay, keyed by the element's key. Any exception is
-        /// swallowed, so a failure part-way leaves dicSubPlay and subMain half-filled and the
-        /// caller carries on with them.
+        /// shown and false is returned, so the caller stops instead of playing a half-built
+        /// program.
         /// </summary>
-        private void initParam(int jm)
+        private bool initParam(int jm)
         {
             try
             {
@@ -592,7 +592,12 @@ namespace MainFrmt
 
                 #endregion
             }
-            catch (Exception ex) { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                return false;
+            }
+            return true;
         }
 
 
@@ -625,9 +630,10 @@ namespace MainFrmt
                         }
                         return;
                     }
-                    initParam(lKeys[iCurrentKey]);
-
-
+                    if (!initParam(lKeys[iCurrentKey]))
+                    {
+                        return;
+                    }
 
                     if (subMain.bBackD)
                     {
