@@ -62,7 +62,8 @@ namespace Tests
 
         // 修改控制器 to the light-box (1:3) list: the model's ports and load replace the old ones,
         // ports beyond the new count lose their wiring, the 1:3 mode and its settings menu come
-        // on. A single-unit (D "10") model cannot then be added as a second controller.
+        // on. Neither a single-unit (D "10") model nor any other can then be added as a second
+        // controller.
         [Fact]
         public void ModifyController_ToLightBoxModel_DropsPortsBeyondItsCount_NoCascade()
         {
@@ -90,7 +91,9 @@ namespace Tests
                     Ui.Messages.Clear();
                     App.Model("D4", true);
                     App.Click(mf, "addcontrol");
-                    Assert.Equal(new[] { "D系列控制器为单机控制器，无法级联！" }, Ui.Messages);
+                    App.Model("T16K");
+                    App.Click(mf, "addcontrol");
+                    Assert.Equal(new[] { "D系列控制器为单机控制器，无法级联！", "D系列控制器为单机控制器，无法级联！" }, Ui.Messages);
                     Assert.Single(NowParam.dicControlPortLine);
                 }
                 NowParam.iD12hMode = -1;

@@ -136,7 +136,7 @@ namespace MainFrmt
                     {
                         for (int i = 0; i < listLWDxf.Count; i++)
                         {
-                            PointF point3 = new PointF(Convert.ToSingle(listLWDxf[i].Arr_Point[0].X), Convert.ToSingle(listLWDxf[i].Arr_Point[0].Y));
+                            PointF point3 = new PointF(Convert.ToSingle(listLWDxf[i].Arr_Point[0].X - NowParam.fMinX), Convert.ToSingle(listLWDxf[i].Arr_Point[0].Y - NowParam.fMinY));
                             // A polyline with a single vertex draws nothing.
                             if (listLWDxf[i].Arr_Point.Length > 1)
                             {
@@ -211,6 +211,9 @@ namespace MainFrmt
                         g2.Save();
                 }
             }
+            metaFile.Dispose();
+            g.Dispose();
+            bp.Dispose();
         }
 
         //生成单个控制器指定端口的的线
@@ -250,8 +253,10 @@ namespace MainFrmt
 
             Bitmap bp = new Bitmap(Convert.ToInt32(NowParam.iWidth*fBLi + 10), Convert.ToInt32(NowParam.iHeight*fBLi + 10));
             Graphics g = Graphics.FromImage(bp);
-                using (Metafile metaFile = new Metafile(Ffilestr, g.GetHdc()))
+            IntPtr hdc = g.GetHdc();
+                using (Metafile metaFile = new Metafile(Ffilestr, hdc))
                 {
+                    g.ReleaseHdc(hdc);
                     using (Graphics g2 = Graphics.FromImage(metaFile))
                     {
                         Pen p = new Pen(Color.Black, 1/fBLi);
@@ -357,6 +362,8 @@ namespace MainFrmt
                         }
                     }
                 }
+            g.Dispose();
+            bp.Dispose();
         }
 
         /// <summary>
@@ -460,13 +467,18 @@ namespace MainFrmt
             if (__FormControlSelect.ShowDialog() == DialogResult.OK) //如果选择了型号
             {
                 menuitem_Set.Visible = NowParam.Export1to3;
-                // If any existing controller is model "07", no other controller can be added,
-                // because that model cannot be chained.
+                // If any existing controller is model "07" or "10", no other controller can be
+                // added, because those models cannot be chained.
                 foreach (LedLineInfo __Info in NowParam.dicControlPortLine.Values)
                 {
                     if (__Info.strValue == "07")
                     {
                         MessageBox.Show(this, "H系统控制器为单机控制器，无法级联！", "提示", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
+                        return;
+                    }
+                    if (__Info.strValue == "10")
+                    {
+                        MessageBox.Show(this, "D系列控制器为单机控制器，无法级联！", "提示", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
                         return;
                     }
                 }
