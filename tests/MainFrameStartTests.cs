@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Common;
 using MainFrmt;
@@ -48,6 +49,11 @@ namespace Tests
                     Assert.NotNull(NowParam.rm);
                     Assert.Equal("New Project", App.Get<ToolStripMenuItem>(mf, "menuitem_New").Text);
                     Assert.Equal("Programmes", App.Get<TabPage>(mf, "tabPage_jiemu").Text);
+                    // the canvas dialog keeps the path and size it is given
+                    using (HuaBuPro h = new HuaBuPro("back.png", 200, 100))
+                    {
+                        Assert.Equal(new[] { "back.png", "200", "100" }, new[] { "textBox1", "txt_Width", "txt_Hei" }.Select(n => App.Get<TextBox>(h, n).Text));
+                    }
                     App.Get<ToolStripMenuItem>(mf, "menuitem_Help").DropDownItems[0].PerformClick();
                 }
                 using (MainFrame mf = new MainFrame())

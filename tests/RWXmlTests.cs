@@ -50,5 +50,19 @@ namespace Tests
             Assert.True(RWXml.SetXmlNodeStringValue("System", "iLang", "1", path));
             Assert.Equal("1", RWXml.GetXmlNodeStringValue("//System/iLang", "0", path));
         }
+
+        // SetXmlNodeAttribue finds its element by the key attribute among siblings that include a
+        // comment and an element without that key, and updates its child in place.
+        [Fact]
+        public void SetXmlNodeAttribue_PassesOverCommentsAndElementsWithoutTheKey()
+        {
+            File.WriteAllText(path, "<?xml version=\"1.0\" encoding=\"utf-8\"?><System><Set><!-- note --><BanBen>V2</BanBen>" +
+                "<Item key=\"a\"><Val>1</Val></Item></Set></System>");
+            Assert.True(RWXml.SetXmlNodeAttribue("System/Set", "Item", "key", "a", "Val", "2", path));
+            XmlDocument doc = new XmlDocument();
+            doc.Load(path);
+            Assert.Equal("2", doc.SelectSingleNode("System/Set/Item[@key='a']/Val").InnerText);
+            Assert.Single(doc.SelectNodes("System/Set/Item"));
+        }
     }
 }

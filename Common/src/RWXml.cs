@@ -1089,11 +1089,10 @@ namespace Common
                 XmlNodeList xnl = xn2.ChildNodes;
                 XmlNode xn3 = null;
                 // The first child whose key attribute equals AttribueValue is used. A child
-                // without that attribute, including a text or comment node, throws, and the method
-                // returns false without saving.
+                // without that attribute, such as a comment node, is passed over.
                 foreach (XmlNode xn8 in xnl)
                 {
-                    if (xn8.Attributes[AttribueKey].Value == AttribueValue)
+                    if (xn8.Attributes != null && xn8.Attributes[AttribueKey] != null && xn8.Attributes[AttribueKey].Value == AttribueValue)
                     {
                         xn3 = xn8;
                         break;
@@ -1174,7 +1173,7 @@ namespace Common
                 {
                     // The same first-match rule as in SetXmlNodeAttribue applies. Only that one
                     // element is removed, even if later siblings have the same key value.
-                    if (xn8.Attributes[AttribueKey].Value == AttribueValue)
+                    if (xn8.Attributes != null && xn8.Attributes[AttribueKey] != null && xn8.Attributes[AttribueKey].Value == AttribueValue)
                     {
                         xn3 = xn8;
                         break;
@@ -1227,7 +1226,7 @@ namespace Common
                 XmlNode xn1 = null;
                 foreach (XmlNode xn2 in xnl)
                 {
-                    if (xn2.Attributes[AttribueKey].Value == AttribueValue)
+                    if (xn2.Attributes != null && xn2.Attributes[AttribueKey] != null && xn2.Attributes[AttribueKey].Value == AttribueValue)
                     {
                         xn1 = xn2;
                         break;
@@ -1257,7 +1256,7 @@ namespace Common
 
                 foreach (XmlNode xn2 in xnl)
                 {
-                    if (xn2.Attributes[NodeKey].Value == AttribueValue2)
+                    if (xn2.Attributes != null && xn2.Attributes[NodeKey] != null && xn2.Attributes[NodeKey].Value == AttribueValue2)
                     {
                         xn1 = xn2;
                         break;

@@ -29,14 +29,18 @@ namespace MainFrmt
         }
 
         /// <summary>
-        /// Sets each control's Text to the resource string keyed "HBP_" plus its Name, and recurses
-        /// into containers such as gb_size.
+        /// Sets each control's Text, except the boxes holding the path and size, to the resource
+        /// string keyed "HBP_" plus its Name, and recurses into containers such as gb_size.
         /// </summary>
         void EnumControls(System.Windows.Forms.Control ctMain)
         {
             this.Text = Common.NowParam.rm.GetString("HBP_" + this.Name);
             foreach (Control cttemp in ctMain.Controls)
             {
+                if (cttemp is TextBox)
+                {
+                    continue;
+                }
                 cttemp.Text = Common.NowParam.rm.GetString("HBP_" + cttemp.Name);
                 if (cttemp.Controls.Count > 0)
                     EnumControls(cttemp); 

@@ -287,7 +287,7 @@ namespace MainFrmt
                                 nHT.Value = Convert.ToDecimal(rtContentAnimation.Height);
                                 // iMove must be a valid index into cmbMove. -1 clears the
                                 // selection, and any other out-of-range value throws, which the
-                                // outer catch ends silently.
+                                // outer catch shows.
                                 cmbMove.SelectedIndex = NowParam.dicAniationList[ijm].DicAniList[iKey].iMove;
                                 comboBox1.Text = NowParam.dicAniationList[ijm].DicAniList[iKey].iPro.ToString();
                                 // The text is rendered once at origin (0,0). ptLocation is applied
@@ -392,6 +392,7 @@ namespace MainFrmt
             }
             catch (Exception ex)
             {
+                MessageBox.Show(this, ex.Message);
             }
         }
         private delegate void SetTipText(string strContent);
