@@ -221,8 +221,9 @@ namespace Tests
             finally { File.Delete(ModulePath(mod)); }
         }
 
-        // Ctrl+Z takes back the last LED and, once Ctrl is up, clicks draw again; clearing a port
-        // and deleting a controller free their cells; a module put on a port not yet drawn skips
+        // Ctrl+Z takes back the last LED and, once Ctrl is up, clicks draw again; clearing a port,
+        // deleting a controller and changing to a model with fewer ports free their cells (the
+        // current port, if dropped, becomes port 1); a module put on a port not yet drawn skips
         // the cells already taken.
         [Fact]
         public void CustomLayout_UndoClearAndDelete_LeaveTheEditorDrawing()
@@ -265,6 +266,16 @@ namespace Tests
                             tree.SelectedNode = tree.Nodes[0].Nodes[0];
                             Cell(f, "panel1_MouseDown", 1, 0);
                             Assert.Equal("0,0 1,0", Pos(port(1, 1)));
+
+                            // a model with fewer ports frees the cells of the ports it drops
+                            tree.SelectedNode = tree.Nodes[0].Nodes[7];
+                            Cell(f, "panel1_MouseDown", 2, 0);
+                            App.Model("D4");
+                            App.Call(f, "modyecontrol_Click");
+                            Assert.Equal("是否将控制器-1的型号修改为D4?", Ui.Messages.Last());
+                            Assert.Same(tree.Nodes[0].Nodes[0], tree.SelectedNode);
+                            Cell(f, "panel1_MouseDown", 2, 0);
+                            Assert.Equal("0,0 1,0 2,0", Pos(port(1, 1)));
                             f.Close();
                         });
                         App.Click(mf, "tb_myDing");

@@ -61,9 +61,9 @@ namespace Tests
         }
 
         // 修改控制器 to the light-box (1:3) list: the model's ports and load replace the old ones,
-        // ports beyond the new count lose their wiring, the 1:3 mode and its settings menu come
-        // on. Neither a single-unit (D "10") model nor any other can then be added as a second
-        // controller.
+        // ports beyond the new count lose their wiring (the current one among them gives way to
+        // port 1), the 1:3 mode and its settings menu come on. Neither a single-unit (D "10")
+        // model nor any other can then be added as a second controller.
         [Fact]
         public void ModifyController_ToLightBoxModel_DropsPortsBeyondItsCount_NoCascade()
         {
@@ -74,10 +74,12 @@ namespace Tests
                 {
                     List<ClassLED> leds = Grid(mf, 6, 2, 1);
                     Assert.Equal(6, NowParam.dicControlPortLine[1].dicPortLine.Count);
-                    App.Select(mf, 1, 1);
+                    App.Select(mf, 1, 6);
                     App.Model("D4", true);
                     Ui.MessageResult = DialogResult.OK;
                     App.Click(mf, "modyecontrol");
+                    TreeView tree = App.Get<TreeView>(mf, "tree_control");
+                    Assert.Same(tree.Nodes[0].Nodes[0], tree.SelectedNode);
                     LedLineInfo li = NowParam.dicControlPortLine[1];
                     Assert.Equal(new object[] { "D4", 4, 170, 512, "10" }, new object[] { li.iControlname, li.iPortNum, li.iPortLedNum, li.iConten, li.strValue });
                     Assert.Equal(new[] { 1, 2, 3, 4 }, li.dicPortLine.Keys.OrderBy(k => k));

@@ -709,6 +709,12 @@ namespace MainFrmt
                 //如果现数量小于之前数量
                 if (NowParam.dicControlPortLine[iControlID].iPortNum > _FormControlSelect.li.iPortNum)
                 {
+                    // A current port among the removed ones becomes port 1, so the rebuilt tree
+                    // can select it.
+                    if (NowParam.iControlID == iControlID && NowParam.iNowPortNo > _FormControlSelect.li.iPortNum)
+                    {
+                        NowParam.iNowPortNo = 1;
+                    }
                     //删除端口点和端口点关联的红线、端口点
                     for (int k = (_FormControlSelect.li.iPortNum + 1); k <= NowParam.dicControlPortLine[iControlID].iPortNum; k++)
                     {

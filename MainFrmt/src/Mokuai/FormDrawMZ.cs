@@ -1773,6 +1773,12 @@ namespace MainFrmt.Mokuai
                 }
                 if (this.dicControlPortLine[iD].iPortNum > fcs.li.iPortNum)//端口被删除了
                 {
+                    // A current port among the removed ones becomes port 1, so the rebuilt tree
+                    // can select it.
+                    if (NowParam.iControlID == iD && NowParam.iNowPortNo > fcs.li.iPortNum)
+                    {
+                        NowParam.iNowPortNo = 1;
+                    }
                     for (int i = fcs.li.iPortNum + 1; i <= this.dicControlPortLine[iD].iPortNum; i++)
                     {
                         if (this.dicControlPortLine[iD].dicPortLine.ContainsKey(i))
@@ -1785,6 +1791,8 @@ namespace MainFrmt.Mokuai
                                 led.iControlID = -1;
                                 led.previous = null;
                                 led.next = null;
+                                // The dropped port's cells are freed so they can be drawn again.
+                                this.listBitMap.RemoveAll(l => l.CenterX == led.CenterX && l.CenterY == led.CenterY);
                             }
                             this.dicControlPortLine[iD].dicPortLine.Remove(i);
                         }
